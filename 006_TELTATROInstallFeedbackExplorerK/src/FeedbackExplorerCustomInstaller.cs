@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using B3.CustomInstallerKit;
-using B3.CoreKit;
+using TELTATRO.CoreKit;
 
 namespace TELTATRO.InstallFeedbackExplorerKit
 {

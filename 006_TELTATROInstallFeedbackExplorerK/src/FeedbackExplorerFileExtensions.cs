@@ -1,4 +1,4 @@
-using B3.CoreKit;
+using TELTATRO.CoreKit;
 
 namespace TELTATRO.InstallFeedbackExplorerKit
 {
@@ -8,8 +8,8 @@ namespace TELTATRO.InstallFeedbackExplorerKit
 		{
 			// Branding is set before registering so the file association is recorded under the
 			// FeedbackExplorer brand.
-			B3.CoreKit.Branding.Name = Brand.FeedbackExplorer;
-			B3.CoreKit.Registry.RegisterFileExtension("fbconf",
+			TELTATRO.CoreKit.Branding.Name = Brand.FeedbackExplorer;
+			TELTATRO.CoreKit.Registry.RegisterFileExtension("fbconf",
 				"B3.FeedbackExplorer", "FeedbackExplorer");
 		}
 	}

@@ -1,15 +1,15 @@
 using System;
 using System.Globalization;
 
-using B3.AppKit;
+using TELTATRO.AppKit;
 using B3.CheckForUpdatesKit;
-using B3.CoreKit;
+using TELTATRO.CoreKit;
 using TELTATRO.FeedbackExplorerMdiEditorKit;
 using TELTATRO.InstallFeedbackExplorerKit;
 
 namespace App.FeedbackExplorer
 {
-    public class FeedbackExplorerApplication : B3.AppKit.Application
+    public class FeedbackExplorerApplication : TELTATRO.AppKit.Application
     {
         #region Properties
 

@@ -31,16 +31,11 @@ namespace TELTATRO.LiveHelpKeyKit
         protected string mEncoded;
 
         /// <summary>
-        /// Reads mEncoded back into the fields. It needs Windows and the private key resource, and
+        /// Reads mEncoded back into the fields. It needs the private key resource, and
         /// the first decrypted line must parse as an int or int.Parse throws.
         /// </summary>
         protected void Decrypt()
         {
-            if(!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
-            {
-                throw new PlatformNotSupportedException();
-            }
-
             IUrl xmlKeyUrl = new Url("resources:License/LiveHelpId/Private.xml"); //privtae/public keys in form of XML
 
             XmlDocument xmlKeyDoc = new XmlDocument();
@@ -98,16 +93,11 @@ namespace TELTATRO.LiveHelpKeyKit
         }
 
         /// <summary>
-        /// Builds mEncoded from the fields, with one value per line in UTF-16. It needs Windows and
-        /// the public key resource.
+        /// Builds mEncoded from the fields, with one value per line in UTF-16. It needs the public
+        /// key resource.
         /// </summary>
         protected void Encrypt()
         {
-            if(!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
-            {
-                throw new PlatformNotSupportedException();
-            }
-
             IUrl xmlKeyUrl = new Url("resources:License/LiveHelpId/Public.xml"); //privtae/public keys in form of XML
 
             XmlDocument xmlKeyDoc = new XmlDocument();

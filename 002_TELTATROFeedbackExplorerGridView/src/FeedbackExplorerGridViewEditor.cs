@@ -13,6 +13,7 @@ using TELTATRO.FeedbackExplorerMdiEditorApi;
 using TELTATRO.LiveHelpCommonKit;
 using Client.Service.FeedbackExplorer;
 using System.Windows.Forms.DataVisualization.Charting;
+using Application = System.Windows.Forms.Application;
 
 namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 {
@@ -31,7 +32,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		protected XmlNodeList mNodes;
 
 		private bool mFilterEnabled = false;
-		private DateFilterPreset mDateFilterPreset = DateFilterPreset.None;
+		private DateFilterPreset mDateFilterPreset = DateFilterPreset.Custom;
 		private WebBrowser mPreviewBrowser;
 
 		public FeedbackExplorerGridViewEditor()
@@ -534,7 +535,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 				string filterDescription = null;
 				if (mFilterEnabled)
 				{
-					if (mDateFilterPreset == DateFilterPreset.None)
+					if (mDateFilterPreset == DateFilterPreset.Custom)
 					{
 						// The caption lists both dates when both are set, "Through"/"Since" when
 						// only one is set, and "(None)" when neither is. For example, 1/2 and 3/4
@@ -1198,7 +1199,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		/// </summary>
 		private void GridView_SelectionChanged(object sender, EventArgs e)
 		{
-			if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.Selected)
+			if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.SelectedRows)
 			{
 				RefreshChart();
 			}
@@ -1271,7 +1272,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			{
 				extractedData = GridView.ExtractDataTable(false);
 			}
-			else if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.Selected)
+			else if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.SelectedRows)
 			{
 				extractedData = GridView.ExtractDataTable(true);
 			}
@@ -1393,7 +1394,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		protected virtual string ComputeChartTitle()
 		{
 			StringBuilder builder = new StringBuilder();
-			if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.All || ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.Selected)
+			if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.All || ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.SelectedRows)
 			{
 				// if we are filtering on "All" or "Selected" then don't put anything in the title
 			}
@@ -1465,7 +1466,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			{
 				extractedData = GridView.ExtractDataTable(false);
 			}
-			else if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.Selected)
+			else if (ChartDataFilter == MiscSetChartDataFilterCommand.ChartDataFilterType.SelectedRows)
 			{
 				extractedData = GridView.ExtractDataTable(true);
 			}
@@ -2259,7 +2260,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			this.mToDateTimeFilter = null;
 			if (mFilterEnabled)
 			{
-				if (mDateFilterPreset == DateFilterPreset.None)
+				if (mDateFilterPreset == DateFilterPreset.Custom)
 				{
 					this.mFromDateTimeFilter = this.mFromDateTimeFilterSaved;
 					this.mToDateTimeFilter = this.mToDateTimeFilterSaved;

@@ -81,7 +81,7 @@ protected override MiscSetChartDataFilterCommand.ChartDataFilterType ChartDefaul
 {
         get
         {
-                return MiscSetChartDataFilterCommand.ChartDataFilterType.SortedTopTen;
+                return MiscSetChartDataFilterCommand.ChartDataFilterType.Top10;
         }
 }
 

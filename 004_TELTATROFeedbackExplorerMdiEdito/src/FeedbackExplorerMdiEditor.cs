@@ -10,7 +10,7 @@ using TELTATRO.CoreKit;
 using Client.Service.FeedbackExplorer;
 using TELTATRO.FeedbackExplorerEditorKit;
 using TELTATRO.FeedbackExplorerGridViewEditorKit;
-using TELTATRO.FeedbackExplorerTopicEditorKit;
+using App.FeedbackExplorerTopicEditorKit;
 using TELTATRO.FeedbackExplorerMdiEditorApi;
 
 #endregion

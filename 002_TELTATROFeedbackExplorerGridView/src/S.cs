@@ -11,6 +11,10 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			return StringManager.Get(typeof(S), id, s);
 		}
 
+		public static string Get(string key, string s) {
+			return s;
+		}
+
 		public static string Get(StringList langs, int id, string s) {
 			return StringManager.Get(langs, typeof(S), id, s);
 		}

@@ -13,6 +13,7 @@ using TELTATRO.XmlKit;
 using TELTATRO.SqlKit;
 
 using ExecContext = TELTATRO.AppKit.ExecContext;
+using Application = TELTATRO.AppKit.Application;
 using System.Windows.Forms;
 
 namespace TELTATRO.GridViewEditorKit {
@@ -932,7 +933,12 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 	}
 
 	public virtual Dialog CreatePropertiesDialog() {
-		return null;
+		PropertiesDialog dialog = new PropertiesDialog();
+		SetupPropertiesDialog(dialog, GridView.Selection);
+		return dialog;
+	}
+
+	public virtual void SetupPropertiesDialog(PropertiesDialog dialog, Selection sel) {
 	}
 	
 	public virtual void OnAfterNewAdded(CommandContext cc) {

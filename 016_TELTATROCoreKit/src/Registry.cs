@@ -108,6 +108,11 @@ namespace TELTATRO.CoreKit
 				Set(i.ToString(), list[i]);
 		}
 
+		public void SetList(StringList list)
+		{
+			SetStringList(list);
+		}
+
 		public void Set(string name, object value)
 		{
 			int i = name.LastIndexOf('/');

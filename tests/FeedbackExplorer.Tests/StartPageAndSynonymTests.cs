@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using TELTATRO.AppKit;
+using TELTATRO.CommonDialogsKit;
+using TELTATRO.CoreKit;
+using TELTATRO.CssKit;
+using TELTATRO.IndexingBaseKit;
+using TELTATRO.IndexingSynonymEditorKit;
+using TELTATRO.StartPageKit;
+using Xunit;
+
+namespace FeedbackExplorer.Tests
+{
+	public class StartPageAndSynonymTests
+	{
+		static T Find<T>(Control parent, string name) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				T found = c is T && (name == null || c.Name == name) ? (T)c : Find<T>(c, name);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void SynonymEditorEditsAndSavesALocalFile()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mcsyns");
+			File.WriteAllText(path, "<Synonyms><Directional><DirectionalSynonym From=\"car\" To=\"ferrari\" Stem=\"true\" /></Directional>"
+				+ "<Groups><SynonymGroup Stem=\"true\"><Word>bike</Word><Word>bicycle</Word></SynonymGroup></Groups></Synonyms>");
+			try
+			{
+				Url url = new Url(path);
+				Assert.Null(IndexingSynonymEditor.CreateEditor(new Url("/x/a.fbconf")));
+				IndexingSynonymEditor editor = (IndexingSynonymEditor)IndexingSynonymEditor.CreateEditor(url);
+				editor.PreInitAsComponent();
+				editor.Run();
+				editor.Open(url);
+				Dialog directional = (Dialog)editor.PropertiesDialog.FindPage("Directional");
+				Dialog groups = (Dialog)editor.PropertiesDialog.FindPage("Groups");
+				directional.EnsureDialogInit();
+				groups.EnsureDialogInit();
+				DirectionalDataGridView dgrid = Find<DirectionalDataGridView>(directional, "sync_outerXml_Directional");
+				GroupsDataGridView ggrid = Find<GroupsDataGridView>(groups, "sync_outerXml_Groups");
+				Assert.Equal("ferrari", dgrid.Rows[0].Cells["To"].Value);
+				Assert.Equal("bike=bicycle", ggrid.Rows[0].Cells["Group"].Value);
+
+				dgrid.Rows.Add("auto", "car", false);
+				dgrid.Rows.Add("lonely", null, true);
+				ggrid.Rows[0].Cells["Group"].Value = "bike = bicycle = cycle";
+				Assert.True(editor.Save());
+
+				SynonymFile saved = new SynonymFile();
+				saved.Load(url);
+				XmlNodeList pairs = saved.Document.SelectNodes("//Directional/DirectionalSynonym");
+				Assert.Equal(new[] { "car>ferrari", "auto>car" }, pairs.Cast<XmlElement>().Select(e => e.GetAttribute("From") + ">" + e.GetAttribute("To")));
+				Assert.Equal("false", ((XmlElement)pairs[1]).GetAttribute("Stem"));
+				Assert.Equal(new[] { "bike", "bicycle", "cycle" }, saved.Document.SelectNodes("//Groups/SynonymGroup/Word").Cast<XmlNode>().Select(n => n.InnerText.Trim()));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void GroupRowsSplitOnLinesAndEqualsOnly()
+		{
+			GroupsDataGridView grid = new GroupsDataGridView();
+			grid.Init();
+			grid.Rows.Add("New York = NYC\r\n= big apple =", true);
+			XmlNode xml = grid.GetXml();
+			Assert.Equal(new[] { "New York", "NYC", "big apple" }, xml.SelectNodes("SynonymGroup/Word").Cast<XmlNode>().Select(n => n.InnerText.Trim()));
+			Assert.Equal("true", xml.SelectSingleNode("SynonymGroup/@Stem").Value);
+
+			grid.LoadXml(xml.OuterXml);
+			Assert.Equal(2, grid.Rows.Count);
+			Assert.Equal(true, grid.Rows[0].Cells["Stem"].Value);
+			Assert.Equal(xml.OuterXml, grid.GetXml().OuterXml);
+		}
+
+		static NewsPodRoundCornerCellControl OpenStartPage(string newsXml)
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+			File.WriteAllText(path, newsXml);
+			// As the main window does: on a UI thread the page goes into a shown window, then runs
+			// and opens.
+			System.Threading.SynchronizationContext old = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			Form host = new Form();
+			host.Show();
+			StartPage page = new StartPage();
+			page.PreInitAsComponent();
+			host.Controls.Add(page);
+			page.Run();
+			NewsPodRoundCornerCellControl pod = Find<NewsPodRoundCornerCellControl>(page, null);
+			page.Open(new Url(path));
+			for (int i = 0; i < 500 && pod.Cells.Count == 0; i++)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			File.Delete(path);
+			host.Dispose();
+			System.Threading.SynchronizationContext.SetSynchronizationContext(old);
+			return pod;
+		}
+
+		[Fact]
+		public void StartPageShowsTheNewsFileAsPodItems()
+		{
+			NewsPodRoundCornerCellControl pod = OpenStartPage(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "news.xml")));
+			Assert.Equal("Feedback Explorer News", pod.Text);
+			NewsItemControlCell first = (NewsItemControlCell)pod.Cells[0];
+			Assert.Equal(2, pod.Cells.Count);
+			Assert.Equal("Feedback Server running on this machine", first.Text);
+			Assert.StartsWith("The start page reads", first.BodyText);
+			Assert.Equal("http://127.0.0.1/synonyms", pod.Cells[1].Tag);
+		}
+
+		[Fact]
+		public void StartPageReportsANewsFileThatIsNoFeed()
+		{
+			NewsPodRoundCornerCellControl pod = OpenStartPage("<html/>");
+			Assert.Single(pod.Cells);
+			Assert.Null(pod.Cells[0].Tag);
+			Assert.Equal("The news could not be loaded.", pod.Cells[0].Text);
+		}
+
+		class Provider : IStylesheetProvider
+		{
+			public void CollectNonTableStylesheets(UrlList list, bool includeTables)
+			{
+				list.Add(new Url("/p/a.css"));
+				list.Add(new Url("/p/b.css"));
+			}
+
+			public object RunAddStylesheetDialog(IWin32Window owner)
+			{
+				return null;
+			}
+		}
+
+		class Holder : IPropertyHolder
+		{
+			public string Links;
+
+			public object TryGetProperty(PropertyPath path, object defValue)
+			{
+				return defValue;
+			}
+
+			public void SetProperty(PropertyPath path, object value)
+			{
+				if (path.ToString() == "prop/primaryStylesheet")
+					Links = (string)value;
+			}
+		}
+
+		[Fact]
+		public void StylesheetLinksDialogLinksTheSelectedStylesheet()
+		{
+			ManageStylesheetLinksDialog dlg = new ManageStylesheetLinksDialog(new Url("/p"));
+			Holder holder = new Holder();
+			dlg.StylesheetProvider = new Provider();
+			dlg.LinkList.Add(new Url("/p/b.css"));
+			dlg.Holder = holder;
+			dlg.Show();
+			DataGridView available = Find<DataGridView>(dlg, "mStylesheetsTable");
+			available.ClearSelection();
+			available.Rows[0].Selected = true;
+			Find<Button>(dlg, "mRemove").PerformClick();
+			Assert.True(dlg.AcceptAll());
+			Assert.Equal("/p/b.css;/p/a.css", holder.Links);
+			dlg.Dispose();
+		}
+	}
+}

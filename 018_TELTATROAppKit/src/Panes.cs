@@ -173,13 +173,18 @@ namespace TELTATRO.AppKit
 		/// <summary>
 		/// The pane of the document area's front tab.
 		/// </summary>
-		public Pane SelectedDocumentPane
+		public Pane SelectedDocumentPane => FrontPane(mDocuments);
+
+		/// <summary>
+		/// The pane of the front tab (none while a tab is still being added).
+		/// </summary>
+		static Pane FrontPane(TabControl tabs)
 		{
-			get
-			{
-				TabPage page = mDocuments.SelectedTab;
-				return page != null && page.Controls.Count > 0 ? page.Controls[0] as Pane : null;
-			}
+			int i = tabs.SelectedIndex;
+			if (i < 0 || i >= tabs.TabPages.Count)
+				return null;
+			TabPage page = tabs.TabPages[i];
+			return page.Controls.Count > 0 ? page.Controls[0] as Pane : null;
 		}
 
 		/// <summary>
@@ -315,7 +320,7 @@ namespace TELTATRO.AppKit
 			if (tabs == mDocuments)
 				return;
 			Control host = tabs.Parent;
-			Pane front = tabs.SelectedTab != null && tabs.SelectedTab.Controls.Count > 0 ? tabs.SelectedTab.Controls[0] as Pane : null;
+			Pane front = FrontPane(tabs);
 			bool hide = front != null && front.AutoHide && !expanded;
 			if (host.Dock == DockStyle.Left || host.Dock == DockStyle.Right)
 				host.Width = hide ? tabs.ItemSize.Height + 8 : Math.Max(front?.Width ?? 250, 150);

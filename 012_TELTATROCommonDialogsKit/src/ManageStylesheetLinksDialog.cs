@@ -358,7 +358,7 @@ namespace TELTATRO.CommonDialogsKit
 				if (url != null)
 				{
 					int i = mLinkList.IndexOf (url);
-					if (i < mLinkList.Count)
+					if (i >= 0 && i < mLinkList.Count - 1)
 					{
 						mLinkList.RemoveAt (i);
 						mLinkList.Insert (i + 1, url);				

@@ -854,7 +854,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
       else
       {
         // Add all errors - as missing
-        foreach (DataGridViewRow row in mIssuesGrid.Rows)
+        foreach (DataGridViewRow row in new System.Collections.ArrayList(mIssuesGrid.Rows))
         {
           // Each option is re-added to the body text, which is parsed again every time, so a later
           // option sees the earlier insertions.

@@ -51,7 +51,22 @@ namespace TELTATRO.GridViewEditorKit
 		/// <summary>
 		/// Above zero while the selection is set by code; SelectionChanged waits until the end.
 		/// </summary>
-		public int InSetSelection { get; set; }
+		public int InSetSelection
+		{
+			get { return mInSetSelection; }
+			set
+			{
+				mInSetSelection = value;
+				if (value == 0 && mSelectionChangePending)
+				{
+					mSelectionChangePending = false;
+					base.OnSelectionChanged(EventArgs.Empty);
+				}
+			}
+		}
+
+		int mInSetSelection;
+		bool mSelectionChangePending;
 
 		/// <summary>
 		/// The column whose cell was double-clicked, so properties can open its page.
@@ -131,9 +146,9 @@ namespace TELTATRO.GridViewEditorKit
 				}
 				finally
 				{
+					mSelectionChangePending = true;
 					InSetSelection--;
 				}
-				OnSelectionChanged(EventArgs.Empty);
 			}
 		}
 
@@ -155,6 +170,8 @@ namespace TELTATRO.GridViewEditorKit
 		{
 			if (InSetSelection == 0)
 				base.OnSelectionChanged(e);
+			else
+				mSelectionChangePending = true;
 		}
 
 		#endregion

@@ -143,6 +143,10 @@ namespace TELTATRO.AppKit
 				return;
 			}
 			PrimaryMdiEditor = editor as MdiEditor;
+			// The command line names a file only when this application is the program started.
+			string[] args = Environment.GetCommandLineArgs();
+			if (PrimaryMdiEditor != null && args.Length > 1 && System.Reflection.Assembly.GetEntryAssembly() == GetType().Assembly)
+				PrimaryMdiEditor.StartUpUrl = new Url(args[1]);
 			if (Icon != null)
 				editor.Icon = Icon;
 			editor.Text = Title;

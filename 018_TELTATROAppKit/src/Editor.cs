@@ -260,12 +260,12 @@ namespace TELTATRO.AppKit
 		int mModified;
 		bool mInited;
 		bool mAutoDownloadEnded;
+		bool mOpened;
 
 		public Editor()
 		{
 			mEditorBody.Dock = DockStyle.Fill;
 			Controls.Add(mEditorBody);
-			CanUsePanes = true;
 			CanUseToolStrips = true;
 			HasFileBackend = true;
 		}
@@ -379,14 +379,15 @@ namespace TELTATRO.AppKit
 		public bool CanPrintPageSetup { get; set; }
 
 		/// <summary>
-		/// True when the editor's url names no file yet (a new, untitled document).
+		/// True when the editor's url names no file yet (a new, untitled document); a drive path is a named file.
 		/// </summary>
 		public bool IsUntitled
 		{
 			get
 			{
 				Url url = CurrentUrl?.ToUrl();
-				return url == null || (url.IsFile && !Path.IsPathRooted(url.ToFileSystemPath()));
+				string path = url != null && url.IsFile ? url.ToFileSystemPath() : null;
+				return url == null || (path != null && !Path.IsPathRooted(path) && !(path.Length > 1 && path[1] == ':'));
 			}
 		}
 
@@ -401,7 +402,6 @@ namespace TELTATRO.AppKit
 		{
 			TopLevel = false;
 			FormBorderStyle = FormBorderStyle.None;
-			Visible = true;
 		}
 
 		/// <summary>
@@ -457,6 +457,8 @@ namespace TELTATRO.AppKit
 			}
 			InitCapabilities();
 			UpdateCaption();
+			if (!TopLevel)
+				Visible = true;
 			CommandRouter.UpdateUI(this);
 		}
 
@@ -578,6 +580,7 @@ namespace TELTATRO.AppKit
 
 		protected virtual void OnOpened()
 		{
+			mOpened = true;
 		}
 
 		protected virtual void OnReopened(IUrl url)
@@ -609,7 +612,7 @@ namespace TELTATRO.AppKit
 
 		/// <summary>
 		/// Downloads in the background, then opens the result on the UI thread with
-		/// OpenDownloadedDocument. A failure is reported.
+		/// OpenDownloadedDocument (after OnOpened, for an editor that never opened). A failure is reported.
 		/// </summary>
 		public void BeginDownloadDocument(CustomBackgroundWorker worker)
 		{
@@ -620,7 +623,11 @@ namespace TELTATRO.AppKit
 				if (e.Error != null)
 					UA.ReportException(e.Error.Message);
 				else if (!e.Cancelled)
+				{
+					if (!mOpened)
+						OnOpened();
 					OpenDownloadedDocument(worker);
+				}
 			};
 			StartBackgroundWorker(worker);
 		}
@@ -811,7 +818,8 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// Saves to the current url; an untitled document asks for a name first.
+		/// Saves to the current url after the input is validated (an override of SaveTo may skip
+		/// that); an untitled document asks for a name first.
 		/// </summary>
 		public bool Save()
 		{
@@ -819,7 +827,7 @@ namespace TELTATRO.AppKit
 				return SaveAs(new FileSaveAsCommand());
 			if (CheckSaveLinkedDocument() == SaveLinkedDocumentAction.Cancel)
 				return false;
-			if (!SaveTo(CurrentUrl))
+			if (!ValidateInput() || !SaveTo(CurrentUrl))
 				return false;
 			Modified = 0;
 			OnSaved();
@@ -833,7 +841,7 @@ namespace TELTATRO.AppKit
 		bool SaveAs(Command command)
 		{
 			IUrl url = AskSaveUrl(command);
-			if (url == null)
+			if (url == null || !ValidateInput())
 				return false;
 			if (!SaveTo(url))
 				return false;

@@ -57,9 +57,6 @@ namespace TELTATRO.AppKit
 			TestFolders = new StringList();
 			FindReplaceController = new FindReplaceController();
 			ChartingController = new ChartingController();
-			string[] args = Environment.GetCommandLineArgs();
-			if (args.Length > 1)
-				StartUpUrl = new Url(args[1]);
 		}
 
 		#region Properties
@@ -77,7 +74,7 @@ namespace TELTATRO.AppKit
 		/// The file the program opens at start: the command line's, else the one set with File >
 		/// Set Start-up File.
 		/// </summary>
-		public IUrl StartUpUrl { get; protected set; }
+		public IUrl StartUpUrl { get; internal set; }
 
 		public PaneDock PaneDock => mPaneDock;
 
@@ -477,7 +474,8 @@ namespace TELTATRO.AppKit
 
 		/// <summary>
 		/// Makes the editor a document of this window: a pane of the document area unless it has a
-		/// pane already.
+		/// pane already. A new pane's editor is only inited here; OpenContainedEditor runs it once
+		/// it has opened its url.
 		/// </summary>
 		protected void AddContainedEditor(Editor editor)
 		{
@@ -495,7 +493,7 @@ namespace TELTATRO.AppKit
 				pane.Controls.Add(editor);
 				pane.Enter += delegate { ActivatePane(pane); };
 				mPaneDock.InstallPane(pane);
-				editor.Run();
+				editor.Init();
 			}
 			ActiveEditor = editor;
 		}
@@ -525,6 +523,7 @@ namespace TELTATRO.AppKit
 			try
 			{
 				editor.Open(url);
+				editor.Run();
 			}
 			catch (Exception e)
 			{

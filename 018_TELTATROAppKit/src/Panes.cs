@@ -243,6 +243,13 @@ namespace TELTATRO.AppKit
 			page.Controls.Remove(pane);
 			tabs.TabPages.Remove(page);
 			page.Dispose();
+			// Mono leaves the tab selected in place of a removed one hidden.
+			int selected = tabs.SelectedIndex;
+			if (selected >= 0)
+			{
+				tabs.SelectedIndex = -1;
+				tabs.SelectedIndex = selected;
+			}
 			if (tabs != mDocuments && tabs.TabPages.Count == 0)
 				tabs.Parent.Visible = false;
 		}

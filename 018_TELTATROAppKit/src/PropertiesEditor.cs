@@ -114,6 +114,7 @@ namespace TELTATRO.AppKit
 		internal void AddPage(Dialog page, string key)
 		{
 			page.InitAsPage();
+			page.AssureLocalizedStrings();
 			TabPage tab = new TabPage(string.IsNullOrEmpty(page.Text) ? key : page.Text);
 			tab.Controls.Add(page);
 			TabPages.Add(tab);
@@ -139,7 +140,14 @@ namespace TELTATRO.AppKit
 
 		public Dialog SelectedPage
 		{
-			get { return SelectedTab == null || SelectedTab.Controls.Count == 0 ? null : SelectedTab.Controls[0] as Dialog; }
+			get
+			{
+				// Mono raises SelectedIndexChanged while TabPages.Add has not yet stored the tab.
+				int i = SelectedIndex;
+				if (i < 0 || i >= TabPages.Count || TabPages[i].Controls.Count == 0)
+					return null;
+				return TabPages[i].Controls[0] as Dialog;
+			}
 		}
 
 		public void RemovePages(List<Dialog> pages)

@@ -104,7 +104,10 @@ namespace FeedbackServer
 			switch (operation)
 			{
 				case "ConfigureTargetFile":
-					Replace(Acquire(Project(request), "Configuration"), Upload(request));
+					XmlElement holder = Acquire(Project(request), "Configuration");
+					XmlElement uploaded = Upload(request);
+					KeepEmailItems(holder, uploaded);
+					Replace(holder, uploaded);
 					break;
 				case "SetTargetSynonymFile":
 					Replace(Acquire(Project(request), "Synonyms"), Upload(request));
@@ -370,6 +373,21 @@ namespace FeedbackServer
 			if (document == null)
 				throw new RefusedException("The request holds no document.");
 			return document;
+		}
+
+		/// <summary>
+		/// The client uploads its e-mails without their placeholder definitions (Items): each
+		/// e-mail keeps the Items it had by its ID.
+		/// </summary>
+		static void KeepEmailItems(XmlElement holder, XmlElement uploaded)
+		{
+			foreach (XmlElement email in Descendants(uploaded, "EmailNotification").Where(e => !Elements(e, "Items").Any()).ToList())
+			{
+				XmlElement old = Descendants(holder, "EmailNotification").FirstOrDefault(e => e.GetAttribute("ID") == email.GetAttribute("ID"));
+				XmlElement items = old == null ? null : Elements(old, "Items").FirstOrDefault();
+				if (items != null)
+					email.AppendChild(email.OwnerDocument.ImportNode(items, true));
+			}
 		}
 
 		void Replace(XmlElement holder, XmlElement document)

@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using App.FeedbackExplorer;
+using Client.Service.FeedbackExplorer;
+using FeedbackServer;
+using TELTATRO.AppKit;
+using TELTATRO.CoreKit;
+using TELTATRO.FeedbackExplorerEditorKit;
+using TELTATRO.FeedbackExplorerMdiEditorKit;
+using Xunit;
+
+namespace FeedbackExplorer.Tests
+{
+	/// <summary>
+	/// The program's start, its Window menu and opening a .fbconf, through 009's application and
+	/// 004's main window.
+	/// </summary>
+	public class StartTests : IDisposable
+	{
+		static readonly string[] smDefaultPanes = { "LiveHelpTopics", "LiveHelpCshCalls", "LiveHelpComments", "LiveHelpUsers", "LiveHelpSearchPhrases", "LiveHelpNoSearchResults", "LiveHelpBrowserStatistics" };
+		FeedbackExplorerMdiEditor mRoot;
+
+		public StartTests()
+		{
+			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.fbconf", false);
+		}
+
+		public void Dispose()
+		{
+			FeedbackExplorerFile.CurrentFile = null;
+		}
+
+		/// <summary>
+		/// Starts the program as Main does (without the splash) and runs the job once the main
+		/// window shows; then closes it. A failure of the job is thrown.
+		/// </summary>
+		void Start(Action job)
+		{
+			FeedbackExplorerApplication app = new FeedbackExplorerApplication();
+			app.RunSplash = false;
+			app.StartUpShared();
+			mRoot = new FeedbackExplorerMdiEditor();
+			StringList recent = mRoot.RecentFiles;
+			Exception error = null;
+			mRoot.Shown += delegate
+			{
+				try
+				{
+					job();
+				}
+				catch (Exception e)
+				{
+					error = e;
+				}
+				mRoot.RecentFiles = recent;
+				mRoot.BeginInvoke((MethodInvoker)mRoot.Close);
+			};
+			app.RunEditor(mRoot);
+			if (error != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+		}
+
+		string[] PaneNames()
+		{
+			return mRoot.PaneDock.Panes.Select(p => p.Name).ToArray();
+		}
+
+		static void WaitFor(Func<bool> done)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; Thread.Sleep(20))
+				System.Windows.Forms.Application.DoEvents();
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void StartShowsDefaultPanesAndStartPageAndRegistersFbconf()
+		{
+			Start(delegate
+			{
+				using (Microsoft.Win32.RegistryKey ext = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Classes\.fbconf"))
+					Assert.Equal("B3.FeedbackExplorer", ext.GetValue(""));
+				Assert.Equal("TorbeTra Feedback Explorer V4", mRoot.Text);
+				Assert.Equal(smDefaultPanes, PaneNames());
+				Assert.Null(mRoot.StartUpUrl);
+				CommandRouter.TryInvoke(mRoot, mRoot, new ViewOpenStartPageCommand());
+				Assert.Contains("StartPage", PaneNames());
+			});
+		}
+
+		[Fact]
+		public void CloseAllKeepsStartPageAndCloseAllExceptKeepsTheFocusedPane()
+		{
+			Start(delegate
+			{
+				CommandRouter.TryInvoke(mRoot, mRoot, new ViewOpenStartPageCommand());
+				Pane comments = mRoot.PaneDock.FindPane("LiveHelpComments");
+				comments.BringPaneToFrontAndFocus();
+				WaitFor(() => comments.ContainsFocus);
+				CommandRouter.TryInvoke(mRoot, mRoot, new WindowCloseAllExceptThisOneCommand());
+				Assert.Equal(new[] { "LiveHelpComments", "StartPage" }, PaneNames().OrderBy(n => n).ToArray());
+				CommandRouter.TryInvoke(mRoot, mRoot, new WindowCloseAllCommand());
+				Assert.Equal(new[] { "StartPage" }, PaneNames());
+				Assert.True(((Control)mRoot.PaneDock.FindPane("StartPage").View).Visible);
+			});
+		}
+
+		[Fact]
+		public void OpeningAFbconfOpensTheAdminEditorOnceOnly()
+		{
+			string data = Path.GetTempFileName(), file = Path.GetTempFileName() + ".fbconf";
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FeedbackData.xml"), data, true);
+			using (FeedbackServerHost server = new FeedbackServerHost(data, 0))
+			{
+				server.Start();
+				File.WriteAllText(file, "<FeedbackConfiguration LiveHelpKey=\"DEMO-2\" LiveHelpServer=\"" + server.Address + "\" />");
+				Url url = new Url(file);
+				Start(delegate
+				{
+					Assert.True(mRoot.OpenContainedEditor(url));
+					FeedbackExplorerEditor editor = Assert.IsType<FeedbackExplorerEditor>(mRoot.ContainedEditors.Single());
+					WaitFor(() => FeedbackExplorerFile.CurrentFile != null);
+					Assert.Equal(2, FeedbackExplorerFile.CurrentFile.ServerVersion);
+					Assert.Equal("Old Help", editor.RootElement.GetAttribute("HelpSystemName"));
+					Assert.NotNull(editor.PropertiesDialog.FindPage("Reviewers"));
+					Assert.True(mRoot.OpenContainedEditor(new Url(file)));
+					Assert.Same(editor, mRoot.ContainedEditors.Single());
+					Assert.False(editor.IsDisposed);
+				});
+			}
+			File.Delete(data);
+			File.Delete(file);
+		}
+	}
+}

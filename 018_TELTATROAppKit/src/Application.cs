@@ -119,7 +119,7 @@ namespace TELTATRO.AppKit
 			mSplash.ClientSize = image.Size;
 			mSplash.Text = Title;
 			mSplash.Show();
-			mSplash.Update();
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		void CloseSplash()

@@ -497,6 +497,8 @@ namespace TELTATRO.AppKit
 			ToolStripComboBox combo = item as ToolStripComboBox;
 			CommandContext cc = new CommandContext(b.Command, item, true);
 			cc.LoadNewItems = combo != null && combo.Items.Count == 0;
+			if (combo != null && combo.SelectedItem is DialogItem)
+				cc.Value = ((DialogItem)combo.SelectedItem).Value;
 			sInUpdate++;
 			try
 			{
@@ -535,18 +537,16 @@ namespace TELTATRO.AppKit
 					combo.DropDownWidth = width;
 				}
 			}
-			if (cc.Value == null)
-				return;
 			foreach (DialogItem di in combo.Items)
 			{
-				if (Equals(di.Value, cc.Value) || (di.Value != null && di.Value.ToString() == cc.Value.ToString()))
+				if (Equals(di.Value, cc.Value) || (di.Value != null && cc.Value != null && di.Value.ToString() == cc.Value.ToString()))
 				{
 					combo.SelectedItem = di;
 					return;
 				}
 			}
 			combo.SelectedIndex = -1;
-			if (combo.DropDownStyle == ComboBoxStyle.DropDown)
+			if (combo.DropDownStyle == ComboBoxStyle.DropDown && cc.Value != null)
 				combo.Text = cc.Value.ToString();
 		}
 	}

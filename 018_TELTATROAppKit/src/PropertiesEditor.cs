@@ -182,7 +182,7 @@ namespace TELTATRO.AppKit
 			ClientSize = new Size(520, 440);
 			mTabSheet.Dock = DockStyle.Fill;
 			mButtons.Dock = DockStyle.Bottom;
-			mButtons.Height = 40;
+			mButtons.Size = new Size(ClientSize.Width, 40);
 			mOK.Name = "mOK";
 			mCancel.Name = "mCancel";
 			mOK.SetBounds(348, 8, 75, 25);

@@ -98,6 +98,8 @@ namespace FeedbackExplorer.Tests
 			RefusingPage page = new RefusingPage();
 			PropertiesDialog dialog = new PropertiesDialog();
 			dialog.AddPage(page, "Refusing");
+			Button ok = (Button)dialog.Controls.Find("mOK", true)[0];
+			Assert.True(ok.Right <= ok.Parent.ClientSize.Width);
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml("<Config Title='Old'/>");
 			SettingsEditor holder = new SettingsEditor { Document = doc };

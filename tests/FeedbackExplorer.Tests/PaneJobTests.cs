@@ -58,6 +58,11 @@ namespace FeedbackExplorer.Tests
 			return grid.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[keyColumn].Value?.ToString(), key)).Cells[column].Value?.ToString();
 		}
 
+		static System.Collections.Generic.IEnumerable<Control> All(Control c)
+		{
+			return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+		}
+
 		static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true)[0];
@@ -101,6 +106,13 @@ namespace FeedbackExplorer.Tests
 			WaitFor(() => pane.GridView.Rows.Count == 4);
 			string subject = pane.GridView.SelectedRows[0].Cells["Subject"].Value.ToString();
 			Assert.Equal(subject, Find<TextBox>(pane, "sync_attribute_Subject").Text);
+
+			// The status filter combo shows its choice ("All Comments" is the null item).
+			mProject.ServerVersion = 4;
+			CommandRouter.UpdateUI(pane);
+			ToolStripComboBox filter = All(pane).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>())
+				.First(c => CommandRouter.GetCommand(c) is TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand);
+			Assert.NotNull(filter.SelectedItem);
 		}
 
 		/// <summary>

@@ -69,6 +69,17 @@ namespace FeedbackExplorer.Tests
 		}
 
 		/// <summary>
+		/// Places the editor in the shown host window as a pane of the root.
+		/// </summary>
+		void Host(Editor editor)
+		{
+			editor.PreInitAsComponent();
+			editor.ParentEditor = mRoot;
+			mHost.Controls.Add(editor);
+			mHost.Show();
+		}
+
+		/// <summary>
 		/// A pane started while a project is current gets its columns before the first rows, and
 		/// its grid sits below the chart.
 		/// </summary>
@@ -77,10 +88,7 @@ namespace FeedbackExplorer.Tests
 		{
 			FeedbackExplorerFile.CurrentFile = mProject;
 			FeedbackExplorerTopicsGridViewEditor pane = new FeedbackExplorerTopicsGridViewEditor();
-			pane.PreInitAsComponent();
-			pane.ParentEditor = mRoot;
-			mHost.Controls.Add(pane);
-			mHost.Show();
+			Host(pane);
 			pane.Run();
 			pane.BeginLoadProject();
 			WaitFor(() => pane.GridView.Rows.Count == 2);
@@ -97,10 +105,7 @@ namespace FeedbackExplorer.Tests
 		{
 			FeedbackExplorerFile.CurrentFile = mProject;
 			FeedbackExplorerCommentsGridViewEditor pane = new FeedbackExplorerCommentsGridViewEditor();
-			pane.PreInitAsComponent();
-			pane.ParentEditor = mRoot;
-			mHost.Controls.Add(pane);
-			mHost.Show();
+			Host(pane);
 			pane.Run();
 			pane.BeginLoadProject();
 			WaitFor(() => pane.GridView.Rows.Count == 4);
@@ -122,10 +127,7 @@ namespace FeedbackExplorer.Tests
 		public void TopicEditorShowsCommentsAndRatings()
 		{
 			FeedbackExplorerTopicEditor editor = new FeedbackExplorerTopicEditor();
-			editor.PreInitAsComponent();
-			editor.ParentEditor = mRoot;
-			mHost.Controls.Add(editor);
-			mHost.Show();
+			Host(editor);
 			editor.Init();
 			editor.Open(new Url("/Content/Welcome.htm") { OpenAs = "lhtopic", Tag = mProject });
 			editor.Run();
@@ -146,10 +148,7 @@ namespace FeedbackExplorer.Tests
 		{
 			FeedbackExplorerFile.CurrentFile = mProject;
 			FeedbackExplorerIndexingSynonymEditor pane = new FeedbackExplorerIndexingSynonymEditor();
-			pane.PreInitAsComponent();
-			pane.ParentEditor = mRoot;
-			mHost.Controls.Add(pane);
-			mHost.Show();
+			Host(pane);
 			pane.Run();
 			pane.InitiateUpdate();
 			WaitFor(() => pane.CurrentUrl != null);

@@ -41,11 +41,11 @@ namespace TELTATRO.LiveHelpKeyGeneratorKit
 				if (mLicenseController == null)
 				{
 					if (Application.Shared == null)
-						mLicenseController = new LicenseController(null, false, null);
+						mLicenseController = new LicenseController(null);
 					else
 					{
 						if (Application.Shared.LicenseController == null)
-							Application.Shared.LicenseController = new LicenseController(null, false, null);
+							Application.Shared.LicenseController = new LicenseController(null);
 						mLicenseController = Application.Shared.LicenseController;
 					}
 				}

@@ -21,6 +21,9 @@ namespace TELTATRO.AppKit
 	/// </summary>
 	public interface ILicenseController
 	{
+		bool IsOldKeyType(string key);
+		bool IsEvaluationKey(string key);
+		bool VerifyLiveHelpKey(string key, bool isTorbeTraMode);
 	}
 
 	/// <summary>

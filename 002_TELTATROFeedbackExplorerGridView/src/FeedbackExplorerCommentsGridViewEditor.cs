@@ -65,10 +65,10 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		{
 			base.Init();
 
-			// The filter is restored only when a value was saved; with no saved key it stays null,
-			// which means all comments are listed. A saved value that does not parse falls back to
-			// Pending.
-			if (this.Registry.GetString("CommentStatusFilter", null) != null)
+			// The filter is restored only when a status was saved; with no saved key or an empty one
+			// (All Comments) it stays null, which means all comments are listed. A saved value that
+			// does not parse falls back to Pending.
+			if (!string.IsNullOrEmpty(this.Registry.GetString("CommentStatusFilter", null)))
 			{
 				CommentStatusFilter = this.Registry.GetEnumValue("CommentStatusFilter", CommentStatus.Pending);
 			}
@@ -368,16 +368,17 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 				}
 
 				// The toolbar value is read back from the registry, not from CommentStatusFilter,
-				// so it follows the stored setting. With no key saved, Value is left as it was.
+				// so it follows the stored setting. With no key saved, or an empty one (All
+				// Comments), Value is left as it was.
 				string statusText = this.Registry.GetString("CommentStatusFilter", null);
-				if (statusText != null)
+				if (!string.IsNullOrEmpty(statusText))
 					cc.Value = this.Registry.GetEnumValue("CommentStatusFilter", CommentStatus.Pending);
 
 				return true;
 			}
 
 			// The argument is the value from the item list above: null or a CommentStatus. Null is
-			// stored as an empty string, which still passes the non-null check in Init.
+			// stored as an empty string, which Init reads back as all comments.
 			CommentStatusFilter = (CommentStatus?)cc.Argument;
 			Registry.Set("CommentStatusFilter", CommentStatusFilter.ToString());
 			BeginLoadProject();

@@ -151,11 +151,12 @@ namespace TELTATRO.CoreKit
 
 		/// <summary>
 		/// Associates the extension with the program: the extension names the ProgId, whose open
-		/// command runs the program with the file.
+		/// command runs the program, appName.exe in the folder of the program's assemblies, with
+		/// the file (the same from its installer and from the program itself).
 		/// </summary>
 		public static void RegisterFileExtension(string ext, string progId, string appName)
 		{
-			string exe = System.Reflection.Assembly.GetEntryAssembly()?.Location ?? appName;
+			string exe = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(Registry).Assembly.CodeBase).LocalPath), appName + ".exe");
 			using (Registry user = new Registry(Microsoft.Win32.Registry.CurrentUser))
 			using (Registry classes = new Registry(user, "Software/Classes"))
 			{

@@ -386,8 +386,18 @@ namespace TELTATRO.AppKit
 			{
 				DataGridView grid = (DataGridView)c;
 				grid.CellValueChanged += delegate { GridChanged(grid); };
-				grid.RowsAdded += delegate { GridChanged(grid); };
-				grid.RowsRemoved += delegate { GridChanged(grid); };
+				// The new-row placeholder coming or going (Mono drops and adds it again as the grid
+				// is bound or its columns change) is no row of the user's.
+				grid.RowsAdded += delegate (object sender, DataGridViewRowsAddedEventArgs e)
+				{
+					if (e.RowIndex != grid.NewRowIndex)
+						GridChanged(grid);
+				};
+				grid.RowsRemoved += delegate
+				{
+					if (grid.NewRowIndex >= 0 || !grid.AllowUserToAddRows)
+						GridChanged(grid);
+				};
 				grid.SelectionChanged += delegate { OnUpdateUI(grid); };
 			}
 		}
@@ -585,14 +595,13 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// Shows the bag in the controls (an uninited page inits, which loads its bag).
+		/// Runs the init hooks again, which load the bag, so that the init sees what the holder set
+		/// before it rebuilt the bag.
 		/// </summary>
-		internal void ReloadFrom(PropertyBag bag)
+		internal void Reinit()
 		{
-			if (mInited)
-				LoadFromPropertyBag(bag);
-			else
-				EnsureDialogInit();
+			mInited = false;
+			EnsureDialogInit();
 		}
 
 		/// <summary>

@@ -850,7 +850,14 @@ namespace TELTATRO.AppKit
 			CurrentUrl = url;
 			Modified = 0;
 			OnSaved();
-			RootEditor?.AddRecentFile(url);
+			MdiEditor root = RootEditor;
+			if (root != null)
+			{
+				root.AddRecentFile(url);
+				// The status bar shows the active editor's new name.
+				if (root.ActiveEditor == this)
+					root.ActivatePane(Pane);
+			}
 			return true;
 		}
 

@@ -434,7 +434,7 @@ namespace TELTATRO.AppKit
 			return mPaneDock.FindPane(name)?.View;
 		}
 
-		void ActivatePane(Pane pane)
+		internal void ActivatePane(Pane pane)
 		{
 			Editor editor = pane?.View as Editor;
 			if (editor != null && !editor.IsDisposed)

@@ -247,13 +247,13 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// Shows the bag's values on every page.
+		/// Inits every page again with the bag's values.
 		/// </summary>
 		public void ReloadFromPropertyBag(PropertyBag bag)
 		{
 			PropertyBag = bag;
 			foreach (Dialog page in mTabSheet.Pages)
-				page.ReloadFrom(bag);
+				page.Reinit();
 			if (Reloaded != null)
 				Reloaded(this, EventArgs.Empty);
 		}

@@ -22,6 +22,7 @@ namespace TELTATRO.ControlsKit
 		private Button mButton = new Button();
 		private ToolStripDropDown mDropDown = new ToolStripDropDown();
 		private TableLayoutPanel mPanel = new TableLayoutPanel();
+		private ToolStripControlHost mHost;
 		private List<CheckBox> mItems = new List<CheckBox>();
 		private CheckBox mSelectAll;
 		private int mColumns = 1;
@@ -42,9 +43,9 @@ namespace TELTATRO.ControlsKit
 
 			mPanel.AutoSize = true;
 			mPanel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			ToolStripControlHost host = new ToolStripControlHost(mPanel);
-			host.AutoSize = true;
-			mDropDown.Items.Add(host);
+			mHost = new ToolStripControlHost(mPanel);
+			mHost.AutoSize = true;
+			mDropDown.Items.Add(mHost);
 		}
 
 		public BoxAlignment CheckBoxAlignment
@@ -156,6 +157,7 @@ namespace TELTATRO.ControlsKit
 			if (!Enabled)
 				return;
 			mPanel.SuspendLayout();
+			mPanel.Font = Font;
 			mPanel.Controls.Clear();
 			mPanel.ColumnCount = mColumns;
 			int index = 0;
@@ -171,6 +173,9 @@ namespace TELTATRO.ControlsKit
 				index++;
 			}
 			mPanel.ResumeLayout();
+			// The list is measured in the box's font; under Mono the host does not follow the
+			// panel's growth, so it takes the panel's laid out size.
+			mHost.Size = mPanel.PreferredSize;
 			mDropDown.Show(this, new Point(0, Height));
 		}
 

@@ -5,7 +5,7 @@ namespace TELTATRO.HtmlMarkupValidatorKit
 {
 	/// <summary>
 	/// Repairs HTML markup into well-formed XHTML: unclosed and misnested elements are closed,
-	/// attributes are quoted.
+	/// attributes are quoted. The file gets the repaired markup alone, with no XML declaration.
 	/// </summary>
 	public class MarkupValidator
 	{
@@ -16,7 +16,7 @@ namespace TELTATRO.HtmlMarkupValidatorKit
 			doc.OptionOutputAsXml = true;
 			doc.OptionOutputOriginalCase = true;
 			doc.Load(url.ToFileSystemPath());
-			doc.Save(url.ToFileSystemPath());
+			FileSystem.Shared.TryWriteToDisk(doc.DocumentNode.WriteContentTo(), url);
 		}
 	}
 }

@@ -103,7 +103,8 @@ namespace FeedbackExplorer.Tests
 			using (Registry command = new ReadOnlyRegistry(user, "Software/Classes/B3.FeedbackExplorer/shell/open/command"))
 			{
 				Assert.Equal("B3.FeedbackExplorer", ext.GetString("", null));
-				Assert.EndsWith("\"%1\"", command.GetString("", ""));
+				string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, new FeedbackExplorerCustomInstaller().ApplicationExecutable);
+				Assert.Equal("\"" + exe + "\" \"%1\"", command.GetString("", ""));
 			}
 		}
 	}

@@ -118,6 +118,15 @@ namespace FeedbackExplorer.Tests
 			ToolStripComboBox filter = All(pane).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>())
 				.First(c => CommandRouter.GetCommand(c) is TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand);
 			Assert.NotNull(filter.SelectedItem);
+
+			// All Comments, chosen after Pending, is kept for the next start as all comments.
+			filter.SelectedIndex = 1;
+			filter.SelectedIndex = 0;
+			FeedbackExplorerCommentsGridViewEditor next = new FeedbackExplorerCommentsGridViewEditor();
+			Host(next);
+			next.Run();
+			next.BeginLoadProject();
+			WaitFor(() => next.GridView.Rows.Count == 4);
 		}
 
 		/// <summary>
@@ -138,6 +147,20 @@ namespace FeedbackExplorer.Tests
 			WaitFor(() => feedback.RatingGridView.GridView.Rows.Count == 2);
 			WaitFor(() => Find<TextBox>(feedback, "mAverage").Text == "93");
 			WaitFor(() => comments.CommentsDialog.GridView.Rows.Count == 3);
+		}
+
+		/// <summary>
+		/// With no connection open the synonyms pane holds no change (its grids' new-row
+		/// placeholders are none).
+		/// </summary>
+		[Fact]
+		public void SynonymsPaneWithoutAConnectionIsUnmodified()
+		{
+			FeedbackExplorerIndexingSynonymEditor pane = new FeedbackExplorerIndexingSynonymEditor();
+			Host(pane);
+			pane.Run();
+			pane.InitiateUpdate();
+			Assert.Equal(0, pane.Modified);
 		}
 
 		/// <summary>

@@ -125,6 +125,9 @@ namespace FeedbackExplorer.Tests
 					Assert.Equal(2, FeedbackExplorerFile.CurrentFile.ServerVersion);
 					Assert.Equal("Old Help", editor.RootElement.GetAttribute("HelpSystemName"));
 					Assert.NotNull(editor.PropertiesDialog.FindPage("Reviewers"));
+					// The Basic page, inited before the download, sees the version-2 server.
+					Control basic = (Control)editor.PropertiesDialog.FindPage("Basic");
+					Assert.False(basic.Controls.Find("sync_attribute_ExpireComments", true)[0].Enabled);
 					Assert.True(mRoot.OpenContainedEditor(new Url(file)));
 					Assert.Same(editor, mRoot.ContainedEditors.Single());
 					Assert.False(editor.IsDisposed);

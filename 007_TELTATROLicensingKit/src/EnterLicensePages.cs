@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using TELTATRO.CoreKit;
@@ -302,7 +301,15 @@ namespace TELTATRO.LicensingKit
 		{
 			if (c == mShop)
 			{
-				Process.Start(LicenseController.ECommercePage);
+				// Opened as the program opens its other links: a failure is reported.
+				try
+				{
+					FileSystem.SendFile("default", new Url(LicenseController.ECommercePage));
+				}
+				catch (Exception ex)
+				{
+					UA.ReportException(string.Format(LocalizedStrings.Get(130, "Unable to open {0}\n\n{1}"), LicenseController.ECommercePage, ex.Message));
+				}
 				return true;
 			}
 			return base.OnControlClicked(c);

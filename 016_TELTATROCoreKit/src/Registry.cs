@@ -128,12 +128,17 @@ namespace TELTATRO.CoreKit
 		}
 
 		/// <summary>
-		/// Writes each bag entry named in the map under its value name.
+		/// Writes every bag entry, under its value name where the map names one.
 		/// </summary>
 		public void Set(PropertyBag bag, Dictionary<string, string> bagNameToValueName)
 		{
-			foreach (KeyValuePair<string, string> pair in bagNameToValueName)
-				Set(pair.Value, bag[pair.Key]);
+			foreach (KeyValuePair<string, object> pair in bag)
+			{
+				string name;
+				if (!bagNameToValueName.TryGetValue(pair.Key, out name))
+					name = pair.Key;
+				Set(name, pair.Value);
+			}
 		}
 
 		/// <summary>

@@ -285,6 +285,12 @@ namespace TELTATRO.AppKit
 					if (sInUpdate == 0 && chosen != null)
 						Run(item, chosen.Value);
 				};
+				// An editable combo box runs its command with the typed text on Enter.
+				combo.KeyDown += delegate (object sender, KeyEventArgs e)
+				{
+					if (e.KeyCode == Keys.Enter && combo.DropDownStyle == ComboBoxStyle.DropDown)
+						Run(item, combo.Text);
+				};
 			}
 			else
 				item.Click += delegate { Run(item, null); };

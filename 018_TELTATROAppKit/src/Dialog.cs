@@ -210,6 +210,12 @@ namespace TELTATRO.AppKit
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
+			// Mono's modal loop disables every other form, the pages embedded in this one too.
+			if (Modal)
+			{
+				foreach (Dialog page in CollectPages())
+					page.Enabled = true;
+			}
 			EnsureDialogVisible();
 		}
 
@@ -386,16 +392,16 @@ namespace TELTATRO.AppKit
 			{
 				DataGridView grid = (DataGridView)c;
 				grid.CellValueChanged += delegate { GridChanged(grid); };
-				// The new-row placeholder coming or going (Mono drops and adds it again as the grid
-				// is bound or its columns change) is no row of the user's.
+				// The new-row placeholder coming or going (Mono drops it from the end and adds it
+				// again as the grid is bound or its columns change) is no row of the user's.
 				grid.RowsAdded += delegate (object sender, DataGridViewRowsAddedEventArgs e)
 				{
 					if (e.RowIndex != grid.NewRowIndex)
 						GridChanged(grid);
 				};
-				grid.RowsRemoved += delegate
+				grid.RowsRemoved += delegate (object sender, DataGridViewRowsRemovedEventArgs e)
 				{
-					if (grid.NewRowIndex >= 0 || !grid.AllowUserToAddRows)
+					if (!grid.AllowUserToAddRows || e.RowIndex < grid.Rows.Count)
 						GridChanged(grid);
 				};
 				grid.SelectionChanged += delegate { OnUpdateUI(grid); };

@@ -183,6 +183,7 @@ namespace TELTATRO.AppKit
 	{
 		public override string MenuTitle => S.Get(164, "Search Filter");
 		public override string ToolTipText => S.Get(264, "Show the rows that match the filter");
+		public override CommandControlType PrimaryControlType => CommandControlType.DropDownComboBox;
 	}
 
 	public class ViewSearchViewCountCommand : Command

@@ -251,6 +251,15 @@ namespace FeedbackExplorer.Tests
 				CommandContext count = new CommandContext(new ViewSearchViewCountCommand(), null, true);
 				editor.OnCommand(count);
 				Assert.Equal("Found 2 results. Showing 1.", count.Caption);
+
+				// On a tool strip the filter is a combo box of "All" and the recent filters.
+				ToolStrip strip = new ToolStrip();
+				new ViewSearchFilterCommand().AddTo(editor, strip);
+				ToolStripComboBox combo = Assert.IsType<ToolStripComboBox>(strip.Items[0]);
+				CommandRouter.UpdateUI(editor);
+				combo.SelectedIndex = 0;
+				Assert.Equal("*", db.Filters.Last());
+				Assert.Equal("*", editor.Registry.GetString("Filter", null));
 			}
 		}
 

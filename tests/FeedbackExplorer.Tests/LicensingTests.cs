@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using TELTATRO.CoreKit;
 using TELTATRO.LicensingKit;
@@ -55,6 +57,44 @@ namespace FeedbackExplorer.Tests
 				dlg.SelectPage("Skip");
 				Assert.Equal("try", dlg.FinishAction);
 			}
+		}
+
+		/// <summary>
+		/// Run modally the wizard's pages take input, and the customer details of the UserInfo
+		/// page reach the registry beside the renamed key.
+		/// </summary>
+		[Fact]
+		public void ModalWizardPagesAreUsableAndStoreTheCustomerDetails()
+		{
+			if (TELTATRO.AppKit.Application.Shared == null)
+				new TELTATRO.AppKit.Application();
+			LicenseController lc = NewController();
+			lc.KeyVersion = "V4";
+			using (EnterLicenseWizardDialog dlg = new EnterLicenseWizardDialog())
+			{
+				dlg.LicenseController = lc;
+				TELTATRO.AppKit.Dialog info = (TELTATRO.AppKit.Dialog)dlg.Controls.Find("sync_EmailAddress", true)[0].Parent;
+				info.EnsureDialogInit();
+				info.Controls["sync_EmailAddress"].Text = "ann@example.org";
+				info.Controls["sync_FirstName"].Text = "Ann";
+				dlg.PropertyBag["LicenseKey"] = "ABCDE-FGHIJ";
+				dlg.OnValidatePageInput(info, new CancelEventArgs());
+
+				bool enabled = false;
+				dlg.Shown += delegate
+				{
+					dlg.BeginInvoke((MethodInvoker)delegate
+					{
+						enabled = dlg.CurrentPage.Enabled;
+						dlg.Close();
+					});
+				};
+				dlg.ShowDialog();
+				Assert.True(enabled);
+			}
+			Assert.Equal("ann@example.org", lc.Registry.GetString("EmailAddress", ""));
+			Assert.Equal("Ann", lc.Registry.GetString("FirstName", ""));
+			Assert.Equal("ABCDE-FGHIJ", lc.Registry.GetString("LicenseKeyV4", ""));
 		}
 
 		[Fact]

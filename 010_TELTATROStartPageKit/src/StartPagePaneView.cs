@@ -167,7 +167,9 @@ namespace TELTATRO.StartPageKit
 			}
 			catch (Exception ex)
 			{
-				CommandRouter.FindEditor(this)?.UA.ReportException(ex.Message);
+				Editor editor = CommandRouter.FindEditor(this);
+				if (editor != null)
+					editor.UA.ReportException(ex.Message);
 			}
 		}
 

@@ -354,8 +354,9 @@ namespace TELTATRO.GridViewEditorKit
 				Type type = col.ValueType;
 				foreach (DataGridViewRow row in Rows)
 				{
+					object value = row.Cells[col.Index].Value;
 					if (type == null || type == typeof(object))
-						type = row.Cells[col.Index].Value?.GetType();
+						type = value == null ? null : value.GetType();
 				}
 				table.Columns.Add(col.Name, type ?? typeof(string)).Caption = col.HeaderText;
 			}

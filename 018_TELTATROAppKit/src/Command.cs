@@ -407,7 +407,7 @@ namespace TELTATRO.AppKit
 				return ((Editor)c).ParentEditor;
 			if (c is Dialog && ((Dialog)c).Caller is Control)
 				return (Control)((Dialog)c).Caller;
-			return (c as Form)?.Owner;
+			return c is Form ? ((Form)c).Owner : null;
 		}
 
 		/// <summary>

@@ -423,7 +423,7 @@ namespace TELTATRO.AppKit
 			if (c is EditPasteCommand)
 				return Handle(cc, editable, () => PasteText(Pasteboard.Shared.GetData("text") as string));
 			if (c is EditSelectAllCommand)
-				return Handle(cc, Rows.Count > 0, () => { SelectAll(); return true; });
+				return Handle(cc, Rows.Count > 0, delegate { SelectAll(); return true; });
 			return false;
 		}
 

@@ -336,7 +336,9 @@ namespace TELTATRO.AppKit
 				Editor e = this;
 				while (e.ParentEditor != null && e.ParentEditor != e)
 					e = e.ParentEditor;
-				return e as MdiEditor ?? Application.Shared?.PrimaryMdiEditor;
+				if (e is MdiEditor || Application.Shared == null)
+					return e as MdiEditor;
+				return Application.Shared.PrimaryMdiEditor;
 			}
 		}
 
@@ -385,7 +387,7 @@ namespace TELTATRO.AppKit
 		{
 			get
 			{
-				Url url = CurrentUrl?.ToUrl();
+				Url url = CurrentUrl == null ? null : CurrentUrl.ToUrl();
 				string path = url != null && url.IsFile ? url.ToFileSystemPath() : null;
 				return url == null || (path != null && !Path.IsPathRooted(path) && !(path.Length > 1 && path[1] == ':'));
 			}
@@ -527,7 +529,8 @@ namespace TELTATRO.AppKit
 
 		public IChartingController LoadChartingController()
 		{
-			return RootEditor?.ChartingController;
+			MdiEditor root = RootEditor;
+			return root == null ? null : root.ChartingController;
 		}
 
 		void UpdateCaption()
@@ -540,7 +543,8 @@ namespace TELTATRO.AppKit
 			else if (Pane != null && CurrentUrl != null)
 			{
 				Pane.Text = title;
-				Pane.PaneDock?.RefreshCaption(Pane);
+				if (Pane.PaneDock != null)
+					Pane.PaneDock.RefreshCaption(Pane);
 			}
 		}
 
@@ -670,7 +674,8 @@ namespace TELTATRO.AppKit
 
 		public void ResetEmptyNote()
 		{
-			mEmptyNote?.Stop();
+			if (mEmptyNote != null)
+				mEmptyNote.Stop();
 		}
 
 		/// <summary>
@@ -938,8 +943,8 @@ namespace TELTATRO.AppKit
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing)
-				mRegistry?.Dispose();
+			if (disposing && mRegistry != null)
+				mRegistry.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -973,7 +978,7 @@ namespace TELTATRO.AppKit
 			if (c is ViewToggleShowInfoBarCommand && mInfoBar != null)
 			{
 				cc.Checked = mInfoBar.Visible;
-				return Handle(cc, true, () => { mInfoBar.Visible = !mInfoBar.Visible; });
+				return Handle(cc, true, delegate { mInfoBar.Visible = !mInfoBar.Visible; });
 			}
 			return false;
 		}
@@ -1006,12 +1011,12 @@ namespace TELTATRO.AppKit
 
 		public virtual bool OnFilePrintCommand(CommandContext cc)
 		{
-			return Handle(cc, false, () => { });
+			return Handle(cc, false, delegate { });
 		}
 
 		protected virtual bool OnFilePrintPreviewCommand(CommandContext cc)
 		{
-			return Handle(cc, false, () => { });
+			return Handle(cc, false, delegate { });
 		}
 
 		#endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using TELTATRO.CoreKit;
 
@@ -424,22 +425,23 @@ namespace TELTATRO.AppKit
 			if (editor is IStartPage)
 			{
 				editor.CreateControl();
-				editor.Open(Application.Shared?.StartPageUrl);
+				editor.Open(Application.Shared == null ? null : Application.Shared.StartPageUrl);
 			}
 			editor.AutoDownload();
 		}
 
 		protected IPaneView FindPaneView(string name)
 		{
-			return mPaneDock.FindPane(name)?.View;
+			Pane pane = mPaneDock.FindPane(name);
+			return pane == null ? null : pane.View;
 		}
 
 		internal void ActivatePane(Pane pane)
 		{
-			Editor editor = pane?.View as Editor;
+			Editor editor = pane == null ? null : pane.View as Editor;
 			if (editor != null && !editor.IsDisposed)
 				ActiveEditor = editor;
-			mStatusLabel.Text = editor?.CurrentUrl?.ToString() ?? "";
+			mStatusLabel.Text = editor == null || editor.CurrentUrl == null ? "" : editor.CurrentUrl.ToString();
 		}
 
 		/// <summary>
@@ -454,7 +456,7 @@ namespace TELTATRO.AppKit
 					if (pane.ContainsFocus)
 						return pane;
 				}
-				return ActiveEditor?.Pane;
+				return ActiveEditor == null ? null : ActiveEditor.Pane;
 			}
 		}
 
@@ -508,7 +510,8 @@ namespace TELTATRO.AppKit
 			{
 				if (open.CurrentUrl != null && open.CurrentUrl.Equals(url) && open.CurrentUrl.OpenAs == url.OpenAs)
 				{
-					open.Pane?.BringPaneToFrontAndFocus();
+					if (open.Pane != null)
+						open.Pane.BringPaneToFrontAndFocus();
 					open.Select(url);
 					return true;
 				}
@@ -532,7 +535,8 @@ namespace TELTATRO.AppKit
 				editor.PerformClose();
 				return false;
 			}
-			editor.Pane?.BringPaneToFrontAndFocus();
+			if (editor.Pane != null)
+				editor.Pane.BringPaneToFrontAndFocus();
 			if (!editor.IsUntitled && url.OpenAs == null)
 				AddRecentFile(url);
 			CommandRouter.UpdateUI(this);
@@ -656,7 +660,11 @@ namespace TELTATRO.AppKit
 		{
 			CommandRouter.UpdateUI(this);
 			foreach (IPaneView view in PaneViews)
-				(view as IUIUpdateConsumer)?.InitiateUpdate();
+			{
+				IUIUpdateConsumer consumer = view as IUIUpdateConsumer;
+				if (consumer != null)
+					consumer.InitiateUpdate();
+			}
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e)
@@ -699,7 +707,7 @@ namespace TELTATRO.AppKit
 			if (c is FileSaveAllCommand)
 				return Handle(cc, mContainedEditors.Exists(ed => ed.Modified > 0 && ed.CanSave), SaveAll);
 			if (c is MenuRecentFilesCommand || c is MenuPaneLayoutCommand || c is MenuToolbarsCommand || c is MenuHelpGuidesCommand)
-				return Handle(cc, true, () => { });
+				return Handle(cc, true, delegate { });
 			if (c is MenuSendToCommand)
 				return OnMenuSendToCommand(cc);
 			if (c is FileSetStartUpFileCommand)
@@ -713,7 +721,7 @@ namespace TELTATRO.AppKit
 			if (c is ViewToggleShowStatusBarCommand)
 			{
 				cc.Checked = mStatusStrip.Visible;
-				return Handle(cc, true, () => { mStatusStrip.Visible = !mStatusStrip.Visible; });
+				return Handle(cc, true, delegate { mStatusStrip.Visible = !mStatusStrip.Visible; });
 			}
 			if (c is PaneToggleDockableCommand || c is PaneToggleAutoHideCommand || c is PaneToggleFloatingCommand)
 				return OnPaneToggleCommand(cc);
@@ -722,11 +730,11 @@ namespace TELTATRO.AppKit
 			if (c is WindowActivateCommand)
 				return Handle(cc, PaneViews.Count > 1, ActivateNextPane);
 			if (c is WindowManageCommand)
-				return Handle(cc, PaneViews.Count > 0, () => { using (WindowsDialog dlg = new WindowsDialog(this)) dlg.ShowDialog(this); });
+				return Handle(cc, PaneViews.Count > 0, delegate { using (WindowsDialog dlg = new WindowsDialog(this)) dlg.ShowDialog(this); });
 			if (c is DebugSlowDownThreadsCommand)
 			{
 				cc.Checked = ExecContext.SlowDownThreads;
-				return Handle(cc, true, () => { ExecContext.SlowDownThreads = !ExecContext.SlowDownThreads; });
+				return Handle(cc, true, delegate { ExecContext.SlowDownThreads = !ExecContext.SlowDownThreads; });
 			}
 			if (c is HelpContentsCommand)
 				return Handle(cc, mHelpSystemUrl != null, () => FileSystem.SendFile("open", mHelpSystemUrl));
@@ -737,7 +745,7 @@ namespace TELTATRO.AppKit
 			if (OnEditTextCommand(cc))
 				return true;
 			if (c is FileCloseCommand || c is FileSaveCommand || c is FileSaveAsCommand || c is FileSaveToCommand)
-				return Handle(cc, false, () => { });
+				return Handle(cc, false, delegate { });
 			return base.OnCommand(cc);
 		}
 
@@ -768,7 +776,7 @@ namespace TELTATRO.AppKit
 		{
 			ToolStripMenuItem item = cc.Sender as ToolStripMenuItem;
 			if (!cc.InUpdate || item == null || item.OwnerItem == null)
-				return Handle(cc, false, () => { });
+				return Handle(cc, false, delegate { });
 			ToolStripItemCollection items = ((ToolStripMenuItem)item.OwnerItem).DropDownItems;
 			for (int i = items.Count - 1; i >= 0; i--)
 			{
@@ -827,7 +835,7 @@ namespace TELTATRO.AppKit
 		/// </summary>
 		bool OnFileSetStartUpFileCommand(CommandContext cc)
 		{
-			IUrl url = ActiveEditor?.CurrentUrl;
+			IUrl url = ActiveEditor == null ? null : ActiveEditor.CurrentUrl;
 			bool isStartUp = url != null && url.Equals(new Url(Registry.GetString("StartUpFile", "")));
 			cc.Checked = isStartUp;
 			return Handle(cc, url != null && ActiveEditor != null && !ActiveEditor.IsUntitled, () => Registry.Set("StartUpFile", isStartUp ? "" : url.ToString()));
@@ -843,12 +851,12 @@ namespace TELTATRO.AppKit
 			ToolStripMenuItem item = cc.Sender as ToolStripMenuItem;
 			if (cc.InUpdate && item != null && item.DropDownItems.Count == 0)
 				item.DropDownItems.Add(new ToolStripMenuItem(S.Get(129, "Mail Recipient..."), null, delegate { SendToMailRecipient(); }));
-			return Handle(cc, enabled, () => { });
+			return Handle(cc, enabled, delegate { });
 		}
 
 		void SendToMailRecipient()
 		{
-			IUrl url = ActiveEditor?.CurrentUrl;
+			IUrl url = ActiveEditor == null ? null : ActiveEditor.CurrentUrl;
 			if (url == null)
 				return;
 			string path = url.ToFileSystemPath();
@@ -900,7 +908,9 @@ namespace TELTATRO.AppKit
 			int i = 0;
 			while (i < views.Count && views[i].Pane != current)
 				i++;
-			views[(i + 1) % views.Count].Pane?.BringPaneToFrontAndFocus();
+			Pane next = views[(i + 1) % views.Count].Pane;
+			if (next != null)
+				next.BringPaneToFrontAndFocus();
 		}
 
 		void ShowAbout()
@@ -912,12 +922,12 @@ namespace TELTATRO.AppKit
 				dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
 				dlg.StartPosition = FormStartPosition.CenterParent;
 				dlg.MinimizeBox = dlg.MaximizeBox = false;
-				Image image = app?.AboutImageFile == null ? null : ExternalImageManager.Shared.GetImage(new Url(app.AboutImageFile));
+				Image image = app == null || app.AboutImageFile == null ? null : ExternalImageManager.Shared.GetImage(new Url(app.AboutImageFile));
 				Label label = new Label();
 				label.Dock = DockStyle.Bottom;
 				label.Height = 40;
 				label.TextAlign = ContentAlignment.MiddleCenter;
-				label.Text = (app?.Title ?? Text) + Environment.NewLine + GetType().Assembly.GetName().Version;
+				label.Text = (app == null || app.Title == null ? Text : app.Title) + Environment.NewLine + GetType().Assembly.GetName().Version;
 				dlg.Controls.Add(label);
 				if (image != null)
 				{
@@ -947,7 +957,7 @@ namespace TELTATRO.AppKit
 				focused = ((ContainerControl)focused).ActiveControl;
 			TextBoxBase box = focused as TextBoxBase;
 			if (box == null)
-				return Handle(cc, false, () => { });
+				return Handle(cc, false, delegate { });
 			bool selection = box.SelectionLength > 0;
 			if (c is EditCutCommand)
 				return Handle(cc, selection && !box.ReadOnly, box.Cut);
@@ -956,7 +966,7 @@ namespace TELTATRO.AppKit
 			if (c is EditPasteCommand)
 				return Handle(cc, !box.ReadOnly && Clipboard.ContainsText(), box.Paste);
 			if (c is EditDeleteCommand)
-				return Handle(cc, selection && !box.ReadOnly, () => { box.SelectedText = ""; });
+				return Handle(cc, selection && !box.ReadOnly, delegate { box.SelectedText = ""; });
 			return Handle(cc, box.TextLength > 0, box.SelectAll);
 		}
 
@@ -1035,7 +1045,8 @@ namespace TELTATRO.AppKit
 			Entry e = mList.SelectedItem as Entry;
 			if (e == null)
 				return;
-			e.View.Pane?.BringPaneToFrontAndFocus();
+			if (e.View.Pane != null)
+				e.View.Pane.BringPaneToFrontAndFocus();
 			Close();
 		}
 
@@ -1060,7 +1071,7 @@ namespace TELTATRO.AppKit
 
 			public override string ToString()
 			{
-				return View.Pane?.Text ?? View.Name;
+				return View.Pane == null ? View.Name : View.Pane.Text;
 			}
 		}
 	}
@@ -1144,7 +1155,9 @@ namespace TELTATRO.AppKit
 		/// </summary>
 		static IList<string> GetGraphColumns(DataGridView grid)
 		{
-			return grid.GetType().GetProperty("GraphColumns")?.GetValue(grid, null) as IList<string> ?? new List<string>();
+			PropertyInfo property = grid.GetType().GetProperty("GraphColumns");
+			IList<string> columns = property == null ? null : property.GetValue(grid, null) as IList<string>;
+			return columns ?? new List<string>();
 		}
 
 		class ColumnEntry

@@ -76,7 +76,8 @@ namespace TELTATRO.AppKit
 			if (Parent is TabPage)
 			{
 				Parent.Text = Text;
-				PaneDock?.RefreshCaption(this);
+				if (PaneDock != null)
+					PaneDock.RefreshCaption(this);
 			}
 		}
 
@@ -87,13 +88,13 @@ namespace TELTATRO.AppKit
 		{
 			if (mFloatingForm != null)
 				mFloatingForm.Activate();
-			else
-				PaneDock?.BringToFront(this);
+			else if (PaneDock != null)
+				PaneDock.BringToFront(this);
 			Editor editor = View as Editor;
 			if (editor != null)
 				editor.SelectPrimary();
-			else
-				(View as Control)?.Focus();
+			else if (View is Control)
+				((Control)View).Focus();
 		}
 
 		internal void SetFloating(bool floating)
@@ -159,7 +160,11 @@ namespace TELTATRO.AppKit
 		public PaneDock()
 		{
 			mDocuments.Dock = DockStyle.Fill;
-			mDocuments.SelectedIndexChanged += delegate { PaneActivated?.Invoke(this, EventArgs.Empty); };
+			mDocuments.SelectedIndexChanged += delegate
+			{
+				if (PaneActivated != null)
+					PaneActivated(this, EventArgs.Empty);
+			};
 			Controls.Add(mDocuments);
 		}
 
@@ -317,7 +322,7 @@ namespace TELTATRO.AppKit
 		public void ToggleAutoHide(Pane pane)
 		{
 			pane.AutoHide = !pane.AutoHide;
-			TabControl tabs = (pane.Parent as TabPage)?.Parent as TabControl;
+			TabControl tabs = pane.Parent is TabPage ? pane.Parent.Parent as TabControl : null;
 			if (tabs != null)
 				ApplyAutoHide(tabs, tabs.ContainsFocus);
 		}
@@ -330,7 +335,7 @@ namespace TELTATRO.AppKit
 			Pane front = FrontPane(tabs);
 			bool hide = front != null && front.AutoHide && !expanded;
 			if (host.Dock == DockStyle.Left || host.Dock == DockStyle.Right)
-				host.Width = hide ? tabs.ItemSize.Height + 8 : Math.Max(front?.Width ?? 250, 150);
+				host.Width = hide ? tabs.ItemSize.Height + 8 : Math.Max(front == null ? 250 : front.Width, 150);
 		}
 
 		public void ToggleFloating(Pane pane)

@@ -282,8 +282,11 @@ namespace Client.Service.FeedbackExplorer
 				using (WebResponse response = http.GetResponse())
 					return ReadDocument(response);
 			}
-			catch (WebException e) when (e.Response != null && e.Response.ContentType.StartsWith("text/xml", StringComparison.Ordinal))
+			catch (WebException e)
 			{
+				// A refused call answers with the reason as XML; other failures go on as they are.
+				if (e.Response == null || !e.Response.ContentType.StartsWith("text/xml", StringComparison.Ordinal))
+					throw;
 				XmlDocument error;
 				using (e.Response)
 					error = ReadDocument(e.Response);

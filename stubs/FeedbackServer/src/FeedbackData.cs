@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Xml;
 using TELTATRO.CoreKit;
 using TELTATRO.LiveHelpKeyKit;
@@ -114,8 +113,11 @@ namespace FeedbackServer
 					break;
 				case "ClearData":
 					XmlElement project = Project(request);
-					foreach (XmlElement e in Elements(project, null).Where(e => e.Name != "Configuration" && e.Name != "Synonyms").ToList())
-						project.RemoveChild(e);
+					foreach (XmlElement e in Elements(project, null))
+					{
+						if (e.Name != "Configuration" && e.Name != "Synonyms")
+							project.RemoveChild(e);
+					}
 					break;
 				case "ResetTopicViews":
 					ResetNamed(Project(request), request, "Topic", "Path", "View");
@@ -130,8 +132,11 @@ namespace FeedbackServer
 					XmlElement searches = Project(request);
 					foreach (XmlElement item in Elements(request, "Item"))
 					{
-						foreach (XmlElement search in Elements(searches, "Search").Where(s => s.GetAttribute("Query") == item.InnerText && s.GetAttributeInt("ResultCount", 0) == item.GetAttributeInt("N", 0)))
-							RemoveAll(search, "Call");
+						foreach (XmlElement search in Elements(searches, "Search"))
+						{
+							if (search.GetAttribute("Query") == item.InnerText && search.GetAttributeInt("ResultCount", 0) == item.GetAttributeInt("N", 0))
+								RemoveAll(search, "Call");
+						}
 					}
 					break;
 				case "ResetBrowserStatistics":
@@ -156,8 +161,14 @@ namespace FeedbackServer
 					break;
 				case "DeleteTopicRatings":
 					XmlElement ratings = Project(request);
-					List<XmlElement> deleted = Elements(request, "Item").Select(item => Descendants(ratings, "Rating").FirstOrDefault(r => r.GetAttribute("ID") == item.InnerText)
-						?? throw new RefusedException("There is no rating " + item.InnerText + ".")).ToList();
+					List<XmlElement> deleted = new List<XmlElement>();
+					foreach (XmlElement item in Elements(request, "Item"))
+					{
+						XmlElement rating = WithAttribute(Descendants(ratings, "Rating"), "ID", item.InnerText);
+						if (rating == null)
+							throw new RefusedException("There is no rating " + item.InnerText + ".");
+						deleted.Add(rating);
+					}
 					foreach (XmlElement rating in deleted)
 						rating.ParentNode.RemoveChild(rating);
 					break;
@@ -174,7 +185,7 @@ namespace FeedbackServer
 		void GetTarget(XmlElement project)
 		{
 			XmlElement target = Add(null, "Target", "Version", Version(project));
-			XmlElement configuration = FirstElement(Elements(project, "Configuration").FirstOrDefault());
+			XmlElement configuration = FirstElement(First(project, "Configuration"));
 			if (configuration != null)
 				target.AppendChild(mAnswer.ImportNode(configuration, true));
 			else
@@ -187,17 +198,24 @@ namespace FeedbackServer
 			foreach (XmlElement topic in Elements(project, "Topic"))
 			{
 				List<int> ratings = Ratings(topic, true);
+				int comments = 0;
+				foreach (XmlElement comment in Descendants(topic, "Comment"))
+				{
+					if (InRange(comment, "Date"))
+						comments++;
+				}
 				Add(root, "Topic", "Path", topic.GetAttribute("Path"), "Title", topic.GetAttribute("Title"), "ViewCount", Count(topic, "View"),
-					"CommentCount", Descendants(topic, "Comment").Count(c => InRange(c, "Date")),
-					"Rating", ratings.Count > 0 ? Math.Round(ratings.Average(), 2) : 0, "FeedbackCount", ratings.Count);
+					"CommentCount", comments, "Rating", ratings.Count > 0 ? Math.Round(Average(ratings), 2) : 0, "FeedbackCount", ratings.Count);
 			}
 		}
 
 		void GetCshCalls(XmlElement project)
 		{
 			XmlElement root = Add(null, "CshCalls");
-			foreach (XmlElement csh in Elements(project, "Csh").Where(c => Count(c, "Call") > 0))
+			foreach (XmlElement csh in Elements(project, "Csh"))
 			{
+				if (Count(csh, "Call") == 0)
+					continue;
 				string path = csh.GetAttribute("Path");
 				XmlElement topic = Topic(project, path);
 				Add(root, "CshCall", "CSHID", csh.GetAttribute("CSHID"), "Path", path, "Title", topic != null ? topic.GetAttribute("Title") : "", "CshCallCount", Count(csh, "Call"));
@@ -213,8 +231,10 @@ namespace FeedbackServer
 			XmlElement root = Add(null, "Comments");
 			foreach (XmlElement topic in Elements(project, "Topic"))
 			{
-				foreach (XmlElement comment in Descendants(topic, "Comment").Where(c => InRange(c, "Date") && (status == null || c.GetAttributeInt("Status", 0) == status)))
+				foreach (XmlElement comment in Descendants(topic, "Comment"))
 				{
+					if (!InRange(comment, "Date") || (status != null && comment.GetAttributeInt("Status", 0) != status))
+						continue;
 					XmlElement row = (XmlElement)root.AppendChild(mAnswer.ImportNode(comment, false));
 					row.SetAttribute("TopicPath", topic.GetAttribute("Path"));
 					row.SetAttribute("ParentID", ((XmlElement)comment.ParentNode).GetAttribute("CommentID"));
@@ -235,8 +255,11 @@ namespace FeedbackServer
 				return;
 			foreach (XmlElement comment in Elements(topic, "Comment"))
 				root.AppendChild(mAnswer.ImportNode(comment, true));
-			foreach (XmlElement reply in Descendants(root, "Comment").Where(c => c.ParentNode.Name == "Comment"))
-				reply.SetAttribute("ParentID", ((XmlElement)reply.ParentNode).GetAttribute("CommentID"));
+			foreach (XmlElement reply in Descendants(root, "Comment"))
+			{
+				if (reply.ParentNode.Name == "Comment")
+					reply.SetAttribute("ParentID", ((XmlElement)reply.ParentNode).GetAttribute("CommentID"));
+			}
 		}
 
 		/// <summary>
@@ -247,8 +270,10 @@ namespace FeedbackServer
 		{
 			XmlElement root = Add(null, "Users");
 			bool profiles = Version(project) >= 2;
-			foreach (XmlElement user in Elements(project, "User").Where(u => InRange(u, "Timestamp")))
+			foreach (XmlElement user in Elements(project, "User"))
 			{
+				if (!InRange(user, "Timestamp"))
+					continue;
 				XmlElement row = (XmlElement)root.AppendChild(mAnswer.ImportNode(user, profiles));
 				if (!profiles)
 				{
@@ -261,8 +286,10 @@ namespace FeedbackServer
 		void GetSearchQueries(XmlElement project, int resultCount)
 		{
 			XmlElement root = Add(null, "SearchQueries");
-			foreach (XmlElement search in Elements(project, "Search").Where(s => Count(s, "Call") > 0))
+			foreach (XmlElement search in Elements(project, "Search"))
 			{
+				if (Count(search, "Call") == 0)
+					continue;
 				int results = search.GetAttributeInt("ResultCount", 0);
 				if (resultCount < 0 || results == resultCount)
 					Add(root, "SearchQuery", "Query", search.GetAttribute("Query"), "SearchCount", Count(search, "Call"), "ResultCount", results);
@@ -275,8 +302,14 @@ namespace FeedbackServer
 		void GetStatistics(XmlElement project, string name, string rootName, string idName)
 		{
 			XmlElement root = Add(null, rootName);
-			List<XmlElement> items = Elements(project, name).Where(e => Count(e, "View") > 0).ToList();
-			double total = items.Sum(e => Count(e, "View"));
+			List<XmlElement> items = new List<XmlElement>();
+			double total = 0;
+			foreach (XmlElement item in Elements(project, name))
+			{
+				if (Count(item, "View") > 0)
+					items.Add(item);
+				total += Count(item, "View");
+			}
 			foreach (XmlElement item in items)
 				Add(root, name, idName, item.GetAttribute("Name"), "ViewCount", Count(item, "View"), "ViewPercentage", Math.Round(100 * Count(item, "View") / total, 2));
 		}
@@ -294,13 +327,28 @@ namespace FeedbackServer
 				return;
 			if (Version(project) >= 3)
 			{
-				foreach (IGrouping<int, int> value in Ratings(topic, true).GroupBy(r => r))
-					Add(root, "Rating", "Rating", value.Key, "RatingCount", value.Count());
+				// One element per value, in the order the values first come.
+				List<int> values = new List<int>();
+				Dictionary<int, int> counts = new Dictionary<int, int>();
+				foreach (int value in Ratings(topic, true))
+				{
+					if (!counts.ContainsKey(value))
+					{
+						values.Add(value);
+						counts[value] = 0;
+					}
+					counts[value]++;
+				}
+				foreach (int value in values)
+					Add(root, "Rating", "Rating", value, "RatingCount", counts[value]);
 			}
 			else
 			{
-				foreach (XmlElement rating in Elements(topic, "Rating").Where(r => InRange(r, "Timestamp")))
-					Add(root, "Rating", "ID", rating.GetAttribute("ID"), "Rating", rating.GetAttributeInt("Value", 0));
+				foreach (XmlElement rating in Elements(topic, "Rating"))
+				{
+					if (InRange(rating, "Timestamp"))
+						Add(root, "Rating", "ID", rating.GetAttribute("ID"), "Rating", rating.GetAttributeInt("Value", 0));
+				}
 			}
 		}
 
@@ -309,7 +357,7 @@ namespace FeedbackServer
 			XmlElement project;
 			XmlElement topic = EncryptedTopic(encryptedTopicId, out project);
 			List<int> ratings = topic != null ? Ratings(topic, false) : new List<int>();
-			Add(null, "Result").InnerText = (ratings.Count > 0 ? ratings.Average() : -1).ToString(CultureInfo.InvariantCulture);
+			Add(null, "Result").InnerText = (ratings.Count > 0 ? Average(ratings) : -1).ToString(CultureInfo.InvariantCulture);
 		}
 
 		void GetTargetSynonymFile(string encryptedOutputId, DateTime since)
@@ -323,7 +371,7 @@ namespace FeedbackServer
 			{
 				throw new RefusedException("The output id can't be read: " + e.Message);
 			}
-			XmlElement synonyms = Elements(Project(key), "Synonyms").FirstOrDefault();
+			XmlElement synonyms = First(Project(key), "Synonyms");
 			XmlElement root = Add(null, "SynonymFile");
 			XmlElement file = FirstElement(synonyms);
 			if (file != null && (Date(synonyms, "Timestamp") ?? DateTime.MaxValue) > since)
@@ -343,7 +391,9 @@ namespace FeedbackServer
 			int status = request.GetAttributeInt("Status", -1);
 			if (status < 0 || status > Discarded)
 				throw new RefusedException("A comment's status can't be set to " + status + ".");
-			List<XmlElement> comments = Elements(request, "Item").Select(item => FindComment(project, item.InnerText)).ToList();
+			List<XmlElement> comments = new List<XmlElement>();
+			foreach (XmlElement item in Elements(request, "Item"))
+				comments.Add(FindComment(project, item.InnerText));
 			foreach (XmlElement comment in comments)
 			{
 				if (status != Discarded)
@@ -351,7 +401,7 @@ namespace FeedbackServer
 					comment.SetAttribute("Status", status.ToString(CultureInfo.InvariantCulture));
 					continue;
 				}
-				foreach (XmlElement reply in Elements(comment, "Comment").ToList())
+				foreach (XmlElement reply in Elements(comment, "Comment"))
 					comment.ParentNode.InsertBefore(reply, comment);
 				comment.ParentNode.RemoveChild(comment);
 			}
@@ -362,9 +412,14 @@ namespace FeedbackServer
 		/// </summary>
 		void ResetNamed(XmlElement project, XmlElement request, string name, string attribute, string childName)
 		{
-			HashSet<string> names = new HashSet<string>(Elements(request, "Item").Select(i => i.InnerText));
-			foreach (XmlElement e in Elements(project, name).Where(e => names.Contains(e.GetAttribute(attribute))))
-				RemoveAll(e, childName);
+			HashSet<string> names = new HashSet<string>();
+			foreach (XmlElement item in Elements(request, "Item"))
+				names.Add(item.InnerText);
+			foreach (XmlElement e in Elements(project, name))
+			{
+				if (names.Contains(e.GetAttribute(attribute)))
+					RemoveAll(e, childName);
+			}
 		}
 
 		XmlElement Upload(XmlElement request)
@@ -381,11 +436,11 @@ namespace FeedbackServer
 		/// </summary>
 		static void KeepEmailItems(XmlElement holder, XmlElement uploaded)
 		{
-			foreach (XmlElement email in Descendants(uploaded, "EmailNotification").Where(e => !Elements(e, "Items").Any()).ToList())
+			foreach (XmlElement email in Descendants(uploaded, "EmailNotification"))
 			{
-				XmlElement old = Descendants(holder, "EmailNotification").FirstOrDefault(e => e.GetAttribute("ID") == email.GetAttribute("ID"));
-				XmlElement items = old == null ? null : Elements(old, "Items").FirstOrDefault();
-				if (items != null)
+				XmlElement old = WithAttribute(Descendants(holder, "EmailNotification"), "ID", email.GetAttribute("ID"));
+				XmlElement items = old == null ? null : First(old, "Items");
+				if (items != null && First(email, "Items") == null)
 					email.AppendChild(email.OwnerDocument.ImportNode(items, true));
 			}
 		}
@@ -413,7 +468,7 @@ namespace FeedbackServer
 
 		XmlElement Project(string key)
 		{
-			XmlElement project = Elements(mData.DocumentElement, "Project").FirstOrDefault(p => p.GetAttribute("Key") == key);
+			XmlElement project = WithAttribute(Elements(mData.DocumentElement, "Project"), "Key", key);
 			if (project == null)
 				throw new RefusedException(string.Format("The feedback key '{0}' is unknown to this Feedback Server.", key));
 			return project;
@@ -426,7 +481,7 @@ namespace FeedbackServer
 
 		static XmlElement Topic(XmlElement project, string path)
 		{
-			return Elements(project, "Topic").FirstOrDefault(t => t.GetAttribute("Path") == path);
+			return WithAttribute(Elements(project, "Topic"), "Path", path);
 		}
 
 		/// <summary>
@@ -450,7 +505,7 @@ namespace FeedbackServer
 
 		static XmlElement FindComment(XmlElement scope, string id)
 		{
-			XmlElement comment = Descendants(scope, "Comment").FirstOrDefault(c => c.GetAttribute("CommentID") == id);
+			XmlElement comment = WithAttribute(Descendants(scope, "Comment"), "CommentID", id);
 			if (comment == null)
 				throw new RefusedException("There is no comment " + id + ".");
 			return comment;
@@ -458,7 +513,21 @@ namespace FeedbackServer
 
 		List<int> Ratings(XmlElement topic, bool inRange)
 		{
-			return Elements(topic, "Rating").Where(r => !inRange || InRange(r, "Timestamp")).Select(r => r.GetAttributeInt("Value", 0)).ToList();
+			List<int> ratings = new List<int>();
+			foreach (XmlElement rating in Elements(topic, "Rating"))
+			{
+				if (!inRange || InRange(rating, "Timestamp"))
+					ratings.Add(rating.GetAttributeInt("Value", 0));
+			}
+			return ratings;
+		}
+
+		static double Average(List<int> values)
+		{
+			double sum = 0;
+			foreach (int value in values)
+				sum += value;
+			return sum / values.Count;
 		}
 
 		/// <summary>
@@ -466,7 +535,13 @@ namespace FeedbackServer
 		/// </summary>
 		int Count(XmlElement parent, string name)
 		{
-			return Elements(parent, name).Where(e => InRange(e, "Timestamp")).Sum(e => e.GetAttributeInt("Count", 1));
+			int count = 0;
+			foreach (XmlElement e in Elements(parent, name))
+			{
+				if (InRange(e, "Timestamp"))
+					count += e.GetAttributeInt("Count", 1);
+			}
+			return count;
 		}
 
 		bool InRange(XmlElement e, string attribute)
@@ -480,29 +555,57 @@ namespace FeedbackServer
 			return e.HasAttribute(attribute) ? Value.GetDateTimeValue(e.GetAttribute(attribute), DateTime.MinValue) : (DateTime?)null;
 		}
 
-		static IEnumerable<XmlElement> Elements(XmlElement parent, string name)
+		/// <summary>
+		/// The child elements of that name (all when name is null), as a list of their own.
+		/// </summary>
+		static List<XmlElement> Elements(XmlElement parent, string name)
 		{
-			return parent.ChildNodes.OfType<XmlElement>().Where(e => name == null || e.Name == name);
+			List<XmlElement> list = new List<XmlElement>();
+			foreach (XmlNode node in parent.ChildNodes)
+			{
+				if (node is XmlElement && (name == null || node.Name == name))
+					list.Add((XmlElement)node);
+			}
+			return list;
 		}
 
-		static IEnumerable<XmlElement> Descendants(XmlElement parent, string name)
+		static List<XmlElement> Descendants(XmlElement parent, string name)
 		{
-			return parent.GetElementsByTagName(name).OfType<XmlElement>();
+			List<XmlElement> list = new List<XmlElement>();
+			foreach (XmlElement e in parent.GetElementsByTagName(name))
+				list.Add(e);
+			return list;
+		}
+
+		static XmlElement First(XmlElement parent, string name)
+		{
+			List<XmlElement> list = Elements(parent, name);
+			return list.Count > 0 ? list[0] : null;
+		}
+
+		static XmlElement WithAttribute(List<XmlElement> list, string attribute, string value)
+		{
+			foreach (XmlElement e in list)
+			{
+				if (e.GetAttribute(attribute) == value)
+					return e;
+			}
+			return null;
 		}
 
 		static XmlElement FirstElement(XmlElement parent)
 		{
-			return parent == null ? null : Elements(parent, null).FirstOrDefault();
+			return parent == null ? null : First(parent, null);
 		}
 
 		static XmlElement Acquire(XmlElement parent, string name)
 		{
-			return Elements(parent, name).FirstOrDefault() ?? (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(name));
+			return First(parent, name) ?? (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(name));
 		}
 
 		static void RemoveAll(XmlElement parent, string name)
 		{
-			foreach (XmlElement e in Elements(parent, name).ToList())
+			foreach (XmlElement e in Elements(parent, name))
 				parent.RemoveChild(e);
 		}
 

@@ -960,8 +960,8 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 			return true;
 		}
 		Dialog dlog = CreatePropertiesDialog();
-		// Both CreatePropertiesDialog in this class and this handler require an override whenever
-		// CanRunProperties is true.
+		// An editor whose CanRunProperties is true gives the dialog its pages in SetupPropertiesDialog
+		// (or overrides CreatePropertiesDialog).
 		dlog.PropertyBag = new LazyPropertyBag(GridView.Selection); 
 		dlog.Caller = GridView;
 		dlog.OnAcceptOperationOriginator = this;

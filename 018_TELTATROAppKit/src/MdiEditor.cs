@@ -737,9 +737,9 @@ namespace TELTATRO.AppKit
 				return Handle(cc, true, delegate { ExecContext.SlowDownThreads = !ExecContext.SlowDownThreads; });
 			}
 			if (c is HelpContentsCommand)
-				return Handle(cc, mHelpSystemUrl != null, () => FileSystem.SendFile("open", mHelpSystemUrl));
+				return Handle(cc, mHelpSystemUrl != null, delegate { OpenUrl(mHelpSystemUrl); });
 			if (c is HelpOpenUrlCommand)
-				return Handle(cc, true, () => FileSystem.SendFile("open", ((HelpOpenUrlCommand)c).Url));
+				return Handle(cc, true, delegate { OpenUrl(((HelpOpenUrlCommand)c).Url); });
 			if (c is HelpAboutCommand)
 				return Handle(cc, true, ShowAbout);
 			if (OnEditTextCommand(cc))
@@ -860,7 +860,7 @@ namespace TELTATRO.AppKit
 			if (url == null)
 				return;
 			string path = url.ToFileSystemPath();
-			FileSystem.SendFile("open", new Url("mailto:?subject=" + Uri.EscapeDataString(Path.GetFileName(path)) + "&body=" + Uri.EscapeDataString(path) + "&attach=" + Uri.EscapeDataString(path)));
+			OpenUrl(new Url("mailto:?subject=" + Uri.EscapeDataString(Path.GetFileName(path)) + "&body=" + Uri.EscapeDataString(path) + "&attach=" + Uri.EscapeDataString(path)));
 		}
 
 		void OpenStartPage()
@@ -911,6 +911,21 @@ namespace TELTATRO.AppKit
 			Pane next = views[(i + 1) % views.Count].Pane;
 			if (next != null)
 				next.BringPaneToFrontAndFocus();
+		}
+
+		/// <summary>
+		/// Opens an address; one that can't be opened is reported, as the program reports its own.
+		/// </summary>
+		void OpenUrl(IUrl url)
+		{
+			try
+			{
+				FileSystem.SendFile("open", url);
+			}
+			catch (Exception e)
+			{
+				UA.ReportException(string.Format(S.Get(192, "Unable to open {0}{1}{1}{2}"), url, Environment.NewLine, e.Message));
+			}
 		}
 
 		void ShowAbout()

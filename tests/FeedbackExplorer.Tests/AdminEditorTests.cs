@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -62,7 +61,10 @@ namespace FeedbackExplorer.Tests
 				"<FeedbackConfiguration LiveHelpKey='OTHER' HelpSystemName='Demo' Administrators='a@x.org;b@x.org'>" +
 				"<ProjectUsers>" + User + "</ProjectUsers></FeedbackConfiguration>");
 
-			Assert.Equal(pages, string.Join(" ", editor.PropertiesDialog.TabSheet.Pages.Select(p => p.GetType().Name)));
+			string names = "";
+			foreach (Dialog page in editor.PropertiesDialog.TabSheet.Pages)
+				names += " " + page.GetType().Name;
+			Assert.Equal(" " + pages, names);
 			Assert.Equal(version, FeedbackExplorerFile.CurrentFile.ServerVersion);
 			Assert.Equal("KEY", editor.LocalTarget.LiveHelpKey);
 			Assert.Equal("Demo", editor.LocalTarget.Root.GetAttribute("HelpSystemName"));
@@ -81,7 +83,7 @@ namespace FeedbackExplorer.Tests
 			UserDataGridView grid = Find<UserDataGridView>(new UserDialogPage(), "sync_outerXml_ProjectUsers");
 			grid.LoadXml("<ProjectUsers>" + User + "</ProjectUsers>");
 
-			Assert.Single(grid.Rows.Cast<DataGridViewRow>());
+			Assert.Single(grid.Rows);
 			Assert.Equal(true, grid.Rows[0].Cells["NotifyManifest"].Tag);
 			XmlElement user = (XmlElement)grid.GetXml().FirstChild;
 			Assert.Equal("a@x.org", user.GetAttribute("EmailAddress"));
@@ -106,15 +108,22 @@ namespace FeedbackExplorer.Tests
 			Assert.Equal(2, ((DailyTrigger)StartableTrigger.Deserialize(task.InnerXml)).DaysInterval);
 		}
 
+		/// <summary>
+		/// An e-mail grid of one selected notification, whose body lacks the given required items.
+		/// </summary>
+		static EmailDataGridView EmailGrid(string items)
+		{
+			EmailDataGridView grid = Find<EmailDataGridView>(new EmailDialogPage(), "sync_outerXml_EmailNotifications");
+			grid.LoadXml("<EmailNotifications><EmailNotification ID='1' Subject='New comment' Body='&lt;html&gt;&lt;body&gt;&lt;div&gt;Hi&lt;/div&gt;&lt;/body&gt;&lt;/html&gt;'>" +
+				"<Items>" + items + "</Items></EmailNotification></EmailNotifications>");
+			grid.Rows[0].Selected = true;
+			return grid;
+		}
+
 		[Fact]
 		public void EmailDialogRequiresItemsAndWritesBackToTheRow()
 		{
-			EmailDialogPage page = new EmailDialogPage();
-			EmailDataGridView grid = Find<EmailDataGridView>(page, "sync_outerXml_EmailNotifications");
-			grid.LoadXml("<EmailNotifications><EmailNotification ID='1' Subject='New comment' Body='&lt;html&gt;&lt;body&gt;&lt;div&gt;Hi&lt;/div&gt;&lt;/body&gt;&lt;/html&gt;'>" +
-				"<Items><Item name='|TopicUrl|' tag='span' attribute='class' required='true'/></Items></EmailNotification></EmailNotifications>");
-			grid.Rows[0].Selected = true;
-
+			EmailDataGridView grid = EmailGrid("<Item name='|TopicUrl|' tag='span' attribute='class' required='true'/>");
 			using (EditEmailDialog dialog = new EditEmailDialog { View = grid })
 			{
 				dialog.EnsureDialogInit();
@@ -128,6 +137,21 @@ namespace FeedbackExplorer.Tests
 			XmlElement email = (XmlElement)grid.GetXml().FirstChild;
 			Assert.Equal("1", email.GetAttribute("ID"));
 			Assert.Contains("<span class=\"|TopicUrl|\"", email.GetAttribute("Body"));
+		}
+
+		/// <summary>
+		/// Resolve Issues adds every missing item, though each addition refills the issues grid.
+		/// </summary>
+		[Fact]
+		public void EmailDialogResolvesSeveralMissingItems()
+		{
+			using (EditEmailDialog dialog = new EditEmailDialog { View = EmailGrid("<Item name='|TopicUrl|' tag='span' attribute='class' required='true'/><Item name='|TopicTitle|' required='true'/>") })
+			{
+				dialog.EnsureDialogInit();
+				Assert.Equal(2, Find<DataGridView>(dialog, "mIssuesGrid").Rows.Count);
+				Assert.True(CommandRouter.TryInvoke(dialog, dialog, new MiscResolveIssuesCommand()));
+				Assert.True(Find<Button>(dialog, "mOk").Enabled);
+			}
 		}
 	}
 }

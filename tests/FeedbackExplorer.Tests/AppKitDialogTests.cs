@@ -187,13 +187,18 @@ namespace FeedbackExplorer.Tests
 				return dlg.Run(null);
 		}
 
+		static void Fail(DoWorkEventArgs e)
+		{
+			throw new InvalidOperationException("down");
+		}
+
 		[Fact]
 		public void ProgressDialogEndsWithTheWorker()
 		{
 			Assert.Equal(DialogResult.OK, RunJob(e => System.Threading.Thread.Sleep(50), false));
 			Assert.Equal(DialogResult.Cancel, RunJob(e => e.Cancel = true, false));
-			Assert.Equal(DialogResult.Abort, RunJob(e => { throw new InvalidOperationException("down"); }, false));
-			InvalidOperationException ex = Assert.Throws<InvalidOperationException>(() => RunJob(e => { throw new InvalidOperationException("down"); }, true));
+			Assert.Equal(DialogResult.Abort, RunJob(Fail, false));
+			InvalidOperationException ex = Assert.Throws<InvalidOperationException>(() => RunJob(Fail, true));
 			Assert.Equal("down", ex.Message);
 		}
 	}

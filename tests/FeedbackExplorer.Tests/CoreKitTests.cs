@@ -36,7 +36,7 @@ namespace FeedbackExplorer.Tests
 		public void LineBreakSeparatorSplitsAndJoinsLines()
 		{
 			StringList list = new StringList("a=b\r\n\nc", StringList.LineBreak, false);
-			Assert.Equal(new[] { "a=b", "c" }, list.ToArray());
+			Assert.Equal(new[] { "a=b", "c" }, list);
 			Assert.Equal("a=b" + Environment.NewLine + "c", list.ToString());
 			Assert.Equal("x;y", new StringList("x;;y", ';').ToString());
 		}

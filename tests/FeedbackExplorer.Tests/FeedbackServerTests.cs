@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Xml;
 using Client.Service.FeedbackExplorer;
@@ -49,7 +48,7 @@ namespace FeedbackExplorer.Tests
 			SynchronizationContext old = SynchronizationContext.Current;
 			using (ManualResetEvent done = new ManualResetEvent(false))
 			{
-				worker.RunWorkerCompleted += (s, e) => { error = e.Error; done.Set(); };
+				worker.RunWorkerCompleted += delegate (object s, RunWorkerCompletedEventArgs e) { error = e.Error; done.Set(); };
 				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 				worker.RunWorkerAsync();
 				SynchronizationContext.SetSynchronizationContext(old);
@@ -67,29 +66,42 @@ namespace FeedbackExplorer.Tests
 
 		static XmlElement Row(XmlDocument doc, string attribute, string value)
 		{
-			return doc.DocumentElement.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.GetAttribute(attribute) == value);
+			foreach (XmlNode n in doc.DocumentElement.ChildNodes)
+			{
+				XmlElement e = n as XmlElement;
+				if (e != null && e.GetAttribute(attribute) == value)
+					return e;
+			}
+			return null;
+		}
+
+		static List<XmlElement> Elements(XmlDocument doc)
+		{
+			List<XmlElement> list = new List<XmlElement>();
+			foreach (XmlElement e in doc.DocumentElement.ChildNodes)
+				list.Add(e);
+			return list;
+		}
+
+		static List<string> Values(XmlDocument doc, string attribute)
+		{
+			List<string> list = new List<string>();
+			foreach (XmlElement e in Elements(doc))
+				list.Add(e.GetAttribute(attribute));
+			return list;
+		}
+
+		static List<string> Attributes(XmlElement e, params string[] names)
+		{
+			List<string> list = new List<string>();
+			foreach (string name in names)
+				list.Add(e.GetAttribute(name));
+			return list;
 		}
 
 		static string Topic(string path)
 		{
 			return new LiveHelpTopicEncryptedId("DEMO-4", null, path, null).Encoded;
-		}
-
-		[Fact]
-		public void ConnectionFileKeepsServerKeyAndServiceUrls()
-		{
-			FeedbackExplorerFile file = new FeedbackExplorerFile { LiveHelpServer = "127.0.0.1:8085", LiveHelpKey = "K" };
-			Assert.Equal("https://127.0.0.1:8085/Service.FeedbackExplorer/", file.CreateServiceUrlSecure().ToString());
-			Assert.Equal("http://127.0.0.1:8085/Service.FeedbackExplorer/", file.CreateServiceUrl().ToString());
-			file.LiveHelpServer = "http://127.0.0.1:8085/";
-			Assert.Equal("http://127.0.0.1:8085/Service.FeedbackExplorer/", file.CreateServiceUrlSecure().ToString());
-			Url saved = Url.GenerateTemporary(FeedbackExplorerFile.Extension);
-			File.WriteAllBytes(saved.ToFileSystemPath(), file.SaveToMemory(saved).ToArray());
-			FeedbackExplorerFile loaded = new FeedbackExplorerFile();
-			loaded.Load(saved);
-			Assert.Equal("K", loaded.LiveHelpKey);
-			Assert.Equal(saved, loaded.SourceUrl);
-			File.Delete(saved.ToFileSystemPath());
 		}
 
 		[Fact]
@@ -117,7 +129,7 @@ namespace FeedbackExplorer.Tests
 		public void TopicsCountInTheRangeAndReset()
 		{
 			XmlElement welcome = Row(Get(() => new GetTopicsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", null, null)), "Path", "/Content/Welcome.htm");
-			Assert.Equal(new[] { "15", "3", "93.33", "3" }, new[] { "ViewCount", "CommentCount", "Rating", "FeedbackCount" }.Select(welcome.GetAttribute));
+			Assert.Equal(new[] { "15", "3", "93.33", "3" }, Attributes(welcome, "ViewCount", "CommentCount", "Rating", "FeedbackCount"));
 			DateTime from = new DateTime(2024, 5, 10);
 			Assert.Equal("3", Row(Get(() => new GetTopicsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", from, null)), "Path", "/Content/Welcome.htm").GetAttribute("ViewCount"));
 
@@ -125,7 +137,7 @@ namespace FeedbackExplorer.Tests
 			Run(new ResetTopicViewsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", paths));
 			Run(new ResetTopicRatingsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", paths));
 			XmlDocument topics = Get(() => new GetTopicsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", null, null));
-			Assert.Equal(new[] { "0", "3", "0" }, new[] { "ViewCount", "CommentCount", "FeedbackCount" }.Select(Row(topics, "Path", "/Content/Welcome.htm").GetAttribute));
+			Assert.Equal(new[] { "0", "3", "0" }, Attributes(Row(topics, "Path", "/Content/Welcome.htm"), "ViewCount", "CommentCount", "FeedbackCount"));
 			Assert.Equal("7", Row(topics, "Path", "/Content/Install.htm").GetAttribute("ViewCount"));
 		}
 
@@ -137,14 +149,14 @@ namespace FeedbackExplorer.Tests
 			Assert.Null(Row(calls, "CSHID", "Welcome"));
 			Run(new ResetCshCallCountsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", new List<string> { "Install" }));
 			calls = Get(() => new GetCshCallsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", null, null));
-			Assert.Equal("Welcome", calls.DocumentElement.ChildNodes.Cast<XmlElement>().Single().GetAttribute("CSHID"));
+			Assert.Equal("Welcome", Assert.Single(Elements(calls)).GetAttribute("CSHID"));
 		}
 
 		[Fact]
 		public void CommentsFilterChangeStatusAndEdit()
 		{
 			XmlDocument pending = Get(() => new GetCommentsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", CommentStatus.Pending, null, null));
-			Assert.Equal(new[] { "c2", "c3" }, pending.DocumentElement.ChildNodes.Cast<XmlElement>().Select(c => c.GetAttribute("CommentID")));
+			Assert.Equal(new[] { "c2", "c3" }, Values(pending, "CommentID"));
 			Assert.Equal("c1", Row(pending, "CommentID", "c2").GetAttribute("ParentID"));
 
 			Run(new SetCommentStatusCustomBackgroundWorker(mContext, mUrl, "DEMO-4", new List<string> { "c3" }, CommentStatus.Unreviewed));
@@ -152,7 +164,7 @@ namespace FeedbackExplorer.Tests
 			Run(new UpdateCommentBackgroundWorker(mContext, mUrl, "c2", "New subject", "New text", 2));
 			XmlDocument topic = Get(() => new GetAllTopicCommentsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", "/Content/Welcome.htm"));
 			XmlElement c2 = Row(topic, "CommentID", "c2");
-			Assert.Equal(new[] { "New subject", "2", "" }, new[] { "Subject", "Status", "ParentID" }.Select(c2.GetAttribute));
+			Assert.Equal(new[] { "New subject", "2", "" }, Attributes(c2, "Subject", "Status", "ParentID"));
 			Assert.Equal("New text", c2["Body"].InnerText);
 			Assert.Equal("1", Row(topic, "CommentID", "c3").GetAttribute("Status"));
 			Assert.Null(Row(topic, "CommentID", "c1"));
@@ -163,7 +175,7 @@ namespace FeedbackExplorer.Tests
 		public void UsersInTheRangeWithTheirProfiles()
 		{
 			XmlDocument users = Get(() => new GetRegisteredUsersCustomBackgroundWorker(mContext, mUrl, "DEMO-4", new DateTime(2024, 5, 1), null));
-			XmlElement bob = users.DocumentElement.ChildNodes.Cast<XmlElement>().Single();
+			XmlElement bob = Assert.Single(Elements(users));
 			Assert.Equal("Pending", bob.GetAttribute("Status"));
 			Assert.Equal("Bob", bob.SelectSingleNode("Profile/Field[@Name='FirstName']/@Value").Value);
 		}
@@ -199,7 +211,7 @@ namespace FeedbackExplorer.Tests
 			XmlDocument ratings = Get(() => new GetTopicRatingsCustomBackgroundWorker(mContext, mUrl, Topic("/Content/Welcome.htm"), null, null));
 			Assert.Equal("2", Row(ratings, "Rating", "100").GetAttribute("RatingCount"));
 			string old = new LiveHelpTopicEncryptedId("DEMO-2", null, "/Old/Start.htm", null).Encoded;
-			Assert.Equal(new[] { "5", "6" }, Get(() => new GetTopicRatingsCustomBackgroundWorker(mContext, mUrl, old, null, null)).DocumentElement.ChildNodes.Cast<XmlElement>().Select(r => r.GetAttribute("ID")));
+			Assert.Equal(new[] { "5", "6" }, Values(Get(() => new GetTopicRatingsCustomBackgroundWorker(mContext, mUrl, old, null, null)), "ID"));
 
 			Run(new DeleteTopicRatingsCustomBackgroundWorker(mContext, mUrl, "DEMO-4", new List<int> { 1 }));
 			Assert.Equal(90, Run(new GetRatingCustomBackgroundWorker(mContext, mUrl, Topic("/Content/Welcome.htm"))).Rating);

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using TELTATRO.AppKit;
@@ -49,12 +48,17 @@ namespace FeedbackExplorer.Tests
 			public XmlDocument Search(string filter)
 			{
 				Filters.Add(filter);
-				var rx = StringHelpers.GetRegexFromWildcard(filter, false);
-				var found = Items.DocumentElement.ChildNodes.Cast<XmlNode>().Where(n => rx.IsMatch(n.GetAttributeString("Name"))).ToList();
+				System.Text.RegularExpressions.Regex rx = StringHelpers.GetRegexFromWildcard(filter, false);
 				XmlDocument doc = new XmlDocument();
-				doc.LoadXml($"<Items FullCount='{found.Count}' Count='{Math.Min(found.Count, MaxCount)}' />");
-				foreach (XmlNode n in found.Take(MaxCount))
-					doc.DocumentElement.AppendChild(doc.ImportNode(n, true));
+				doc.LoadXml("<Items />");
+				int count = 0;
+				foreach (XmlNode n in Items.DocumentElement.ChildNodes)
+				{
+					if (rx.IsMatch(n.GetAttributeString("Name")) && count++ < MaxCount)
+						doc.DocumentElement.AppendChild(doc.ImportNode(n, true));
+				}
+				doc.DocumentElement.SetAttribute("FullCount", count.ToString());
+				doc.DocumentElement.SetAttribute("Count", Math.Min(count, MaxCount).ToString());
 				return doc;
 			}
 
@@ -128,14 +132,17 @@ namespace FeedbackExplorer.Tests
 
 		static List<string> Names(GridViewPaneView grid)
 		{
-			return grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Name"].Value).ToList();
+			List<string> names = new List<string>();
+			foreach (DataGridViewRow row in grid.Rows)
+				names.Add((string)row.Cells["Name"].Value);
+			return names;
 		}
 
 		static void Select(GridViewPaneView grid, params string[] names)
 		{
 			grid.ClearSelection();
 			foreach (DataGridViewRow row in grid.Rows)
-				row.Selected = names.Contains((string)row.Cells["Name"].Value);
+				row.Selected = Array.IndexOf(names, (string)row.Cells["Name"].Value) >= 0;
 		}
 
 		/// <summary>
@@ -143,7 +150,7 @@ namespace FeedbackExplorer.Tests
 		/// </summary>
 		static void Answering(Action action, params Action<Form>[] answers)
 		{
-			var answered = new HashSet<Form>();
+			HashSet<Form> answered = new HashSet<Form>();
 			using (Timer timer = new Timer { Interval = 100 })
 			{
 				timer.Tick += delegate
@@ -164,6 +171,14 @@ namespace FeedbackExplorer.Tests
 
 		static void Cancel(Form f) => f.CancelButton.PerformClick();
 
+		static List<object> Column(DataTable table, string column)
+		{
+			List<object> values = new List<object>();
+			foreach (DataRow row in table.Rows)
+				values.Add(row[column]);
+			return values;
+		}
+
 		static bool Run(Editor editor, Command command, object argument = null)
 		{
 			return editor.OnCommand(new CommandContext(command, null, false) { Argument = argument });
@@ -183,12 +198,14 @@ namespace FeedbackExplorer.Tests
 				Run(editor, new ViewSearchFilterCommand(), "*");
 				grid.Resort();
 				DataTable top = grid.ExtractDataTable(2);
-				Assert.Equal(new[] { "Name", "Count" }, top.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+				Assert.Equal(2, top.Columns.Count);
+				Assert.Equal("Name", top.Columns[0].ColumnName);
+				Assert.Equal("Count", top.Columns[1].ColumnName);
 				Assert.Equal(typeof(int), top.Columns["Count"].DataType);
-				Assert.Equal(new object[] { 5, 3 }, top.Rows.Cast<DataRow>().Select(r => r["Count"]));
+				Assert.Equal(new object[] { 5, 3 }, Column(top, "Count"));
 
 				Select(grid, "c", "b1");
-				Assert.Equal(new object[] { "b1", "c" }, grid.ExtractDataTable(true).Rows.Cast<DataRow>().Select(r => r["Name"]));
+				Assert.Equal(new object[] { "b1", "c" }, Column(grid.ExtractDataTable(true), "Name"));
 			}
 		}
 
@@ -202,7 +219,7 @@ namespace FeedbackExplorer.Tests
 				Select(grid, "b1", "c");
 				Assert.Null(new LazyPropertyBag(grid.Selection)["attribute/Name"]);
 				Select(grid, "c");
-				Answering(() => Run(editor, new EditPropertiesCommand()), f =>
+				Answering(() => Run(editor, new EditPropertiesCommand()), delegate (Form f)
 				{
 					Assert.Equal("c", editor.Page.Box.Text);
 					editor.Page.Box.Text = " d ";
@@ -242,7 +259,7 @@ namespace FeedbackExplorer.Tests
 			using (ItemsEditor editor = Open(db))
 			{
 				Assert.True(Run(editor, new ViewSearchFilterCommand(), "b*"));
-				Assert.Equal("b*", db.Filters.Last());
+				Assert.Equal("b*", db.Filters[db.Filters.Count - 1]);
 				Assert.Equal(new[] { "b2" }, Names(editor.GridView));
 				Assert.Equal("b*", editor.Registry.GetString("Filter", null));
 				using (Registry mru = new Registry(editor.Registry, "SearchFilters"))
@@ -258,7 +275,7 @@ namespace FeedbackExplorer.Tests
 				ToolStripComboBox combo = Assert.IsType<ToolStripComboBox>(strip.Items[0]);
 				CommandRouter.UpdateUI(editor);
 				combo.SelectedIndex = 0;
-				Assert.Equal("*", db.Filters.Last());
+				Assert.Equal("*", db.Filters[db.Filters.Count - 1]);
 				Assert.Equal("*", editor.Registry.GetString("Filter", null));
 			}
 		}

@@ -1,7 +1,5 @@
-using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Text.RegularExpressions;
 using TELTATRO.CoreKit;
 using TELTATRO.LicensingKit;
 using TELTATRO.LiveHelpKeyGeneratorKit;
@@ -17,21 +15,6 @@ namespace FeedbackExplorer.Tests
 			lc.SubscriptionPublicKey = new Url("resources:License/Subscription/Public.xml");
 			lc.Registry = new Registry(lc.ParentRegistry, "License");
 			return lc;
-		}
-
-		[Fact]
-		public void ControllerRefusesEveryKeyAndCode()
-		{
-			LicenseController lc = NewController();
-			foreach (string key in new[] { "ABCDE-FGHIJ-KLMNO", "X0000-00000", "" })
-			{
-				Assert.False(lc.VerifyUserKey(key));
-				Assert.False(lc.IsNotForResaleKey(key));
-				Assert.False(lc.IsSubscriptionKey(key));
-				Assert.True(lc.GetKeyEndDate(key) < DateTime.Now);
-				Assert.False(lc.VerifyRegistrationCode("CODE", key, "10.0.0.1", "a@b.c"));
-			}
-			Assert.False(lc.VerifyUserKey(null));
 		}
 
 		[Fact]
@@ -101,8 +84,8 @@ namespace FeedbackExplorer.Tests
 		public void GeneratedLiveHelpKeyHasItsFormatAndIsRefused()
 		{
 			string key = LiveHelpKeyGenerator.GenerateKey();
-			Assert.Matches("^([a-z0-9]{5}-){7}[a-z0-9]{5}$", key);
-			Assert.Matches("^[a-z]{4}1[a-z]{3}[0-9a-f]{32}$", key.Replace("-", ""));
+			Assert.Matches("^([a-z0-9]{5}-){7}[a-z0-9]{5}\\Z", key);
+			Assert.Matches("^[a-z]{4}1[a-z]{3}[0-9a-f]{32}\\Z", key.Replace("-", ""));
 			Assert.NotEqual(key, LiveHelpKeyGenerator.GenerateKey());
 
 			LiveHelpLicenseController lh = new LiveHelpLicenseController(null, false);

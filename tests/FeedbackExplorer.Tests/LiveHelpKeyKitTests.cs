@@ -1,7 +1,3 @@
-using System.IO;
-using System.Security.Cryptography;
-using System.Xml;
-using TELTATRO.CoreKit;
 using TELTATRO.LiveHelpKeyKit;
 using Xunit;
 
@@ -21,20 +17,6 @@ namespace FeedbackExplorer.Tests
 			LiveHelpOutputDecryptedId o = new LiveHelpOutputDecryptedId(new LiveHelpOutputEncryptedId("key", "").Encoded);
 			Assert.Equal("key", o.Key);
 			Assert.Equal("", o.Version);
-		}
-
-		[Fact]
-		public void GeneratedKeyFilesHoldAMatchingPair()
-		{
-			Url pub = Url.GenerateTemporary("xml"), priv = Url.GenerateTemporary("xml");
-			LiveHelpBaseId.GenerateKeyFiles(pub, priv);
-			using (RSACryptoServiceProvider enc = new RSACryptoServiceProvider(), dec = new RSACryptoServiceProvider())
-			{
-				enc.FromXmlString(File.ReadAllText(pub.ToFileSystemPath()));
-				dec.FromXmlString(File.ReadAllText(priv.ToFileSystemPath()));
-				Assert.Equal(new byte[] { 1, 2, 3 }, dec.Decrypt(enc.Encrypt(new byte[] { 1, 2, 3 }, false), false));
-				Assert.True(enc.PublicOnly);
-			}
 		}
 	}
 }

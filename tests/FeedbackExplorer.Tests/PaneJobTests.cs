@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using App.FeedbackExplorerTopicEditorKit;
@@ -55,12 +54,31 @@ namespace FeedbackExplorer.Tests
 
 		static string Cell(DataGridView grid, string keyColumn, string key, string column)
 		{
-			return grid.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[keyColumn].Value?.ToString(), key)).Cells[column].Value?.ToString();
+			foreach (DataGridViewRow row in grid.Rows)
+			{
+				object k = row.Cells[keyColumn].Value, value = row.Cells[column].Value;
+				if (k != null && k.ToString() == key)
+					return value == null ? null : value.ToString();
+			}
+			throw new InvalidOperationException("No row has " + key);
 		}
 
-		static System.Collections.Generic.IEnumerable<Control> All(Control c)
+		/// <summary>
+		/// The first combo box of the given command on a tool strip within the control.
+		/// </summary>
+		static ToolStripComboBox Combo<T>(Control c) where T : Command
 		{
-			return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+			foreach (Control x in c.Controls)
+			{
+				if (x is ToolStrip)
+					foreach (ToolStripItem item in ((ToolStrip)x).Items)
+						if (item is ToolStripComboBox && CommandRouter.GetCommand(item) is T)
+							return (ToolStripComboBox)item;
+				ToolStripComboBox found = Combo<T>(x);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		static T Find<T>(Control parent, string name) where T : Control
@@ -115,8 +133,7 @@ namespace FeedbackExplorer.Tests
 			// The status filter combo shows its choice ("All Comments" is the null item).
 			mProject.ServerVersion = 4;
 			CommandRouter.UpdateUI(pane);
-			ToolStripComboBox filter = All(pane).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>())
-				.First(c => CommandRouter.GetCommand(c) is TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand);
+			ToolStripComboBox filter = Combo<TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand>(pane);
 			Assert.NotNull(filter.SelectedItem);
 
 			// All Comments, chosen after Pending, is kept for the next start as all comments.

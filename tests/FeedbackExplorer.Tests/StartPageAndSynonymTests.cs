@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using TELTATRO.AppKit;
@@ -25,6 +25,14 @@ namespace FeedbackExplorer.Tests
 					return found;
 			}
 			return null;
+		}
+
+		static List<string> Texts(XmlNodeList nodes)
+		{
+			List<string> texts = new List<string>();
+			foreach (XmlNode n in nodes)
+				texts.Add(n.InnerText.Trim());
+			return texts;
 		}
 
 		[Fact]
@@ -58,9 +66,12 @@ namespace FeedbackExplorer.Tests
 				SynonymFile saved = new SynonymFile();
 				saved.Load(url);
 				XmlNodeList pairs = saved.Document.SelectNodes("//Directional/DirectionalSynonym");
-				Assert.Equal(new[] { "car>ferrari", "auto>car" }, pairs.Cast<XmlElement>().Select(e => e.GetAttribute("From") + ">" + e.GetAttribute("To")));
+				List<string> arrows = new List<string>();
+				foreach (XmlElement e in pairs)
+					arrows.Add(e.GetAttribute("From") + ">" + e.GetAttribute("To"));
+				Assert.Equal(new[] { "car>ferrari", "auto>car" }, arrows);
 				Assert.Equal("false", ((XmlElement)pairs[1]).GetAttribute("Stem"));
-				Assert.Equal(new[] { "bike", "bicycle", "cycle" }, saved.Document.SelectNodes("//Groups/SynonymGroup/Word").Cast<XmlNode>().Select(n => n.InnerText.Trim()));
+				Assert.Equal(new[] { "bike", "bicycle", "cycle" }, Texts(saved.Document.SelectNodes("//Groups/SynonymGroup/Word")));
 			}
 			finally
 			{
@@ -75,7 +86,7 @@ namespace FeedbackExplorer.Tests
 			grid.Init();
 			grid.Rows.Add("New York = NYC\r\n= big apple =", true);
 			XmlNode xml = grid.GetXml();
-			Assert.Equal(new[] { "New York", "NYC", "big apple" }, xml.SelectNodes("SynonymGroup/Word").Cast<XmlNode>().Select(n => n.InnerText.Trim()));
+			Assert.Equal(new[] { "New York", "NYC", "big apple" }, Texts(xml.SelectNodes("SynonymGroup/Word")));
 			Assert.Equal("true", xml.SelectSingleNode("SynonymGroup/@Stem").Value);
 
 			grid.LoadXml(xml.OuterXml);
@@ -162,21 +173,47 @@ namespace FeedbackExplorer.Tests
 			}
 		}
 
+		static ManageStylesheetLinksDialog ShowLinksDialog(Holder holder, params string[] links)
+		{
+			ManageStylesheetLinksDialog dlg = new ManageStylesheetLinksDialog(new Url("/p"));
+			dlg.StylesheetProvider = new Provider();
+			foreach (string link in links)
+				dlg.LinkList.Add(new Url(link));
+			dlg.Holder = holder;
+			dlg.Show();
+			return dlg;
+		}
+
 		[Fact]
 		public void StylesheetLinksDialogLinksTheSelectedStylesheet()
 		{
-			ManageStylesheetLinksDialog dlg = new ManageStylesheetLinksDialog(new Url("/p"));
 			Holder holder = new Holder();
-			dlg.StylesheetProvider = new Provider();
-			dlg.LinkList.Add(new Url("/p/b.css"));
-			dlg.Holder = holder;
-			dlg.Show();
+			ManageStylesheetLinksDialog dlg = ShowLinksDialog(holder, "/p/b.css");
 			DataGridView available = Find<DataGridView>(dlg, "mStylesheetsTable");
 			available.ClearSelection();
 			available.Rows[0].Selected = true;
 			Find<Button>(dlg, "mRemove").PerformClick();
 			Assert.True(dlg.AcceptAll());
 			Assert.Equal("/p/b.css;/p/a.css", holder.Links);
+			dlg.Dispose();
+		}
+
+		/// <summary>
+		/// Move Down with the first and then the last link selected (only the last alone disables
+		/// it) moves the first link one place down and leaves the last link last.
+		/// </summary>
+		[Fact]
+		public void StylesheetLinksDialogMoveDownKeepsTheLastLinkLast()
+		{
+			Holder holder = new Holder();
+			ManageStylesheetLinksDialog dlg = ShowLinksDialog(holder, "/p/a.css", "/p/b.css", "/p/c.css");
+			DataGridView current = Find<DataGridView>(dlg, "mCurrent");
+			current.ClearSelection();
+			current.Rows[0].Selected = true;
+			current.Rows[2].Selected = true;
+			Find<Button>(dlg, "mDown").PerformClick();
+			Assert.True(dlg.AcceptAll());
+			Assert.Equal("/p/b.css;/p/a.css;/p/c.css", holder.Links);
 			dlg.Dispose();
 		}
 	}

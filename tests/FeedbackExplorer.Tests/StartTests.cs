@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using App.FeedbackExplorer;
@@ -63,9 +63,12 @@ namespace FeedbackExplorer.Tests
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
 		}
 
-		string[] PaneNames()
+		List<string> PaneNames()
 		{
-			return mRoot.PaneDock.Panes.Select(p => p.Name).ToArray();
+			List<string> names = new List<string>();
+			foreach (Pane pane in mRoot.PaneDock.Panes)
+				names.Add(pane.Name);
+			return names;
 		}
 
 		static void WaitFor(Func<bool> done)
@@ -100,7 +103,9 @@ namespace FeedbackExplorer.Tests
 				comments.BringPaneToFrontAndFocus();
 				WaitFor(() => comments.ContainsFocus);
 				CommandRouter.TryInvoke(mRoot, mRoot, new WindowCloseAllExceptThisOneCommand());
-				Assert.Equal(new[] { "LiveHelpComments", "StartPage" }, PaneNames().OrderBy(n => n).ToArray());
+				List<string> names = PaneNames();
+				names.Sort();
+				Assert.Equal(new[] { "LiveHelpComments", "StartPage" }, names);
 				CommandRouter.TryInvoke(mRoot, mRoot, new WindowCloseAllCommand());
 				Assert.Equal(new[] { "StartPage" }, PaneNames());
 				Assert.True(((Control)mRoot.PaneDock.FindPane("StartPage").View).Visible);
@@ -120,7 +125,7 @@ namespace FeedbackExplorer.Tests
 				Start(delegate
 				{
 					Assert.True(mRoot.OpenContainedEditor(url));
-					FeedbackExplorerEditor editor = Assert.IsType<FeedbackExplorerEditor>(mRoot.ContainedEditors.Single());
+					FeedbackExplorerEditor editor = Assert.IsType<FeedbackExplorerEditor>(Assert.Single(mRoot.ContainedEditors));
 					WaitFor(() => FeedbackExplorerFile.CurrentFile != null);
 					Assert.Equal(2, FeedbackExplorerFile.CurrentFile.ServerVersion);
 					Assert.Equal("Old Help", editor.RootElement.GetAttribute("HelpSystemName"));
@@ -129,7 +134,7 @@ namespace FeedbackExplorer.Tests
 					Control basic = (Control)editor.PropertiesDialog.FindPage("Basic");
 					Assert.False(basic.Controls.Find("sync_attribute_ExpireComments", true)[0].Enabled);
 					Assert.True(mRoot.OpenContainedEditor(new Url(file)));
-					Assert.Same(editor, mRoot.ContainedEditors.Single());
+					Assert.Same(editor, Assert.Single(mRoot.ContainedEditors));
 					Assert.False(editor.IsDisposed);
 				});
 			}

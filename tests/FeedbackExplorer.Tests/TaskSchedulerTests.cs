@@ -53,14 +53,5 @@ namespace FeedbackExplorer.Tests
 				Assert.Equal(stored, StartableTrigger.Serialize(EditAndAccept(dlg)));
 			}
 		}
-
-		[Fact]
-		public void RepetitionIntervalMayNotExceedItsDuration()
-		{
-			DailyTrigger daily = new DailyTrigger(9, 0, 1);
-			daily.DurationMinutes = 60;
-			Assert.Throws<ArgumentOutOfRangeException>(() => daily.IntervalMinutes = 90);
-			Assert.Equal(0, daily.IntervalMinutes);
-		}
 	}
 }

@@ -116,11 +116,6 @@ namespace TELTATRO.CoreKit
 			return Directory.Exists(ToFileSystemPath());
 		}
 
-		public bool DoesFileExist()
-		{
-			return File.Exists(ToFileSystemPath());
-		}
-
 		public void SetFileName(string name)
 		{
 			string ext = GetExtension();

@@ -298,15 +298,6 @@ namespace TELTATRO.AppKit
 				menu.DropDownOpening += delegate { UpdateItems(menu.DropDownItems); };
 		}
 
-		/// <summary>
-		/// The command the item runs, or null.
-		/// </summary>
-		public static Command GetCommand(ToolStripItem item)
-		{
-			Binding b;
-			return sBindings.TryGetValue(item, out b) ? b.Command : null;
-		}
-
 		static void Run(ToolStripItem item, object argument)
 		{
 			Binding b;

@@ -51,11 +51,6 @@ namespace TELTATRO.AppKit
 			set { mBorderColor = value; Invalidate(); }
 		}
 
-		public WebBrowser Browser
-		{
-			get { return mBrowser; }
-		}
-
 		public Stream DocumentStream
 		{
 			get { return mBrowser.DocumentStream; }
@@ -159,14 +154,6 @@ namespace TELTATRO.AppKit
 			if (format == "text")
 				return Clipboard.ContainsText() ? Clipboard.GetText() : null;
 			return Clipboard.GetData(format);
-		}
-
-		public void SetData(string format, object data)
-		{
-			if (format == "text")
-				Clipboard.SetText(data as string ?? "");
-			else
-				Clipboard.SetData(format, data);
 		}
 	}
 

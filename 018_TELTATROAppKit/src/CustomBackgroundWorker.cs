@@ -1,28 +1,15 @@
 using System;
 using System.ComponentModel;
 using System.Threading;
-using System.Windows.Forms;
 using System.Xml;
 
 namespace TELTATRO.AppKit
 {
 	/// <summary>
-	/// Where a background job comes from: the control (editor or dialog) that started it.
+	/// What the background jobs an editor or a dialog starts share.
 	/// </summary>
 	public class ExecContext
 	{
-		readonly Control mOwner;
-
-		public ExecContext(Control owner)
-		{
-			mOwner = owner;
-		}
-
-		public Control Owner
-		{
-			get { return mOwner; }
-		}
-
 		/// <summary>
 		/// Debug > Slow down threads: each background job waits a while before its work starts.
 		/// </summary>
@@ -35,18 +22,10 @@ namespace TELTATRO.AppKit
 	/// </summary>
 	public class CustomBackgroundWorker : BackgroundWorker
 	{
-		readonly ExecContext mExecContext;
-
 		public CustomBackgroundWorker(ExecContext context)
 		{
-			mExecContext = context;
 			WorkerReportsProgress = true;
 			WorkerSupportsCancellation = true;
-		}
-
-		public ExecContext ExecContext
-		{
-			get { return mExecContext; }
 		}
 
 		protected override void OnDoWork(DoWorkEventArgs e)

@@ -87,7 +87,7 @@ namespace TELTATRO.AppKit
 
 		public ExecContext ExecContext
 		{
-			get { return mExecContext ?? (mExecContext = new ExecContext(this)); }
+			get { return mExecContext ?? (mExecContext = new ExecContext()); }
 		}
 
 		public UserAssistent UA
@@ -165,11 +165,6 @@ namespace TELTATRO.AppKit
 			ControlBox = false;
 			Dock = DockStyle.Fill;
 			Visible = true;
-		}
-
-		public bool IsPage
-		{
-			get { return mIsPage; }
 		}
 
 		public void CloseDialog(DialogResult result)
@@ -1005,11 +1000,6 @@ namespace TELTATRO.AppKit
 		{
 			if (mEmptyNote != null)
 				mEmptyNote.Visible = false;
-		}
-
-		public string EmptyNote
-		{
-			get { return mEmptyNote != null && mEmptyNote.Visible ? mEmptyNote.Text : null; }
 		}
 
 		public void SetToolTip(Control c, string text)

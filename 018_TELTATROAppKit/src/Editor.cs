@@ -299,7 +299,7 @@ namespace TELTATRO.AppKit
 
 		public UserAssistent UA => mUA ?? (mUA = new UserAssistent(this));
 
-		public ExecContext ExecContext => mExecContext ?? (mExecContext = new ExecContext(this));
+		public ExecContext ExecContext => mExecContext ?? (mExecContext = new ExecContext());
 
 		public OperationManager OperationManager => mOperationManager ?? (mOperationManager = new OperationManager(this));
 
@@ -319,8 +319,6 @@ namespace TELTATRO.AppKit
 		public IUrl CurrentUrl { get; private set; }
 
 		public Control EditorBody => mEditorBody;
-
-		public ToolStrip ToolStrip => mToolStrip;
 
 		public InfoBarControl InfoBar => mInfoBar;
 
@@ -685,11 +683,6 @@ namespace TELTATRO.AppKit
 		{
 			ResetEmptyNote();
 		}
-
-		/// <summary>
-		/// The note text while one shows, or null.
-		/// </summary>
-		public string EmptyNote => mEmptyNote != null && mEmptyNote.Visible ? mEmptyNote.Text : null;
 
 		#endregion
 

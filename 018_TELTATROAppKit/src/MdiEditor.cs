@@ -79,8 +79,6 @@ namespace TELTATRO.AppKit
 
 		public PaneDock PaneDock => mPaneDock;
 
-		public StatusStrip StatusStrip => mStatusStrip;
-
 		public FindReplaceController FindReplaceController { get; }
 
 		public IChartingController ChartingController { get; set; }
@@ -101,8 +99,6 @@ namespace TELTATRO.AppKit
 				return views;
 			}
 		}
-
-		public IList<Editor> ContainedEditors => mContainedEditors.AsReadOnly();
 
 		/// <summary>
 		/// The editor (document or pane view) the user worked in last; commands go to it first.

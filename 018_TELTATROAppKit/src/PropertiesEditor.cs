@@ -29,11 +29,6 @@ namespace TELTATRO.AppKit
 			mOwner = owner;
 		}
 
-		public IPropertyHolder Owner
-		{
-			get { return mOwner; }
-		}
-
 		public bool HasChanges
 		{
 			get { return Count > 0; }

@@ -57,14 +57,6 @@ namespace TELTATRO.AppKit
 
 		public bool RethrowExceptions { get; set; }
 
-		/// <summary>
-		/// The worker's failure, after Run.
-		/// </summary>
-		public Exception Error
-		{
-			get { return mError; }
-		}
-
 		public override void InitLocalizedStrings()
 		{
 			base.InitLocalizedStrings();

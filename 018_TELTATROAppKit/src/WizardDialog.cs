@@ -62,7 +62,6 @@ namespace TELTATRO.AppKit
 
 		public CheckBox ShowCheckBox => mShowCheckBox;
 		public Button BackButton => mBack;
-		public Button NextButton => mNext;
 
 		public Image WizardIcon
 		{

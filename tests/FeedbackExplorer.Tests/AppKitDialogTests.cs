@@ -168,7 +168,7 @@ namespace FeedbackExplorer.Tests
 			readonly Action<DoWorkEventArgs> mWork;
 
 			public Job(Action<DoWorkEventArgs> work)
-				: base(new ExecContext(null))
+				: base(new ExecContext())
 			{
 				mWork = work;
 			}

@@ -22,7 +22,7 @@ namespace FeedbackExplorer.Tests
 	{
 		readonly string mDataFile = Path.GetTempFileName();
 		readonly FeedbackServerHost mServer;
-		readonly ExecContext mContext = new ExecContext(null);
+		readonly ExecContext mContext = new ExecContext();
 		readonly IUrl mUrl;
 
 		public FeedbackServerTests()

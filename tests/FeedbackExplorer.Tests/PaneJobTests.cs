@@ -64,17 +64,17 @@ namespace FeedbackExplorer.Tests
 		}
 
 		/// <summary>
-		/// The first combo box of the given command on a tool strip within the control.
+		/// The first combo box of the command (known by its tool tip) on a tool strip within the control.
 		/// </summary>
-		static ToolStripComboBox Combo<T>(Control c) where T : Command
+		static ToolStripComboBox Combo(Control c, Command command)
 		{
 			foreach (Control x in c.Controls)
 			{
 				if (x is ToolStrip)
 					foreach (ToolStripItem item in ((ToolStrip)x).Items)
-						if (item is ToolStripComboBox && CommandRouter.GetCommand(item) is T)
+						if (item is ToolStripComboBox && item.ToolTipText == command.ToolTipText)
 							return (ToolStripComboBox)item;
-				ToolStripComboBox found = Combo<T>(x);
+				ToolStripComboBox found = Combo(x, command);
 				if (found != null)
 					return found;
 			}
@@ -133,7 +133,7 @@ namespace FeedbackExplorer.Tests
 			// The status filter combo shows its choice ("All Comments" is the null item).
 			mProject.ServerVersion = 4;
 			CommandRouter.UpdateUI(pane);
-			ToolStripComboBox filter = Combo<TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand>(pane);
+			ToolStripComboBox filter = Combo(pane, new TELTATRO.FeedbackExplorerMdiEditorApi.EditFilterCommentStatusCommand());
 			Assert.NotNull(filter.SelectedItem);
 
 			// All Comments, chosen after Pending, is kept for the next start as all comments.

@@ -71,6 +71,17 @@ namespace FeedbackExplorer.Tests
 			return names;
 		}
 
+		List<FeedbackExplorerEditor> AdminEditors()
+		{
+			List<FeedbackExplorerEditor> editors = new List<FeedbackExplorerEditor>();
+			foreach (Pane pane in mRoot.PaneDock.Panes)
+			{
+				if (pane.View is FeedbackExplorerEditor)
+					editors.Add((FeedbackExplorerEditor)pane.View);
+			}
+			return editors;
+		}
+
 		static void WaitFor(Func<bool> done)
 		{
 			for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; Thread.Sleep(20))
@@ -125,7 +136,7 @@ namespace FeedbackExplorer.Tests
 				Start(delegate
 				{
 					Assert.True(mRoot.OpenContainedEditor(url));
-					FeedbackExplorerEditor editor = Assert.IsType<FeedbackExplorerEditor>(Assert.Single(mRoot.ContainedEditors));
+					FeedbackExplorerEditor editor = Assert.Single(AdminEditors());
 					WaitFor(() => FeedbackExplorerFile.CurrentFile != null);
 					Assert.Equal(2, FeedbackExplorerFile.CurrentFile.ServerVersion);
 					Assert.Equal("Old Help", editor.RootElement.GetAttribute("HelpSystemName"));
@@ -134,7 +145,7 @@ namespace FeedbackExplorer.Tests
 					Control basic = (Control)editor.PropertiesDialog.FindPage("Basic");
 					Assert.False(basic.Controls.Find("sync_attribute_ExpireComments", true)[0].Enabled);
 					Assert.True(mRoot.OpenContainedEditor(new Url(file)));
-					Assert.Same(editor, Assert.Single(mRoot.ContainedEditors));
+					Assert.Same(editor, Assert.Single(AdminEditors()));
 					Assert.False(editor.IsDisposed);
 				});
 			}

@@ -301,15 +301,7 @@ namespace TELTATRO.LicensingKit
 		{
 			if (c == mShop)
 			{
-				// Opened as the program opens its other links: a failure is reported.
-				try
-				{
-					FileSystem.SendFile("default", new Url(LicenseController.ECommercePage));
-				}
-				catch (Exception ex)
-				{
-					UA.ReportException(string.Format(LocalizedStrings.Get(130, "Unable to open {0}\n\n{1}"), LicenseController.ECommercePage, ex.Message));
-				}
+				UA.OpenUrl(new Url(LicenseController.ECommercePage));
 				return true;
 			}
 			return base.OnControlClicked(c);

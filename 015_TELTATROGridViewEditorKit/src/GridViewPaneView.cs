@@ -94,15 +94,7 @@ namespace TELTATRO.GridViewEditorKit
 
 		public Pane Pane
 		{
-			get
-			{
-				for (Control c = Parent; c != null; c = c.Parent)
-				{
-					if (c is Pane)
-						return (Pane)c;
-				}
-				return null;
-			}
+			get { return Pane.Of(this); }
 		}
 
 		public bool PerformClose()

@@ -342,15 +342,7 @@ namespace TELTATRO.AppKit
 
 		public Pane Pane
 		{
-			get
-			{
-				for (Control c = Parent; c != null; c = c.Parent)
-				{
-					if (c is Pane)
-						return (Pane)c;
-				}
-				return null;
-			}
+			get { return Pane.Of(this); }
 		}
 
 		public string HelpSystemCSHID { get; set; }

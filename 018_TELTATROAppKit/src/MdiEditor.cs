@@ -733,9 +733,9 @@ namespace TELTATRO.AppKit
 				return Handle(cc, true, delegate { ExecContext.SlowDownThreads = !ExecContext.SlowDownThreads; });
 			}
 			if (c is HelpContentsCommand)
-				return Handle(cc, mHelpSystemUrl != null, delegate { OpenUrl(mHelpSystemUrl); });
+				return Handle(cc, mHelpSystemUrl != null, delegate { UA.OpenUrl(mHelpSystemUrl); });
 			if (c is HelpOpenUrlCommand)
-				return Handle(cc, true, delegate { OpenUrl(((HelpOpenUrlCommand)c).Url); });
+				return Handle(cc, true, delegate { UA.OpenUrl(((HelpOpenUrlCommand)c).Url); });
 			if (c is HelpAboutCommand)
 				return Handle(cc, true, ShowAbout);
 			if (OnEditTextCommand(cc))
@@ -856,7 +856,7 @@ namespace TELTATRO.AppKit
 			if (url == null)
 				return;
 			string path = url.ToFileSystemPath();
-			OpenUrl(new Url("mailto:?subject=" + Uri.EscapeDataString(Path.GetFileName(path)) + "&body=" + Uri.EscapeDataString(path) + "&attach=" + Uri.EscapeDataString(path)));
+			UA.OpenUrl(new Url("mailto:?subject=" + Uri.EscapeDataString(Path.GetFileName(path)) + "&body=" + Uri.EscapeDataString(path) + "&attach=" + Uri.EscapeDataString(path)));
 		}
 
 		void OpenStartPage()
@@ -907,21 +907,6 @@ namespace TELTATRO.AppKit
 			Pane next = views[(i + 1) % views.Count].Pane;
 			if (next != null)
 				next.BringPaneToFrontAndFocus();
-		}
-
-		/// <summary>
-		/// Opens an address; one that can't be opened is reported, as the program reports its own.
-		/// </summary>
-		void OpenUrl(IUrl url)
-		{
-			try
-			{
-				FileSystem.SendFile("open", url);
-			}
-			catch (Exception e)
-			{
-				UA.ReportException(string.Format(S.Get(192, "Unable to open {0}{1}{1}{2}"), url, Environment.NewLine, e.Message));
-			}
 		}
 
 		void ShowAbout()

@@ -29,6 +29,19 @@ namespace TELTATRO.AppKit
 	{
 		Form mFloatingForm;
 
+		/// <summary>
+		/// The pane the control sits in, or null.
+		/// </summary>
+		public static Pane Of(Control control)
+		{
+			for (Control c = control.Parent; c != null; c = c.Parent)
+			{
+				if (c is Pane)
+					return (Pane)c;
+			}
+			return null;
+		}
+
 		public Pane()
 		{
 			Dock = DockStyle.Fill;

@@ -67,6 +67,21 @@ namespace TELTATRO.AppKit
 			return Show(msg, null, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 		}
 
+		/// <summary>
+		/// Opens an address; one that can't be opened is reported, as the program reports its own.
+		/// </summary>
+		public void OpenUrl(IUrl url)
+		{
+			try
+			{
+				FileSystem.SendFile("open", url);
+			}
+			catch (Exception e)
+			{
+				ReportException(string.Format(S.Get(192, "Unable to open {0}{1}{1}{2}"), url, Environment.NewLine, e.Message));
+			}
+		}
+
 		public DialogResult ConfirmYesNoCancel()
 		{
 			return Show(Message, null, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);

@@ -429,22 +429,23 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
             }
             else
             {
-                // Contained editors are closed before the new file is loaded or the server is
-                // reached. A later failure or cancel therefore leaves no editor open.
-                this.CloseAllContainedEditors(null);
-
-                // A new file built by OnFileNewCommand travels in url.Tag and has not been saved
-                // yet, so it is used as is. Any other URL is read from disk.
-                if (url.Tag is FeedbackExplorerFile)
-                    file = url.Tag as FeedbackExplorerFile;
-                else
-                    file.Load(url);
-
                 // Stays -1 unless the worker finishes and the dialog returns OK. A version that is
                 // never read never reaches the password check.
                 int version = -1;
                 try
                 {
+                    // A new file built by OnFileNewCommand travels in url.Tag and has not been saved
+                    // yet, so it is used as is. Any other URL is read from disk; a file that can't
+                    // be read is reported below and leaves the open editors as they are.
+                    if (url.Tag is FeedbackExplorerFile)
+                        file = url.Tag as FeedbackExplorerFile;
+                    else
+                        file.Load(url);
+
+                    // Contained editors are closed before the server is reached. A later failure
+                    // or cancel therefore leaves no editor open.
+                    this.CloseAllContainedEditors(null);
+
                     using (GetTargetCustomBackgroundWorker backgroundWorker = new GetTargetCustomBackgroundWorker(ExecContext, file.CreateServiceUrlSecure(), file.LiveHelpKey))
                     {
                         using (ThreadProgressDialog threadProgressDialog = new ThreadProgressDialog())

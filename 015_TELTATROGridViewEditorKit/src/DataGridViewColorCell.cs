@@ -54,6 +54,14 @@ namespace TELTATRO.GridViewEditorKit
 		{
 		}
 
+		/// <summary>
+		/// No editing control: a second click on the current cell starts no text editing either.
+		/// </summary>
+		public override Type EditType
+		{
+			get { return null; }
+		}
+
 		protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
 		{
 			// Check if this cell has a context menu

@@ -285,12 +285,25 @@ namespace TELTATRO.AppKit
 					if (sInUpdate == 0 && chosen != null)
 						Run(item, chosen.Value);
 				};
-				// An editable combo box runs its command with the typed text on Enter.
+				// An editable combo box runs its command with the typed text on Enter; the text of
+				// a listed choice runs that choice's value, as choosing it does.
 				combo.KeyDown += delegate (object sender, KeyEventArgs e)
 				{
-					if (e.KeyCode == Keys.Enter && combo.DropDownStyle == ComboBoxStyle.DropDown)
-						Run(item, combo.Text);
+					if (e.KeyCode != Keys.Enter || combo.DropDownStyle != ComboBoxStyle.DropDown)
+						return;
+					object argument = combo.Text;
+					foreach (DialogItem di in combo.Items)
+					{
+						if (di.Text == combo.Text)
+						{
+							argument = di.Value;
+							break;
+						}
+					}
+					Run(item, argument);
 				};
+				// The choices are asked for again as the list drops down, so choices added since show.
+				combo.DropDown += delegate { UpdateItem(item, true); };
 			}
 			else
 				item.Click += delegate { Run(item, null); };
@@ -488,12 +501,17 @@ namespace TELTATRO.AppKit
 		/// </summary>
 		public static void UpdateItem(ToolStripItem item)
 		{
+			UpdateItem(item, false);
+		}
+
+		static void UpdateItem(ToolStripItem item, bool reloadItems)
+		{
 			Binding b;
 			if (!sBindings.TryGetValue(item, out b) || b.Owner.IsDisposed)
 				return;
 			ToolStripComboBox combo = item as ToolStripComboBox;
 			CommandContext cc = new CommandContext(b.Command, item, true);
-			cc.LoadNewItems = combo != null && combo.Items.Count == 0;
+			cc.LoadNewItems = combo != null && (reloadItems || combo.Items.Count == 0);
 			if (combo != null && combo.SelectedItem is DialogItem)
 				cc.Value = ((DialogItem)combo.SelectedItem).Value;
 			sInUpdate++;
@@ -521,6 +539,8 @@ namespace TELTATRO.AppKit
 
 		static void UpdateCombo(ToolStripComboBox combo, Command command, CommandContext cc)
 		{
+			// An editable combo box keeps the text the user is editing in it.
+			string typed = combo.DropDownStyle == ComboBoxStyle.DropDown && combo.Focused ? combo.Text : null;
 			if (cc.Items != null)
 			{
 				combo.Items.Clear();
@@ -533,6 +553,12 @@ namespace TELTATRO.AppKit
 						width = Math.Max(width, TextRenderer.MeasureText(di.Text ?? "", combo.Font).Width + 24);
 					combo.DropDownWidth = width;
 				}
+			}
+			if (typed != null)
+			{
+				if (combo.Text != typed)
+					combo.Text = typed;
+				return;
 			}
 			foreach (DialogItem di in combo.Items)
 			{

@@ -487,7 +487,8 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// Moves the selected rows one place up or down, keeping them selected.
+		/// Moves each selected row that can move one place up or down, in the order SelectedRows
+		/// walks them (as a caller walks its own list beside the rows), keeping them selected.
 		/// </summary>
 		void MoveSelected(int step)
 		{
@@ -495,19 +496,15 @@ namespace TELTATRO.AppKit
 			foreach (DataGridViewRow row in SelectedRows)
 				if (!row.IsNewRow)
 					rows.Add(row);
-			rows.Sort((a, b) => step * b.Index.CompareTo(a.Index));
 			int last = Rows.Count - (AllowUserToAddRows ? 2 : 1);
 			foreach (DataGridViewRow row in rows)
 			{
 				int index = row.Index + step;
-				if (index < 0 || index > last)
-					return;
-			}
-			foreach (DataGridViewRow row in rows)
-			{
-				int index = row.Index + step;
-				Rows.Remove(row);
-				Rows.Insert(index, row);
+				if (index >= 0 && index <= last)
+				{
+					Rows.Remove(row);
+					Rows.Insert(index, row);
+				}
 			}
 			ClearSelection();
 			foreach (DataGridViewRow row in rows)

@@ -148,7 +148,7 @@ namespace FeedbackExplorer.Tests
 		/// <summary>
 		/// Runs the action while answering each modal window that opens, in turn.
 		/// </summary>
-		static void Answering(Action action, params Action<Form>[] answers)
+		internal static void Answering(Action action, params Action<Form>[] answers)
 		{
 			HashSet<Form> answered = new HashSet<Form>();
 			using (Timer timer = new Timer { Interval = 100 })
@@ -167,7 +167,7 @@ namespace FeedbackExplorer.Tests
 			Assert.Equal(answers.Length, answered.Count);
 		}
 
-		static void Accept(Form f) => f.AcceptButton.PerformClick();
+		internal static void Accept(Form f) => f.AcceptButton.PerformClick();
 
 		static void Cancel(Form f) => f.CancelButton.PerformClick();
 

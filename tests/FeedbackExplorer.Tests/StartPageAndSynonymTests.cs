@@ -200,7 +200,8 @@ namespace FeedbackExplorer.Tests
 
 		/// <summary>
 		/// Move Down with the first and then the last link selected (only the last alone disables
-		/// it) moves the first link one place down and leaves the last link last.
+		/// it) moves the first link one place down and leaves the last link last, in the grid as in
+		/// the saved links.
 		/// </summary>
 		[Fact]
 		public void StylesheetLinksDialogMoveDownKeepsTheLastLinkLast()
@@ -212,6 +213,10 @@ namespace FeedbackExplorer.Tests
 			current.Rows[0].Selected = true;
 			current.Rows[2].Selected = true;
 			Find<Button>(dlg, "mDown").PerformClick();
+			string shown = "";
+			foreach (DataGridViewRow row in current.Rows)
+				shown += (shown.Length > 0 ? ";" : "") + row.Cells[0].Tag;
+			Assert.Equal("/p/b.css;/p/a.css;/p/c.css", shown);
 			Assert.True(dlg.AcceptAll());
 			Assert.Equal("/p/b.css;/p/a.css;/p/c.css", holder.Links);
 			dlg.Dispose();

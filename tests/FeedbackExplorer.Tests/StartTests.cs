@@ -26,6 +26,8 @@ namespace FeedbackExplorer.Tests
 		public StartTests()
 		{
 			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.fbconf", false);
+			// The program starts with no file loaded, whatever file an earlier test left current.
+			FeedbackExplorerFile.CurrentFile = null;
 		}
 
 		public void Dispose()
@@ -120,6 +122,21 @@ namespace FeedbackExplorer.Tests
 				CommandRouter.TryInvoke(mRoot, mRoot, new WindowCloseAllCommand());
 				Assert.Equal(new[] { "StartPage" }, PaneNames());
 				Assert.True(((Control)mRoot.PaneDock.FindPane("StartPage").View).Visible);
+			});
+		}
+
+		/// <summary>
+		/// A .fbconf moved away since (a recent file, say) is reported; the panes stay as they were.
+		/// </summary>
+		[Fact]
+		public void OpeningAFbconfThatCantBeReadReportsItAndKeepsThePanes()
+		{
+			Start(delegate
+			{
+				CommandRouter.TryInvoke(mRoot, mRoot, new ViewOpenStartPageCommand());
+				List<string> panes = PaneNames();
+				GridViewEditorTests.Answering(() => Assert.False(mRoot.OpenContainedEditor(new Url("/tmp/moved-away.fbconf"))), GridViewEditorTests.Accept);
+				Assert.Equal(panes, PaneNames());
 			});
 		}
 

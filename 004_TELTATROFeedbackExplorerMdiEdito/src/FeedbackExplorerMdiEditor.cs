@@ -443,8 +443,10 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
                         file.Load(url);
 
                     // Contained editors are closed before the server is reached. A later failure
-                    // or cancel therefore leaves no editor open.
-                    this.CloseAllContainedEditors(null);
+                    // or cancel therefore leaves no editor open; a cancel in their save prompt
+                    // abandons the open.
+                    if (!this.CloseAllContainedEditors(null))
+                        return false;
 
                     using (GetTargetCustomBackgroundWorker backgroundWorker = new GetTargetCustomBackgroundWorker(ExecContext, file.CreateServiceUrlSecure(), file.LiveHelpKey))
                     {

@@ -756,6 +756,11 @@ namespace TELTATRO.TaskSchedulerKit
             // mRepeatDuration
             // 
             this.mRepeatDuration.Location = new System.Drawing.Point(222, 54);
+            this.mRepeatDuration.Maximum = new decimal(new int[] {
+            9999,
+            0,
+            0,
+            0});
             this.mRepeatDuration.Minimum = new decimal(new int[] {
             1,
             0,
@@ -782,6 +787,11 @@ namespace TELTATRO.TaskSchedulerKit
             // mRepeatEvery
             // 
             this.mRepeatEvery.Location = new System.Drawing.Point(222, 26);
+            this.mRepeatEvery.Maximum = new decimal(new int[] {
+            9999,
+            0,
+            0,
+            0});
             this.mRepeatEvery.Minimum = new decimal(new int[] {
             1,
             0,

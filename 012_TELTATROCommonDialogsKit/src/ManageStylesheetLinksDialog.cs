@@ -323,7 +323,7 @@ namespace TELTATRO.CommonDialogsKit
 		/// </summary>
 		protected void MoveLinkUp()
 		{
-			foreach (DataGridViewRow row in mCurrent.SelectedRows)
+			foreach (DataGridViewRow row in mCurrent.GetRowsToMove(-1))
 			{
 				// The Tag in column 0 is the Url that LoadCurrent stored. mLinkList is reordered
 				// here so that it keeps matching the row order the grid gets from MoveSelectedUp.
@@ -352,7 +352,7 @@ namespace TELTATRO.CommonDialogsKit
 		/// </summary>
 		protected void MoveLinkDown()
 		{
-			foreach (DataGridViewRow row in mCurrent.SelectedRows)
+			foreach (DataGridViewRow row in mCurrent.GetRowsToMove(1))
 			{
 				Url url = row.Cells[0].Tag as Url;
 				if (url != null)

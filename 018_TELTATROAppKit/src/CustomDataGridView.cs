@@ -487,27 +487,45 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// Moves each selected row that can move one place up or down, in the order SelectedRows
-		/// walks them (as a caller walks its own list beside the rows), keeping them selected.
+		/// The selected rows that a move by step (-1 up, 1 down) takes, the leading row first: a
+		/// row at the edge stays, and so does a selected row right behind one that stays.
 		/// </summary>
-		void MoveSelected(int step)
+		public List<DataGridViewRow> GetRowsToMove(int step)
 		{
 			List<DataGridViewRow> rows = new List<DataGridViewRow>();
 			foreach (DataGridViewRow row in SelectedRows)
 				if (!row.IsNewRow)
 					rows.Add(row);
-			int last = Rows.Count - (AllowUserToAddRows ? 2 : 1);
+			rows.Sort(delegate (DataGridViewRow a, DataGridViewRow b) { return step * (b.Index - a.Index); });
+			int edge = step < 0 ? 0 : Rows.Count - (AllowUserToAddRows ? 2 : 1);
+			List<DataGridViewRow> moving = new List<DataGridViewRow>();
 			foreach (DataGridViewRow row in rows)
 			{
+				if (row.Index == edge)
+					edge -= step;
+				else
+					moving.Add(row);
+			}
+			return moving;
+		}
+
+		/// <summary>
+		/// Moves the selected rows one place up or down, as GetRowsToMove gives them (a caller
+		/// moves its own list beside the rows in the same order), keeping them selected.
+		/// </summary>
+		void MoveSelected(int step)
+		{
+			List<DataGridViewRow> selected = new List<DataGridViewRow>();
+			foreach (DataGridViewRow row in SelectedRows)
+				selected.Add(row);
+			foreach (DataGridViewRow row in GetRowsToMove(step))
+			{
 				int index = row.Index + step;
-				if (index >= 0 && index <= last)
-				{
-					Rows.Remove(row);
-					Rows.Insert(index, row);
-				}
+				Rows.Remove(row);
+				Rows.Insert(index, row);
 			}
 			ClearSelection();
-			foreach (DataGridViewRow row in rows)
+			foreach (DataGridViewRow row in selected)
 				row.Selected = true;
 		}
 

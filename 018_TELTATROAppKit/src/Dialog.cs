@@ -162,6 +162,7 @@ namespace TELTATRO.AppKit
 			mIsPage = true;
 			TopLevel = false;
 			FormBorderStyle = FormBorderStyle.None;
+			SizeGripStyle = SizeGripStyle.Hide;
 			ControlBox = false;
 			Dock = DockStyle.Fill;
 			Visible = true;
@@ -378,7 +379,11 @@ namespace TELTATRO.AppKit
 			else if (c is NumericUpDown)
 				((NumericUpDown)c).ValueChanged += delegate { Changed(c, 0); };
 			else if (c is DateTimePicker)
+			{
 				((DateTimePicker)c).ValueChanged += delegate { Changed(c, 0); };
+				// Mono raises no ValueChanged when the picker's check box is clicked.
+				c.MouseUp += delegate { Changed(c, 0); };
+			}
 			else if (c is TextBoxBase)
 				c.TextChanged += delegate { Changed(c, 2); };
 			else if (c is LinkLabel)

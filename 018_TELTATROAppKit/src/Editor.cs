@@ -991,6 +991,9 @@ namespace TELTATRO.AppKit
 
 		protected virtual bool OnFileCloseCommand(CommandContext cc)
 		{
+			// An editor on another editor's page leaves Close to the editor around it.
+			if (ParentEditor != null && !(ParentEditor is MdiEditor))
+				return false;
 			return Handle(cc, CanClose, () => PerformClose());
 		}
 

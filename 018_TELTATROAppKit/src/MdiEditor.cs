@@ -1084,7 +1084,7 @@ namespace TELTATRO.AppKit
 	}
 
 	/// <summary>
-	/// The visible columns of a grid but the reserved (axis) one; OK charts the checked ones (one
+	/// The visible chartable columns of a grid but the reserved (axis) one; OK charts the checked ones (one
 	/// when single select), stored in the grid's GraphColumns.
 	/// </summary>
 	public class ManageChartingColumnsDialog : Form, IManageChartingColumnsDialog
@@ -1131,10 +1131,11 @@ namespace TELTATRO.AppKit
 		public DialogResult Run(Control owner)
 		{
 			DataGridView grid = SourceDataGridView;
-			IList<string> graphColumns = GetGraphColumns(grid);
+			IList<string> graphColumns = GetColumnList(grid, "GraphColumns");
+			IList<string> unGraphable = GetColumnList(grid, "UnGraphableColumns");
 			foreach (DataGridViewColumn col in grid.Columns)
 			{
-				if (col.Visible && col.Name != ReservedColumn && col.Name != "Filler")
+				if (col.Visible && col.Name != ReservedColumn && col.Name != "Filler" && !unGraphable.Contains(col.Name))
 					mList.Items.Add(new ColumnEntry(col), graphColumns.Contains(col.Name));
 			}
 			DialogResult result = ShowDialog(owner);
@@ -1147,11 +1148,11 @@ namespace TELTATRO.AppKit
 		}
 
 		/// <summary>
-		/// The grid's list of charted column names (a charting grid view's GraphColumns).
+		/// A list of column names a charting grid view holds (GraphColumns, UnGraphableColumns).
 		/// </summary>
-		static IList<string> GetGraphColumns(DataGridView grid)
+		static IList<string> GetColumnList(DataGridView grid, string name)
 		{
-			PropertyInfo property = grid.GetType().GetProperty("GraphColumns");
+			PropertyInfo property = grid.GetType().GetProperty(name);
 			IList<string> columns = property == null ? null : property.GetValue(grid, null) as IList<string>;
 			return columns ?? new List<string>();
 		}

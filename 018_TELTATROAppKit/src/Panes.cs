@@ -178,6 +178,7 @@ namespace TELTATRO.AppKit
 				if (PaneActivated != null)
 					PaneActivated(this, EventArgs.Empty);
 			};
+			mDocuments.MouseClick += FocusFrontPane;
 			Controls.Add(mDocuments);
 		}
 
@@ -203,6 +204,16 @@ namespace TELTATRO.AppKit
 				return null;
 			TabPage page = tabs.TabPages[i];
 			return page.Controls.Count > 0 ? page.Controls[0] as Pane : null;
+		}
+
+		/// <summary>
+		/// A click on a tab gives its pane the focus, as choosing the pane from the menu does.
+		/// </summary>
+		static void FocusFrontPane(object sender, MouseEventArgs e)
+		{
+			Pane pane = FrontPane((TabControl)sender);
+			if (pane != null)
+				pane.BringPaneToFrontAndFocus();
 		}
 
 		/// <summary>
@@ -287,6 +298,7 @@ namespace TELTATRO.AppKit
 			tabs.Dock = DockStyle.Fill;
 			tabs.Enter += delegate { ApplyAutoHide(tabs, true); };
 			tabs.Leave += delegate { ApplyAutoHide(tabs, false); };
+			tabs.MouseClick += FocusFrontPane;
 			host.Controls.Add(tabs);
 			Splitter splitter = new Splitter();
 			splitter.Dock = side;

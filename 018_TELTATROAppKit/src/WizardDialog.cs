@@ -46,13 +46,15 @@ namespace TELTATRO.AppKit
 			mHeader.Controls.AddRange(new Control[] { mIcon, mHeading, mSubheading });
 			mHost.Dock = DockStyle.Fill;
 			mButtons.Dock = DockStyle.Bottom;
-			mButtons.Height = 44;
+			mButtons.Size = new Size(ClientSize.Width, 44);
 			mShowCheckBox.SetBounds(8, 12, 200, 20);
 			mBack.SetBounds(212, 10, 80, 25);
 			mNext.SetBounds(294, 10, 80, 25);
 			mFinish.SetBounds(380, 10, 80, 25);
 			mCancel.SetBounds(468, 10, 80, 25);
 			mButtons.Controls.AddRange(new Control[] { mShowCheckBox, mBack, mNext, mFinish, mCancel });
+			foreach (Button button in new Button[] { mBack, mNext, mFinish, mCancel })
+				button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			Controls.Add(mHost);
 			Controls.Add(mButtons);
 			Controls.Add(mHeader);
@@ -104,6 +106,9 @@ namespace TELTATRO.AppKit
 
 		public void AddPage(Dialog page, string name)
 		{
+			// The wizard widens to its widest page.
+			if (page.ClientSize.Width > mHost.Width)
+				Width += page.ClientSize.Width - mHost.Width;
 			page.InitAsPage();
 			page.Visible = false;
 			mPages[name] = page;

@@ -169,7 +169,7 @@ namespace FeedbackExplorer.Tests
 
 		internal static void Accept(Form f) => f.AcceptButton.PerformClick();
 
-		static void Cancel(Form f) => f.CancelButton.PerformClick();
+		internal static void Cancel(Form f) => f.CancelButton.PerformClick();
 
 		static List<object> Column(DataTable table, string column)
 		{

@@ -148,6 +148,7 @@ namespace FeedbackExplorer.Tests
 
 		/// <summary>
 		/// A topic opens with its Comments page and its Feedback page: ratings grid and average.
+		/// File > Close from the grid of its Comments page closes the topic editor.
 		/// </summary>
 		[Fact]
 		public void TopicEditorShowsCommentsAndRatings()
@@ -164,6 +165,8 @@ namespace FeedbackExplorer.Tests
 			WaitFor(() => feedback.RatingGridView.GridView.Rows.Count == 2);
 			WaitFor(() => Find<TextBox>(feedback, "mAverage").Text == "93");
 			WaitFor(() => comments.CommentsDialog.GridView.Rows.Count == 3);
+			CommandRouter.TryInvoke(comments.CommentsDialog.GridView, null, new FileCloseCommand());
+			Assert.True(editor.IsDisposed);
 		}
 
 		/// <summary>

@@ -198,27 +198,33 @@ namespace FeedbackExplorer.Tests
 			dlg.Dispose();
 		}
 
+		static void MoveLinks(ManageStylesheetLinksDialog dlg, string button, params int[] rows)
+		{
+			DataGridView current = Find<DataGridView>(dlg, "mCurrent");
+			current.ClearSelection();
+			foreach (int row in rows)
+				current.Rows[row].Selected = true;
+			Find<Button>(dlg, button).PerformClick();
+		}
+
 		/// <summary>
 		/// Move Down with the first and then the last link selected (only the last alone disables
-		/// it) moves the first link one place down and leaves the last link last, in the grid as in
-		/// the saved links.
+		/// it) moves the first link one place down and leaves the last link last; two neighbours
+		/// selected upper one first move up together. The grid shows what is saved.
 		/// </summary>
 		[Fact]
-		public void StylesheetLinksDialogMoveDownKeepsTheLastLinkLast()
+		public void StylesheetLinksDialogMovesTheSelectedLinks()
 		{
 			Holder holder = new Holder();
 			ManageStylesheetLinksDialog dlg = ShowLinksDialog(holder, "/p/a.css", "/p/b.css", "/p/c.css");
-			DataGridView current = Find<DataGridView>(dlg, "mCurrent");
-			current.ClearSelection();
-			current.Rows[0].Selected = true;
-			current.Rows[2].Selected = true;
-			Find<Button>(dlg, "mDown").PerformClick();
+			MoveLinks(dlg, "mDown", 0, 2);
+			MoveLinks(dlg, "mUp", 1, 2);
 			string shown = "";
-			foreach (DataGridViewRow row in current.Rows)
+			foreach (DataGridViewRow row in Find<DataGridView>(dlg, "mCurrent").Rows)
 				shown += (shown.Length > 0 ? ";" : "") + row.Cells[0].Tag;
-			Assert.Equal("/p/b.css;/p/a.css;/p/c.css", shown);
+			Assert.Equal("/p/a.css;/p/c.css;/p/b.css", shown);
 			Assert.True(dlg.AcceptAll());
-			Assert.Equal("/p/b.css;/p/a.css;/p/c.css", holder.Links);
+			Assert.Equal("/p/a.css;/p/c.css;/p/b.css", holder.Links);
 			dlg.Dispose();
 		}
 	}

@@ -140,15 +140,20 @@ namespace FeedbackExplorer.Tests
 			});
 		}
 
+		/// <summary>
+		/// The same file again does nothing; another file whose open is cancelled in the save
+		/// prompt of the changed editor leaves that editor alone.
+		/// </summary>
 		[Fact]
 		public void OpeningAFbconfOpensTheAdminEditorOnceOnly()
 		{
-			string data = Path.GetTempFileName(), file = Path.GetTempFileName() + ".fbconf";
+			string data = Path.GetTempFileName(), file = Path.GetTempFileName() + ".fbconf", other = Path.GetTempFileName() + ".fbconf";
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FeedbackData.xml"), data, true);
 			using (FeedbackServerHost server = new FeedbackServerHost(data, 0))
 			{
 				server.Start();
 				File.WriteAllText(file, "<FeedbackConfiguration LiveHelpKey=\"DEMO-2\" LiveHelpServer=\"" + server.Address + "\" />");
+				File.Copy(file, other, true);
 				Url url = new Url(file);
 				Start(delegate
 				{
@@ -164,10 +169,20 @@ namespace FeedbackExplorer.Tests
 					Assert.True(mRoot.OpenContainedEditor(new Url(file)));
 					Assert.Same(editor, Assert.Single(AdminEditors()));
 					Assert.False(editor.IsDisposed);
+					editor.Modified++;
+					bool opened = true;
+					GridViewEditorTests.Answering(delegate
+					{
+						opened = mRoot.OpenContainedEditor(new Url(other));
+						editor.Modified = 0;
+					}, GridViewEditorTests.Cancel);
+					Assert.False(opened);
+					Assert.Same(editor, Assert.Single(AdminEditors()));
 				});
 			}
 			File.Delete(data);
 			File.Delete(file);
+			File.Delete(other);
 		}
 	}
 }

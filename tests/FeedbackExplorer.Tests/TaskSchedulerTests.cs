@@ -43,8 +43,8 @@ namespace FeedbackExplorer.Tests
 			WeeklyTrigger weekly = new WeeklyTrigger(0, 0, DaysOfTheWeek.Tuesday, 3);
 			weekly.BeginDate = new DateTime(2031, 5, 6, 7, 8, 0);
 			weekly.EndDate = new DateTime(2032, 1, 1);
-			weekly.DurationMinutes = 120;
-			weekly.IntervalMinutes = 30;
+			weekly.DurationMinutes = 250;
+			weekly.IntervalMinutes = 150;
 			weekly.Disabled = true;
 			string stored = StartableTrigger.Serialize(weekly);
 			using (TriggerDialog dlg = new TriggerDialog())

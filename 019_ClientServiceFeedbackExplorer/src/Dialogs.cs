@@ -113,6 +113,16 @@ namespace Client.Service.FeedbackExplorer
 			get { return mPassword.Text; }
 		}
 
+		/// <summary>
+		/// Each time it asks, the password box is empty and has the focus.
+		/// </summary>
+		protected override void OnShown(System.EventArgs e)
+		{
+			base.OnShown(e);
+			mPassword.Clear();
+			mPassword.Focus();
+		}
+
 		public override void InitLocalizedStrings()
 		{
 			base.InitLocalizedStrings();

@@ -666,9 +666,13 @@ namespace TELTATRO.AppKit
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
 			base.OnFormClosing(e);
-			if (e.Cancel)
+			// The editors ask to save first, so a cancel leaves every pane open.
+			if (e.Cancel || !CloseAllContainedEditors(null))
+			{
+				e.Cancel = true;
 				return;
-			// Every view closes, so each asks to save and keeps its settings.
+			}
+			// Every view closes, so each keeps its settings.
 			foreach (IPaneView view in PaneViews)
 			{
 				if (!view.PerformClose())

@@ -178,6 +178,16 @@ namespace FeedbackExplorer.Tests
 					}, GridViewEditorTests.Cancel);
 					Assert.False(opened);
 					Assert.Same(editor, Assert.Single(AdminEditors()));
+					// Exit cancelled in the save prompt leaves every pane open.
+					List<string> panes = PaneNames(), left = null;
+					editor.Modified++;
+					GridViewEditorTests.Answering(delegate
+					{
+						mRoot.Close();
+						left = PaneNames();
+						editor.Modified = 0;
+					}, GridViewEditorTests.Cancel);
+					Assert.Equal(panes, left);
 				});
 			}
 			File.Delete(data);

@@ -103,9 +103,9 @@ namespace TELTATRO.FeedbackExplorerEditorKit
 
         protected override void OnUpdateUI(Control c)
         {
-            // The day count (range 1 to 2000) is editable only while expiry is checked; this runs
-            // on every UI update, so the two never drift apart.
-            sync_attribute_ExpireCommentsAfterDays.Enabled = sync_attribute_ExpireComments.Checked;
+            // The day count (range 1 to 2000) is editable only while expiry is offered and
+            // checked; this runs on every UI update, so the two never drift apart.
+            sync_attribute_ExpireCommentsAfterDays.Enabled = sync_attribute_ExpireComments.Enabled && sync_attribute_ExpireComments.Checked;
             base.OnUpdateUI(c);
         }
 

@@ -848,6 +848,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
         validator.FixFileInPlace(temp);
 
         string content = FileSystem.Shared.ReadStringFromDisk(temp);
+        System.IO.File.Delete(temp.ToFileSystemPath());
 
         mBody.Text = content;
       }

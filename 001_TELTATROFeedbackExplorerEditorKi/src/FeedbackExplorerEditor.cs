@@ -201,6 +201,11 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 		/// </summary>
 		void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
 			var worker = (GetTargetCustomBackgroundWorker)sender;
+			// A failed download is reported and leaves the local settings and pages as they are.
+			if (e.Error != null) {
+				UA.ReportException(e.Error.Message);
+				return;
+			}
 
 			var doc = worker.Document;
 			mRemoteTarget = new FeedbackExplorerFile();

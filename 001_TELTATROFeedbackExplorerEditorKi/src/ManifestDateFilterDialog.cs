@@ -154,7 +154,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
 			// ManifestDateFilterDialog
 			// 
 			this.AcceptButton = this.mOK;
-			this.ApplyButton = this.mCancel;
+			this.CancelButton = this.mCancel;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			this.ClientSize = new System.Drawing.Size(378, 235);
 			this.Controls.Add(this.groupBox1);

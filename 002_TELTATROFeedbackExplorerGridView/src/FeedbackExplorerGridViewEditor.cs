@@ -1297,11 +1297,13 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			Chart.Titles[0].Text = ComputeChartTitle();
 			Chart.ChartAreas[0].AxisX.Title = this.ChartAxisXValueColumn;
 
-			// One series is created per graph column. The shared X value member is the subclass's
-			// ChartAxisXValueColumn, and the series name is the column's header text, so legends
-			// show user-facing captions.
+			// One series is created per graph column the grid holds. The shared X value member is
+			// the subclass's ChartAxisXValueColumn, and the series name is the column's header
+			// text, so legends show user-facing captions.
 			foreach (string columnName in GridView.GraphColumns)
 			{
+				if (GridView.Columns[columnName] == null)
+					continue;
 				Series series = new Series();
 				series.Name = GridView.Columns[columnName].HeaderText;
 				series.XValueMember = this.ChartAxisXValueColumn;

@@ -83,9 +83,9 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 		/// <param name="row">The row to fill.</param>
 		protected override void LoadNode(XmlNode node, DataGridViewRow row) {
 			foreach (DataGridViewColumn c in row.DataGridView.Columns) {
-				if (c.Name == "Rating") {
-					// Rating is read as an int with -1 when missing, so the integer sort and chart
-					// axis keep working. Every other column is read as a string.
+				if (c.Name == "Rating" || c.Name == "RatingCount") {
+					// Rating and its count are read as ints with -1 when missing, so the integer
+					// sort and chart axis keep working. Every other column is read as a string.
 					row.Cells[c.Name].Value = node.GetAttributeInt(c.Name, -1);
 				} else {
 					row.Cells[c.Name].Value = node.GetAttributeString(c.Name, "");

@@ -285,8 +285,9 @@ namespace TELTATRO.TaskSchedulerKit
 
                     FrequencyUnits intervalUnits = GetFrequencyUnits(mEditTrigger.IntervalMinutes);
                     // The interval list only offers Minutes and Hours, so an interval that is a
-                    // whole number of days gets Days from GetFrequencyUnits, which this list does
-                    // not contain.
+                    // whole number of days is shown in hours.
+                    if (intervalUnits == FrequencyUnits.Days)
+                        intervalUnits = FrequencyUnits.Hours;
                     SetControl(mRepeatEveryUnits, intervalUnits);
                     SetControl(mRepeatEvery, GetFrequency(intervalUnits, mEditTrigger.IntervalMinutes));
                 }

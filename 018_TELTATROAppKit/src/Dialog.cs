@@ -63,8 +63,6 @@ namespace TELTATRO.AppKit
 			get { return DesignMode; }
 		}
 
-		public Button ApplyButton { get; set; }
-
 		public PropertyBag PropertyBag
 		{
 			get
@@ -445,8 +443,6 @@ namespace TELTATRO.AppKit
 				root.CloseDialog(DialogResult.OK);
 			else if (c == root.CancelButton || c.Name == "mCancel")
 				root.CloseDialog(DialogResult.Cancel);
-			else if (c == root.ApplyButton)
-				root.AcceptAll();
 		}
 
 		#endregion

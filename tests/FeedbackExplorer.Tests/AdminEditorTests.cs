@@ -49,6 +49,22 @@ namespace FeedbackExplorer.Tests
 			return editor;
 		}
 
+		/// <summary>
+		/// A refresh that fails is reported and keeps the settings and pages of the last download.
+		/// </summary>
+		[Fact]
+		public void FailedRefreshKeepsTheServerSettings()
+		{
+			AdminEditor editor = OpenWithServerAnswer(4, "<FeedbackConfiguration HelpSystemName='Demo'><ProjectUsers>" + User + "</ProjectUsers></FeedbackConfiguration>");
+			GetTargetCustomBackgroundWorker worker = new GetTargetCustomBackgroundWorker(editor.ExecContext, editor.LocalTarget.CreateServiceUrlSecure(), "KEY");
+			GridViewEditorTests.Answering(() => typeof(FeedbackExplorerEditor).GetMethod("worker_RunWorkerCompleted", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(editor, new object[] { worker, new RunWorkerCompletedEventArgs(null, new System.Net.WebException("refused"), false) }), GridViewEditorTests.Accept);
+
+			Assert.Equal(5, editor.PropertiesDialog.TabSheet.Pages.Count);
+			Assert.Equal(4, FeedbackExplorerFile.CurrentFile.ServerVersion);
+			Assert.Contains("a@x.org", editor.LocalTarget.Root.InnerXml);
+		}
+
 		const string User = "<ProjectUser EmailAddress='a@x.org' NotifySearchNoResultsEnabled='true' NotifyTopicRatedEnabled='false' " +
 			"NotifyCshCallEnabled='false' NotifyCommentSubmittedEnabled='true' NotifyCommentStatusChangedEnabled='false' NotifyManifest='true'/>";
 
@@ -95,9 +111,18 @@ namespace FeedbackExplorer.Tests
 		[Fact]
 		public void ManifestTaskGridRoundTripsTaskWithTrigger()
 		{
-			ManifestTaskDataGridView grid = Find<ManifestTaskDataGridView>(new ManifestDialogPage(), "sync_outerXml_ManifestTasks");
+			ManifestDialogPage page = new ManifestDialogPage();
+			ManifestTaskDataGridView grid = Find<ManifestTaskDataGridView>(page, "sync_outerXml_ManifestTasks");
 			string trigger = StartableTrigger.Serialize(new DailyTrigger(9, 30, 2));
 			grid.LoadXml("<ManifestTasks><Task id='t1' DateFilterEnabled='true' DateFilterType='2' DateFilterFromDays='7'>" + trigger + "</Task></ManifestTasks>");
+
+			// The date filter dialog's cancel button (Escape) drops its edits.
+			grid.Rows[0].Selected = true;
+			GridViewEditorTests.Answering(() => CommandRouter.TryInvoke(page, page, new EditManifestDateFilterCommand()), delegate (Form f)
+			{
+				Find<NumericUpDown>(f, "mFromDays").Value = 9;
+				GridViewEditorTests.Cancel(f);
+			});
 
 			Assert.Equal("Every 2 days", grid.Rows[0].Cells["Description"].Value);
 			XmlElement task = (XmlElement)grid.GetXml().FirstChild;

@@ -113,6 +113,10 @@ namespace FeedbackExplorer.Tests
 			Assert.Equal("15", Cell(pane.GridView, "Path", "/Content/Welcome.htm", "ViewCount"));
 			Assert.IsType<SplitterPanel>(pane.GridView.Parent);
 			Assert.True(pane.Visible);
+
+			// A chart column the grid doesn't hold (a stale setting) charts nothing.
+			pane.GridView.GraphColumns = new StringList("Removed");
+			pane.GridView.Sort(pane.GridView.Columns["ViewCount"], System.ComponentModel.ListSortDirection.Ascending);
 		}
 
 		/// <summary>

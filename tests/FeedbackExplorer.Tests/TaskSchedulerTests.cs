@@ -52,6 +52,16 @@ namespace FeedbackExplorer.Tests
 				dlg.EditTrigger = StartableTrigger.Deserialize(stored);
 				Assert.Equal(stored, StartableTrigger.Serialize(EditAndAccept(dlg)));
 			}
+
+			// A repeat interval of whole days is shown, and stored again, in hours.
+			weekly.DurationMinutes = 2880;
+			weekly.IntervalMinutes = 1440;
+			stored = StartableTrigger.Serialize(weekly);
+			using (TriggerDialog dlg = new TriggerDialog())
+			{
+				dlg.EditTrigger = StartableTrigger.Deserialize(stored);
+				Assert.Equal(stored, StartableTrigger.Serialize(EditAndAccept(dlg)));
+			}
 		}
 	}
 }

@@ -86,6 +86,11 @@ namespace App.FeedbackExplorerTopicEditorKit
     void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
       {
       GetRatingCustomBackgroundWorker w = (GetRatingCustomBackgroundWorker)sender;
+      // A failed request leaves the average as it was; the ratings grid reports the failure.
+      if (e.Error != null)
+        {
+        return;
+        }
       // -1 means the topic has no ratings. Any other value is shown with F0, which drops the
       // decimals, so 3.6 shows as "4".
       if (w.Rating == -1)

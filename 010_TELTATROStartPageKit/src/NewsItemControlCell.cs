@@ -51,7 +51,9 @@ namespace TELTATRO.StartPageKit
             Font captionFont = null;
             Rectangle captionBounds = new Rectangle();
             Rectangle bodyBounds = new Rectangle();
-            return MeasureSize(c, ref captionFont, ref captionBounds, ref bodyBounds);
+            Size size = MeasureSize(c, ref captionFont, ref captionBounds, ref bodyBounds);
+            captionFont.Dispose();
+            return size;
         }
 
         Size MeasureSize(
@@ -98,8 +100,8 @@ namespace TELTATRO.StartPageKit
             bodyBounds = new Rectangle();
             bodyBounds.Height = szBody.Height;
             bodyBounds.X = p.Left;
-            // The body starts 4 pixels below the caption row.
-            bodyBounds.Y = captionBounds.Bottom + padding;
+            // The body starts 4 pixels below the caption row, whose height holds both paddings.
+            bodyBounds.Y = captionBounds.Height + padding;
             bodyBounds.Width = captionBounds.Width;
             return new Size(width, totalHeight);
         }
@@ -154,10 +156,10 @@ namespace TELTATRO.StartPageKit
                         Rectangle dst = new Rectangle(captionBounds.X, yOffset + 1, img.Width, img.Height);
                         g.DrawImage(img, dst, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, attr);
                     }
-                    // The caption text shifts right by the width of Image plus 5 pixels.
-                    captionBounds.X += this.Image.Width;
+                    // The caption text shifts right by the width of the drawn image plus 5 pixels.
+                    captionBounds.X += img.Width;
                     captionBounds.X += 5;
-                    captionBounds.Width -= this.Image.Width;
+                    captionBounds.Width -= img.Width;
                     captionBounds.Width -= 5;
                 }
 

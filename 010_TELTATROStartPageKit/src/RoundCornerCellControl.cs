@@ -90,6 +90,8 @@ namespace TELTATRO.StartPageKit
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				mCaptionFont.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -179,6 +181,7 @@ namespace TELTATRO.StartPageKit
                 using (Pen p = new Pen(borderColor))
                     g.DrawPath(p, path);
             }
+            path.Dispose();
 		}
 
 
@@ -308,11 +311,12 @@ namespace TELTATRO.StartPageKit
 
             using (Brush b = new SolidBrush(this.mFooterColor))
                 g.FillPath(b, path);
+            path.Dispose();
         }
 
 		/// <summary>
-		/// The shadow is the rounded shape painted twice, each time with fill and border in the
-		/// same color.
+		/// The shadow is the rounded shape painted twice, 2 and then 1 pixel down and right, each
+		/// time with fill and border in the same color.
 		/// </summary>
 		protected void DrawShadow(Graphics g)
 		{
@@ -326,9 +330,10 @@ namespace TELTATRO.StartPageKit
             int i = colors.Length;
             foreach (Color c in colors)
             {
-                this.DrawRoundedBackground(g, c, c);
+                this.DrawBackground(g, c, c, i);
                 i--;
             }
+            path.Dispose();
         }
 		#endregion
 
@@ -487,8 +492,11 @@ namespace TELTATRO.StartPageKit
             path.CloseFigure();
 
             gfx.SmoothingMode = SmoothingMode.HighQuality;
-            gfx.FillPath(new SolidBrush(fillColor), path);
+            using (Brush b = new SolidBrush(fillColor))
+                gfx.FillPath(b, path);
             gfx.DrawPath(penBorder, path);
+            penBorder.Dispose();
+            path.Dispose();
         }
 
         /// <summary>
@@ -538,8 +546,11 @@ namespace TELTATRO.StartPageKit
 
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.FillPath(b, path);
+            b.Dispose();
+            path.Dispose();
 
-            g.DrawString(this.Text, this.mCaptionFont, new SolidBrush(this.mCaptionForeColor), this.mTextBounds, this.StringFormat);
+            using (Brush tb = new SolidBrush(this.mCaptionForeColor))
+                g.DrawString(this.Text, this.mCaptionFont, tb, this.mTextBounds, this.StringFormat);
         }
 		#endregion
 

@@ -45,6 +45,7 @@ namespace TELTATRO.IndexingSynonymEditorKit
 			chk.AutoSizeMode =  DataGridViewAutoSizeColumnMode.AllCells;
 			// New rows start with Stem checked.
 			chk.CellTemplate.Value = true;
+			DefaultValuesNeeded += delegate (object sender, DataGridViewRowEventArgs e) { e.Row.Cells["Stem"].Value = true; };
 			AddFillerColumn();
 
 		}
@@ -75,15 +76,16 @@ namespace TELTATRO.IndexingSynonymEditorKit
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			// Ctrl+V is taken over only when no cell editor is open. Returning true keeps the base
-			// grid from handling the key again.
+			// Ctrl+V is taken over only when no cell editor is open; the text goes into the current
+			// cell's word column (To or else From) of each selected row. Returning true keeps the
+			// base grid from handling the key again.
 			if (keyData == (Keys.V | Keys.Control) && this.EditingControl == null)
 			{
 				string s = (string)Pasteboard.Shared.GetData("text");
+				string column = (CurrentCell != null && CurrentCell.OwningColumn.Name == "To") ? "To" : "From";
 				foreach (DataGridViewRow r in SelectedRows)
 				{
-					r.Cells["From"].Value = s;
-					r.Cells["To"].Value = s;
+					r.Cells[column].Value = s;
 				}
 
 				return true;

@@ -31,7 +31,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 	/// </summary>
 	protected virtual bool OnFileEmptyDatabaseCommand(CommandContext cc) {
 		if (cc.InUpdate) {
-			cc.Enabled = DatabaseWrapper != null && Document != null;
+			cc.Enabled = DatabaseWrapper != null && DatabaseDocument != null;
 			return true;
 		}
 		UA.Format( S.Get(16, "Do you really want to empty the database?") );
@@ -352,7 +352,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 			PropertyPath rootpath = path.Subpath(1,path.Count-2);
 			XmlNode source = XmlNodeWrapper.CreateSimplePath(RootDataElement, rootpath);
 			
-			SetColumn(source, attribute, value.ToString());
+			SetColumn(source, attribute, value == null ? null : value.ToString());
 			GridView.SetPath(path, value);
 			return;
 		}

@@ -292,6 +292,16 @@ namespace FeedbackExplorer.Tests
 				Assert.False(db.Items.DocumentElement.HasChildNodes);
 				Assert.Equal(0, editor.GridView.Rows.Count);
 			}
+
+			// An editor opened on the database alone offers the command too.
+			using (ItemsEditor editor = new ItemsEditor())
+			{
+				editor.Run();
+				editor.Open(new Url(Path.Combine(Path.GetTempPath(), "items.db")) { Tag = db });
+				CommandContext cc = new CommandContext(new FileEmptyDatabaseCommand(), null, true);
+				editor.OnCommand(cc);
+				Assert.True(cc.Enabled);
+			}
 		}
 	}
 }

@@ -58,8 +58,14 @@ namespace FeedbackExplorer.Tests
 				Assert.Equal("ferrari", dgrid.Rows[0].Cells["To"].Value);
 				Assert.Equal("bike=bicycle", ggrid.Rows[0].Cells["Group"].Value);
 
-				dgrid.Rows.Add("auto", "car", false);
+				dgrid.Rows.Add("bus", "car", false);
 				dgrid.Rows.Add("lonely", null, true);
+				// Ctrl+V on a selected row, with no Synonym cell current, replaces its word alone.
+				Clipboard.SetText("auto");
+				dgrid.ClearSelection();
+				dgrid.Rows[1].Selected = true;
+				typeof(DirectionalDataGridView).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(dgrid, new object[] { new Message(), Keys.Control | Keys.V });
 				ggrid.Rows[0].Cells["Group"].Value = "bike = bicycle = cycle";
 				Assert.True(editor.Save());
 
@@ -132,6 +138,13 @@ namespace FeedbackExplorer.Tests
 			Assert.Equal("Feedback Server running on this machine", first.Text);
 			Assert.StartsWith("The start page reads", first.BodyText);
 			Assert.Equal("http://127.0.0.1/synonyms", pod.Cells[1].Tag);
+
+			// A hot item with a hot image and no other paints beside that image.
+			first.HotImage = new System.Drawing.Bitmap(16, 16);
+			first.State = CellState.Hot;
+			using (System.Drawing.Bitmap canvas = new System.Drawing.Bitmap(400, 200))
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(canvas))
+				first.OnPaintCellInner(new CellPaintEventArgs(pod, new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, 400, 200))));
 		}
 
 		[Fact]

@@ -140,10 +140,9 @@ namespace TELTATRO.FeedbackExplorerEditorKit
                             task.AppendInnerXml(innerTask);
 
                             // The ID of the row is its UUID
-                            Guid guid = Guid.NewGuid();
                             // A new GUID gives every schedule row a distinct id, even when two
                             // schedules share the same trigger.
-                            task.SetAttribute("id", guid.ToString());
+                            task.SetAttribute("id", Guid.NewGuid().ToString());
 
                             // Add a new row to the grid
                             int index = sync_outerXml_ManifestTasks.Rows.Add();
@@ -182,10 +181,9 @@ namespace TELTATRO.FeedbackExplorerEditorKit
                         sync_outerXml_ManifestTasks.SelectedRows[0].Tag = td.Trigger;
 
                         // And reset the inner task value
-                        string innerTask = StartableTrigger.Serialize(td.Trigger);
                         // The grid must have a column named "InnerTask". The serialized trigger is
                         // written there so the row's XML matches the edited schedule.
-                        sync_outerXml_ManifestTasks.SelectedRows[0].Cells["InnerTask"].Value = innerTask;
+                        sync_outerXml_ManifestTasks.SelectedRows[0].Cells["InnerTask"].Value = StartableTrigger.Serialize(td.Trigger);
 
                         // Update the description
                         sync_outerXml_ManifestTasks.UpdateRowDescription(

@@ -74,8 +74,8 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 					// cleared data.
 					foreach ( var pg in RootEditor.PaneViews ) {
 						if ( pg is FeedbackExplorerGridViewEditor ) {
-							var ege = (FeedbackExplorerGridViewEditor)pg;
-							ege.BeginLoadProject();
+							var gridEditor = (FeedbackExplorerGridViewEditor)pg;
+							gridEditor.BeginLoadProject();
 						}
 					}
 				}

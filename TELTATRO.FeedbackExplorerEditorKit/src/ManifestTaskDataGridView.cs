@@ -66,7 +66,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 			dtffrom.ValueType = typeof(DateTime?);
 			dtffrom.DefaultCellStyle.Format = "d";
 
-			DataGridViewTextBoxColumn dtfdays = AddStandardTextColumn("DateFilterFromDays", "From Last Number of Days");
+			AddStandardTextColumn("DateFilterFromDays", "From Last Number of Days");
 
 			DataGridViewTextBoxColumn lastRun = AddStandardTextColumn("LastRunDate", "Last Run");
 			lastRun.ValueType = typeof(DateTime?);
@@ -116,10 +116,9 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 					row.Cells["Description"].Value = string.Format("Every {0} in every {1}", daysString.ToString().Trim().Trim(','), GetMonthString(mt.Months));
 				} else if (row.Tag is MonthlyDOWTrigger) {
 					MonthlyDOWTrigger mdt = row.Tag as MonthlyDOWTrigger;
-					WhichWeek weeks = (WhichWeek)mdt.WhichWeeks;
 					string days = GetDayOfWeekString(mdt.WeekDays);
 					string months = GetMonthString(mdt.Months);
-					string weekString = GetWhichWeekString(weeks);
+					string weekString = GetWhichWeekString(mdt.WhichWeeks);
 					// When all seven days are set the text reads "Every first week of every month"
 					// instead of listing every weekday.
 					row.Cells["Description"].Value = string.Format("Every {0} {1} of {2}", weekString, days == "day" ? "week" : days, months == "month" ? "every month" : months);
@@ -219,8 +218,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 					// A child with no inner XML gets a row with no Tag, so UpdateRowDescription
 					// leaves its Description empty.
 					if (!string.IsNullOrEmpty(child.InnerXml)) {
-						StartableTrigger trigger = StartableTrigger.Deserialize(child.InnerXml);
-						row.Tag = trigger;
+						row.Tag = StartableTrigger.Deserialize(child.InnerXml);
 					}
 					// The Tag must be set before LoadRowXml, because the Description column is
 					// filled from the trigger in the Tag, not from an attribute.
@@ -243,8 +241,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit {
 						if (time == DateTime.MinValue) row.Cells[column.Name].Value = null;
 						else row.Cells[column.Name].Value = time;
 					} else {
-						object value = XmlNodeWrapper.GetAttributeOfType(column.ValueType, node, column.Name);
-						row.Cells[column.Name].Value = value;
+						row.Cells[column.Name].Value = XmlNodeWrapper.GetAttributeOfType(column.ValueType, node, column.Name);
 					}
 				}
 			}

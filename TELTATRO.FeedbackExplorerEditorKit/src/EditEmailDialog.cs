@@ -290,9 +290,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
     /// </summary>
     void LoadEmailOptions(XmlNode mainNode)
     {
-      XmlNode nd = XmlNodeWrapper.LookupDecendant(mainNode, "Items");
-
-      foreach (XmlNode node in nd.ChildNodes)
+      foreach (XmlNode node in XmlNodeWrapper.LookupDecendant(mainNode, "Items").ChildNodes)
       {
         string name = XmlNodeWrapper.GetAttributeString(node, "name", string.Empty);
         string tag = XmlNodeWrapper.GetAttributeString(node, "tag", string.Empty);
@@ -487,8 +485,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
       }
       catch (Exception err)
       {
-        DataGridViewRow row = CreateIssueRow(EmailIssue.InvalidXml, String.Format("{0} \n\n {1}", "The markup for this email can not be parsed. Please fix all the markup errors before continuing.", err.Message), null);
-        rows.Add(row);
+        rows.Add(CreateIssueRow(EmailIssue.InvalidXml, String.Format("{0} \n\n {1}", "The markup for this email can not be parsed. Please fix all the markup errors before continuing.", err.Message), null));
         doc = null;
       }
 
@@ -511,8 +508,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
           if (mBody.Text.Contains(option.Name) == false)
           {
             // Missing
-            DataGridViewRow row = CreateIssueRow(EmailIssue.MissingItem, String.Format("The value '{0}' is required.", option.Name), option);
-            rows.Add(row);
+            rows.Add(CreateIssueRow(EmailIssue.MissingItem, String.Format("The value '{0}' is required.", option.Name), option));
             continue;
           }
           else if (!string.IsNullOrEmpty(option.Tag))
@@ -524,8 +520,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
             XmlNode correctNode = null;
             if (list.Count == 0)
             {
-              DataGridViewRow row = CreateIssueRow(EmailIssue.MissingTagForItem, String.Format("Unable to find the '{0}' tag with the '{1}' value of {2}", option.Tag, option.Attribute, option.Name), option);
-              rows.Add(row);
+              rows.Add(CreateIssueRow(EmailIssue.MissingTagForItem, String.Format("Unable to find the '{0}' tag with the '{1}' value of {2}", option.Tag, option.Attribute, option.Name), option));
             }
             else
             {
@@ -541,27 +536,23 @@ namespace TELTATRO.FeedbackExplorerEditorKit
                 string id = string.Empty;
                 if (correctNode.ParentNode.LocalName != option.ParentTag)
                 {
-                  DataGridViewRow row = CreateIssueRow(EmailIssue.InvalidParentTagForItem, String.Format("The value '{0}' is required to be a child of a '{1}' tag.", option.Name, option.ParentTag), option);
-                  rows.Add(row);
+                  rows.Add(CreateIssueRow(EmailIssue.InvalidParentTagForItem, String.Format("The value '{0}' is required to be a child of a '{1}' tag.", option.Name, option.ParentTag), option));
                 }
                 else if ((id = XmlNodeWrapper.GetAttributeString(correctNode.ParentNode, "id", "missing")) != option.ParentID)
                 {
                   if (id == "missing")
                   {
-                    DataGridViewRow row = CreateIssueRow(EmailIssue.MissingParentIDForItem, String.Format("The value id '{0}' is the required id attribute for the parent tag of '{1}'", option.ParentID, option.Name), option);
-                    rows.Add(row);
+                    rows.Add(CreateIssueRow(EmailIssue.MissingParentIDForItem, String.Format("The value id '{0}' is the required id attribute for the parent tag of '{1}'", option.ParentID, option.Name), option));
                   }
                   else
                   {
-                    DataGridViewRow row = CreateIssueRow(EmailIssue.InvalidParentIDForItem, String.Format("The value id '{0}' is the required id attribute for the parent tag of '{1}'", option.ParentID, option.Name), option);
-                    rows.Add(row);
+                    rows.Add(CreateIssueRow(EmailIssue.InvalidParentIDForItem, String.Format("The value id '{0}' is the required id attribute for the parent tag of '{1}'", option.ParentID, option.Name), option));
                   }
                 }
               }
               else
               {
-                DataGridViewRow row = CreateIssueRow(EmailIssue.MissingParentTagForItem, String.Format("The value '{0}' is required to be a child of a '{1}' tag.", option.Name, option.ParentTag), option);
-                rows.Add(row);
+                rows.Add(CreateIssueRow(EmailIssue.MissingParentTagForItem, String.Format("The value '{0}' is required to be a child of a '{1}' tag.", option.Name, option.ParentTag), option));
               }
             }
           }
@@ -571,8 +562,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
       // An empty issue list is shown as one None row, which the OK and resolve commands depend on.
       if (rows.Count == 0)
       {
-        DataGridViewRow row = CreateIssueRow(EmailIssue.None, String.Empty, null);
-        rows.Add(row);
+        rows.Add(CreateIssueRow(EmailIssue.None, String.Empty, null));
       }
 
       mIssuesGrid.Rows.AddRange(rows.ToArray());
@@ -607,7 +597,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
       }
       else if (cc.Command is EditResetEmailTextCommand)
       {
-        return OnEditResetEmailTestCommand(cc);
+        return OnEditResetEmailTextCommand(cc);
       }
       else if (cc.Command is MiscResolveIssuesCommand)
       {
@@ -632,14 +622,10 @@ namespace TELTATRO.FeedbackExplorerEditorKit
 
         // Subject, body and the option definitions all come from the first selected row of the
         // view, so the caller must leave exactly one row selected before showing the dialog.
-        string subject = mView.SelectedRows[0].Cells["Subject"].Value as string;
-        string body = mView.SelectedRows[0].Cells["Body"].Value as string;
+        mSubject.Text = mView.SelectedRows[0].Cells["Subject"].Value as string;
+        mBody.Text = mView.SelectedRows[0].Cells["Body"].Value as string;
 
-        mSubject.Text = subject;
-        mBody.Text = body;
-
-        XmlNode node = mView.SelectedRows[0].Tag as XmlNode;
-        LoadEmailOptions(node);
+        LoadEmailOptions(mView.SelectedRows[0].Tag as XmlNode);
 
         // Create menu
         // 1. Copy Subject option
@@ -778,7 +764,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
       return true;
     }
 
-    bool OnEditResetEmailTestCommand(CommandContext cc)
+    bool OnEditResetEmailTextCommand(CommandContext cc)
     {
       if (cc.InUpdate)
       {

@@ -252,18 +252,18 @@ namespace TELTATRO.FeedbackExplorerEditorKit
 
         public override void LoadRowXml(System.Windows.Forms.DataGridViewRow row, System.Xml.XmlNode node)
         {
-            object d;
+            object attributeValue;
             foreach (DataGridViewColumn column in Columns)
             {
                 if (column.Name == "Filler") continue;
-                d = XmlNodeWrapper.GetAttributeOfType(column.ValueType, node, column.Name);
+                attributeValue = XmlNodeWrapper.GetAttributeOfType(column.ValueType, node, column.Name);
                         
                 if(column is DataGridViewImageColumn)
                 {
                     bool value = false;
                     // Anything that does not parse as a bool, including a missing attribute,
                     // counts as false.
-                    bool.TryParse(d.ToString(), out value);
+                    bool.TryParse(attributeValue.ToString(), out value);
                     row.Cells[column.Name].Tag = value;
                     row.Cells[column.Name].Value = value ? mImageList.Images[mAssignedIndex]
                                                          : mImageList.Images[mUnassignedIndex];
@@ -273,7 +273,7 @@ namespace TELTATRO.FeedbackExplorerEditorKit
                     // Text cells get Tag false so the tooltip code below can cast Tag to bool for
                     // every column.
                     row.Cells[column.Name].Tag = false;
-                    row.Cells[column.Name].Value = d;
+                    row.Cells[column.Name].Value = attributeValue;
                 }
 
                 if (column.Name == "EmailAddress")

@@ -168,7 +168,7 @@ protected override void LoadNode(XmlNode node, DataGridViewRow row)
                         row.Cells[col.Name].Value = (float)XmlNodeWrapper.GetAttributeDouble(node, col.Name, 0.0);
                 }
                 else if (col.ValueType == typeof(decimal)) {
-                        row.Cells[col.Name].Value = (decimal)(double)XmlNodeWrapper.GetAttributeDouble(node, col.Name, 0.0);
+                        row.Cells[col.Name].Value = (decimal)XmlNodeWrapper.GetAttributeDouble(node, col.Name, 0.0);
                 }
                 else if (col.ValueType == typeof(DateTime)) {
                         row.Cells[col.Name].Value = XmlNodeWrapper.GetAttributeDateTime(node, col.Name, DateTime.MinValue);
@@ -197,14 +197,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(63, "Path");
-                                set.Name = "Path";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
-                                set.Width = 300;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(63, "Path");
+                                col.Name = "Path";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
+                                col.Width = 300;
                         }
                         view.Columns.Add(col);
                         // Path and Title are text, so they are kept out of the graphable columns.
@@ -220,14 +219,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = "Title";
-                                set.Name = "Title";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
-                                set.Width = 200;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = "Title";
+                                col.Name = "Title";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
+                                col.Width = 200;
                         }
                         view.Columns.Add(col);
                         view.UnGraphableColumns.Add(col.Name);
@@ -240,14 +238,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(64, "View Count");
-                                set.Name = "ViewCount";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ValueType = typeof(int);
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(64, "View Count");
+                                col.Name = "ViewCount";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ValueType = typeof(int);
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                         // Numeric columns are excluded from the legend list, so only text columns
@@ -263,14 +260,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(65, "Comment Count");
-                                set.Name = "CommentCount";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ValueType = typeof(int);
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(65, "Comment Count");
+                                col.Name = "CommentCount";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ValueType = typeof(int);
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                         view.NonLegendColumns.Add(col.Name);
@@ -283,14 +279,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(66, "Avg Rating");
-                                set.Name = "Rating";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ValueType = typeof(double);
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(66, "Avg Rating");
+                                col.Name = "Rating";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ValueType = typeof(double);
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                         view.NonLegendColumns.Add(col.Name);
@@ -303,14 +298,13 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(94, "Rating Count");
-                                set.Name = "FeedbackCount";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ValueType = typeof(int);
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(94, "Rating Count");
+                                col.Name = "FeedbackCount";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ValueType = typeof(int);
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                         view.NonLegendColumns.Add(col.Name);

@@ -124,7 +124,6 @@ protected override void BuildContextMenu(ToolStrip strip)
 protected override void LoadNode(XmlNode node, DataGridViewRow row)
 {
         XmlNode childNode;
-        int status;
 
         foreach (DataGridViewColumn col in row.DataGridView.Columns) {
                 // Hidden columns are skipped and stay empty, which avoids parsing attributes that
@@ -141,10 +140,9 @@ protected override void LoadNode(XmlNode node, DataGridViewRow row)
                         }
                 }
                 else if (col.Name == "Status") {
-                        status = XmlNodeWrapper.GetAttributeInt(node, "Status", -1);
                         // A missing Status attribute gives -1, which is cast to CommentStatus
                         // before its display name is looked up.
-                        row.Cells[col.Name].Value = Comment.GetStatusName((CommentStatus)status);
+                        row.Cells[col.Name].Value = Comment.GetStatusName((CommentStatus)XmlNodeWrapper.GetAttributeInt(node, "Status", -1));
                 }
                 else if (col.Name == "Date") {
                         row.Cells[col.Name].Value = XmlNodeWrapper.GetAttributeDateTime(node, "Date");
@@ -177,13 +175,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(44, "User");
-                                set.Name = "User";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(44, "User");
+                                col.Name = "User";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -194,13 +191,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(45, "Subject");
-                                set.Name = "Subject";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(45, "Subject");
+                                col.Name = "Subject";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -211,13 +207,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(16, "Comment");
-                                set.Name = "Comment";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(16, "Comment");
+                                col.Name = "Comment";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -228,16 +223,15 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(39, "Date");
-                                set.Name = "Date";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(39, "Date");
+                                col.Name = "Date";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
                                 // A DateTime value type makes the Date column sort by date rather
                                 // than by text.
-                                set.ValueType = typeof(DateTime);
-                                set.ReadOnly = true;
+                                col.ValueType = typeof(DateTime);
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -248,13 +242,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(38, "Status");
-                                set.Name = "Status";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(38, "Status");
+                                col.Name = "Status";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -265,13 +258,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(48, "CommentID");
-                                set.Name = "CommentID";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(48, "CommentID");
+                                col.Name = "CommentID";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -282,13 +274,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(49, "ParentID");
-                                set.Name = "ParentID";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(49, "ParentID");
+                                col.Name = "ParentID";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }
@@ -299,13 +290,12 @@ protected override void LoadColumns(GridViewPaneView view)
                 col = new DataGridViewTextBoxColumn();
                 {
                         {
-                                DataGridViewTextBoxColumn set = col;
-                                set.DefaultCellStyle = cellStyle;
-                                set.HeaderText = S.Get(50, "#");
-                                set.Name = "LoadIndex";
-                                set.Resizable = DataGridViewTriState.True;
-                                set.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                                set.ReadOnly = true;
+                                col.DefaultCellStyle = cellStyle;
+                                col.HeaderText = S.Get(50, "#");
+                                col.Name = "LoadIndex";
+                                col.Resizable = DataGridViewTriState.True;
+                                col.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                                col.ReadOnly = true;
                         }
                         view.Columns.Add(col);
                 }

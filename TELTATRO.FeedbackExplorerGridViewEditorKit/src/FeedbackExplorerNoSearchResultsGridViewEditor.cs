@@ -53,20 +53,20 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 				return true;
 			}
 
-			// The two lists are kept index-aligned: counts[i] is the new count for queries[i],
-			// always zero here.
+			// The two lists are kept index-aligned: resultCounts[i] is the result count of queries[i],
+			// always zero in this view.
 			List<string> queries = new List<string>();
-			List<int> counts = new List<int>();
+			List<int> resultCounts = new List<int>();
 
 			foreach( DataGridViewRow row in GridView.SelectedRows )
 			{
 				queries.Add( (string)row.Cells["Query"].Value );
-				counts.Add( 0 );				
+				resultCounts.Add( 0 );				
 			}
 
 			using( ResetSearchCountsCustomBackgroundWorker bw
 				= new ResetSearchCountsCustomBackgroundWorker(
-				ExecContext, mProject.CreateServiceUrlSecure(), mProject.LiveHelpKey, queries, counts ) )
+				ExecContext, mProject.CreateServiceUrlSecure(), mProject.LiveHelpKey, queries, resultCounts ) )
 			{
 				using( ThreadProgressDialog dlg = new ThreadProgressDialog() )
 				{
@@ -134,8 +134,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			{
 				if( col.Name == "SearchCount" )
 				{
-					int nSearches = XmlNodeWrapper.GetAttributeInt( node, "SearchCount", -1 );
-					row.Cells[col.Name].Value = nSearches;
+					row.Cells[col.Name].Value = XmlNodeWrapper.GetAttributeInt( node, "SearchCount", -1 );
 				}
 			}
 		}
@@ -159,19 +158,19 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			string defaultGraphColumn = string.Empty;
 			string defaultGraphLegend = string.Empty;
 
-			DataGridViewTextBoxColumn col0 = new DataGridViewTextBoxColumn();
-			col0.DefaultCellStyle = new DataGridViewCellStyle();
-			col0.HeaderText = S.Get( "NoSearchResultsEditor.QueryColumn", "Search query" );
-			col0.Name = "Query";
-			col0.Resizable = DataGridViewTriState.True;
-			col0.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-			col0.ReadOnly = true;
+			DataGridViewTextBoxColumn queryCol = new DataGridViewTextBoxColumn();
+			queryCol.DefaultCellStyle = new DataGridViewCellStyle();
+			queryCol.HeaderText = S.Get( "NoSearchResultsEditor.QueryColumn", "Search query" );
+			queryCol.Name = "Query";
+			queryCol.Resizable = DataGridViewTriState.True;
+			queryCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+			queryCol.ReadOnly = true;
 
-			view.Columns.Add( col0 );
+			view.Columns.Add( queryCol );
 
 			// this can never be charted since it has a non numeric value
-            view.UnGraphableColumns.Add( col0.Name );
-            defaultGraphLegend = col0.Name;
+            view.UnGraphableColumns.Add( queryCol.Name );
+            defaultGraphLegend = queryCol.Name;
 
 			DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
 			col.DefaultCellStyle = new DataGridViewCellStyle();
@@ -220,7 +219,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			GetSearchQueriesCustomBackgroundWorker bw
 				= new GetSearchQueriesCustomBackgroundWorker(
 					ExecContext, url, mProject.LiveHelpKey,
-					0, // nbrDaysSearchQueries
+					0, // no results
 					mFromDateTimeFilter,
 					mToDateTimeFilter );
 

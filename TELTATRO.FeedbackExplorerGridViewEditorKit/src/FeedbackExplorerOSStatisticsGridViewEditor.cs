@@ -41,7 +41,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 		#region Overrides
 
 		protected override void InitInfoBar() {
-			base.InfoBar.InfoText = S.Get(0x49, "This view lets you see which operating systems are being used to view your online output.");
+			base.InfoBar.InfoText = S.Get(73, "This view lets you see which operating systems are being used to view your online output.");
 		}
 
 		public override string RegistryRoot {
@@ -52,7 +52,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 
 		public override string TypeLabel {
 			get {
-				return S.Get(0x1F, "Operating Systems");
+				return S.Get(31, "Operating Systems");
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 		}
 
 		protected override string ChartAxisXTitle {
-			get { return S.Get(0x48, "Operating System Name"); }
+			get { return S.Get(72, "Operating System Name"); }
 		}
 
 		protected override string ChartAxisXValueColumn {
@@ -130,11 +130,11 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 		/// </summary>
 		/// <param name="view">The view to initialize</param>
 		protected override void LoadColumns(GridViewPaneView view) {
-			string col1;
-			string col2;
+			string chartColumnName;
+			string legendColumnName;
 
-			col1 = string.Empty;
-			col2 = string.Empty;
+			chartColumnName = string.Empty;
+			legendColumnName = string.Empty;
 
 			//
 			// Common
@@ -145,7 +145,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			osCellStyle = new DataGridViewCellStyle();
 			osCol = new DataGridViewTextBoxColumn();
 			osCol.DefaultCellStyle = osCellStyle;
-			osCol.HeaderText = S.Get(0x4A, "Operating System");
+			osCol.HeaderText = S.Get(74, "Operating System");
 			osCol.Name = "OperatingSystem";
 			osCol.Resizable = DataGridViewTriState.True;
 			osCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
@@ -155,14 +155,14 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			// Added here so the legend is set even before the registry value below replaces the
 			// list.
 			view.LegendColumns.Add(osCol.Name);
-			col2 = osCol.Name;
+			legendColumnName = osCol.Name;
 
 			DataGridViewCellStyle totalCountCellStyle;
 			DataGridViewTextBoxColumn totalCountCol;
 			totalCountCellStyle = new DataGridViewCellStyle();
 			totalCountCol = new DataGridViewTextBoxColumn();
 			totalCountCol.DefaultCellStyle = totalCountCellStyle;
-			totalCountCol.HeaderText = S.Get(0x40, "View Count");
+			totalCountCol.HeaderText = S.Get(64, "View Count");
 			totalCountCol.Name = "ViewCount";
 			totalCountCol.Resizable = DataGridViewTriState.True;
 			totalCountCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
@@ -176,7 +176,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			percentCellStyle = new DataGridViewCellStyle();
 			percentCol = new DataGridViewTextBoxColumn();
 			percentCol.DefaultCellStyle = percentCellStyle;
-			percentCol.HeaderText = S.Get(0x29, "View Percentage");
+			percentCol.HeaderText = S.Get(41, "View Percentage");
 			percentCol.Name = "ViewPercentage";
 			percentCol.Resizable = DataGridViewTriState.True;
 			percentCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
@@ -186,7 +186,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			percentCol.Tag = "percent";
 			view.Columns.Add(percentCol);
 			view.NonLegendColumns.Add(percentCol.Name);
-			col1 = percentCol.Name;
+			chartColumnName = percentCol.Name;
 
 			//
 			// Fill
@@ -195,12 +195,12 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			LoadFillerColumn(view);
 
 			//
-			// col1 is for the graph column, if any is saved in the registry
-			// col2 is for the legend column, if any is saved in the registry
+			// chartColumnName is for the graph column, if any is saved in the registry
+			// legendColumnName is for the legend column, if any is saved in the registry
 			//
 
-			ChartColumn = Registry.GetString("ChartColumn", col1);
-			ChartLegend = Registry.GetString("ChartLegend", col2);
+			ChartColumn = Registry.GetString("ChartColumn", chartColumnName);
+			ChartLegend = Registry.GetString("ChartLegend", legendColumnName);
 			view.GraphColumns = new StringList(ChartColumn);
 			view.LegendColumns = new StringList(ChartLegend);
 		}
@@ -216,12 +216,8 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 				return;
 			}
 
-			IUrl url;
 			// The secure service URL is used because the request carries the LiveHelpKey.
-			url = mProject.CreateServiceUrlSecure();
-
-			var w = new GetOSStatisticsCustomBackgroundWorker(ExecContext, url, mProject.LiveHelpKey, this.mFromDateTimeFilter, this.mToDateTimeFilter);
-			BeginDownloadDocument(w);
+			BeginDownloadDocument(new GetOSStatisticsCustomBackgroundWorker(ExecContext, mProject.CreateServiceUrlSecure(), mProject.LiveHelpKey, this.mFromDateTimeFilter, this.mToDateTimeFilter));
 		}
 
 		#endregion
@@ -290,7 +286,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 
 				if (FeedbackExplorerFile.CurrentFile != null && FeedbackExplorerFile.CurrentFile.ServerVersion < 4) {
 					cc.Enabled = false;
-					cc.ToolTipText = cc.Command.ToolTipText + " " + S.Get(0x55, "(not supported by current Feedback Server)");
+					cc.ToolTipText = cc.Command.ToolTipText + " " + S.Get(85, "(not supported by current Feedback Server)");
 				}
 
 				return true;
@@ -307,7 +303,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			using (var w = new EditResetOperatingSystemStatisticsBackgroundWorker(ExecContext, mProject.CreateServiceUrlSecure(), mProject.LiveHelpKey)) {
 				using (ThreadProgressDialog d = new ThreadProgressDialog()) {
 					d.InitLocalizedStrings();
-					d.Text = S.Get(0x57, "Communicating with the Feedback Server...");
+					d.Text = S.Get(87, "Communicating with the Feedback Server...");
 					d.BackgroundWorker = w;
 					d.Run(this);
 				}

@@ -221,8 +221,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 
 			else if (DisplaysTopic)
 			{
-				bool equalTopics = string.Equals(mAutoTopic, FeedbackExplorerFile.CurrentTopic);
-				if (!equalTopics)
+				if (!string.Equals(mAutoTopic, FeedbackExplorerFile.CurrentTopic))
 				{
 					BeginLoadProject();
 				}
@@ -323,7 +322,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			using (IManageChartingColumnsDialog dlg = chartingController.CreateColumnsDialog())
 			{
 				dlg.SingleSelectChartColumn = true;
-				dlg.SourceDataGridView = (CustomDataGridView)GridView;
+				dlg.SourceDataGridView = GridView;
 				dlg.ReservedColumn = ChartAxisXValueColumn;
 				DialogResult dr = dlg.Run(this);
 				if (dr == DialogResult.Cancel)
@@ -984,9 +983,9 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		/// </summary>
 		public static Editor CreateEditor(IUrl url)
 		{
-			if (String.IsNullOrEmpty(url.OpenAs) || url.OpenAs == "fbconf")
+			if (String.IsNullOrEmpty(url.OpenAs) || url.OpenAs == FeedbackExplorerFile.Extension)
 			{
-				if (url.HasExtensionIn("fbconf"))
+				if (url.HasExtensionIn(FeedbackExplorerFile.Extension))
 				{
 					return new FeedbackExplorerTopicsGridViewEditor();
 				}
@@ -1369,8 +1368,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			}
 
 			// Set Chart Colors
-			string regColors = Registry.GetString("ChartColors", null);
-			CustomColors colors = new CustomColors(regColors);
+			CustomColors colors = new CustomColors(Registry.GetString("ChartColors", null));
 			List<System.Drawing.Color> colorSequence = new List<System.Drawing.Color>();
 			foreach (System.Drawing.Color color in colors.Colors)
 			{
@@ -1593,11 +1591,11 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 				// preview dialogs again.
 				if (isPreview)
 				{
-					mPreviewBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(brower_PrintPreview_DocumentCompleted);
+					mPreviewBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_PrintPreview_DocumentCompleted);
 				}
 				else
 				{
-					mPreviewBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(brower_Print_DocumentCompleted);
+					mPreviewBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_Print_DocumentCompleted);
 				}
 				mPreviewBrowser.Navigate(printPath.ToSystemUri());
 			}
@@ -2163,27 +2161,27 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			}");
 		}
 
-		private void brower_Print_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		private void browser_Print_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-			WebBrowser brower = sender as WebBrowser;
-			if (brower != null)
+			WebBrowser browser = sender as WebBrowser;
+			if (browser != null)
 			{
-				brower.ShowPrintDialog();
+				browser.ShowPrintDialog();
 				// Removal works with a new delegate instance because delegate equality compares
 				// target and method.
-				mPreviewBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(brower_Print_DocumentCompleted);
+				mPreviewBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(browser_Print_DocumentCompleted);
 			}
 		}
 
-		private void brower_PrintPreview_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		private void browser_PrintPreview_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-			WebBrowser brower = sender as WebBrowser;
-			if (brower != null)
+			WebBrowser browser = sender as WebBrowser;
+			if (browser != null)
 			{
-				brower.ShowPrintPreviewDialog();
+				browser.ShowPrintPreviewDialog();
 				// Removal works with a new delegate instance for the same reason as in the print
 				// handler above.
-				mPreviewBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(brower_PrintPreview_DocumentCompleted);
+				mPreviewBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(browser_PrintPreview_DocumentCompleted);
 			}
 		}
 
@@ -2234,8 +2232,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		protected override void OpenDownloadedDocument(CustomBackgroundWorker w)
 		{
 			XmlDocument oldDocument = this.Document;
-			OpenXmlDocumentCustomBackgroundWorker openXmlDoc = (OpenXmlDocumentCustomBackgroundWorker)w;
-			this.Document = openXmlDoc.Document;
+			this.Document = ((OpenXmlDocumentCustomBackgroundWorker)w).Document;
 
 			LoadData();
 			if (oldDocument != null)
@@ -2276,7 +2273,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 
 		/// <summary>
 		/// Filter settings are read before base.LoadSettings. The DateFilterPreset string must
-		/// match an enum name, otherwise Enum.Parse throws. A missing value keeps the default None.
+		/// match an enum name, otherwise Enum.Parse throws. A missing value keeps the default Custom.
 		/// </summary>
 		protected override void LoadSettings()
 		{

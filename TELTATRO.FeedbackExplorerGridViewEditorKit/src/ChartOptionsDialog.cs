@@ -61,15 +61,15 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
             mColors.Columns.Add( rowColumn );
             mRowNameIndex = rowColumn.Index;
 
-            DataGridViewColorColumn imageColumn = new DataGridViewColorColumn();
-            imageColumn.Name = "Color";
-            imageColumn.HeaderText = "Color";
-            imageColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-            imageColumn.Resizable = DataGridViewTriState.False;
-            imageColumn.Width = 48;
-            imageColumn.ReadOnly = true;
-            mColors.Columns.Add( imageColumn );
-            mColorIndex = imageColumn.Index;
+            DataGridViewColorColumn colorColumn = new DataGridViewColorColumn();
+            colorColumn.Name = "Color";
+            colorColumn.HeaderText = "Color";
+            colorColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+            colorColumn.Resizable = DataGridViewTriState.False;
+            colorColumn.Width = 48;
+            colorColumn.ReadOnly = true;
+            mColors.Columns.Add( colorColumn );
+            mColorIndex = colorColumn.Index;
 
             mColors.AddFillerColumn();
         }
@@ -80,8 +80,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
         private void LoadColors()
         {
             Editor editor = Caller as Editor;
-            string colors = editor.Registry.GetString( "ChartColors", null );
-            CustomColors customColors = new CustomColors( colors );
+            CustomColors customColors = new CustomColors( editor.Registry.GetString( "ChartColors", null ) );
             List<DataGridViewRow> newRows = new List<DataGridViewRow>();
 
             foreach( Color c in customColors.Colors )

@@ -305,10 +305,8 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			// Remove the last seperator from the menu.
 			if (strip.Items[strip.Items.Count - 1] is ToolStripSeparator)
 				strip.Items.RemoveAt(strip.Items.Count - 1);
-			ViewRefreshCommand viewRefreshCommmand = new ViewRefreshCommand();
-			viewRefreshCommmand.AddTo(this, strip);
-			FileExportToCSVCommand fileExportToCSVCommand = new FileExportToCSVCommand();
-			fileExportToCSVCommand.AddTo(this, strip);
+			new ViewRefreshCommand().AddTo(this, strip);
+			new FileExportToCSVCommand().AddTo(this, strip);
 		}
 
 		/// <value>

@@ -191,8 +191,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 						// A missing Status attribute yields -1, which is cast to CommentStatus as
 						// it is; the displayed name then depends on how GetStatusName handles a
 						// value outside the enum.
-						int status = node.GetAttributeInt("Status", -1);
-						row.Cells[col.Name].Value = Comment.GetStatusName((CommentStatus) status);
+						row.Cells[col.Name].Value = Comment.GetStatusName((CommentStatus) node.GetAttributeInt("Status", -1));
 						break;
 					}
 					case "Date":
@@ -370,8 +369,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 				// The toolbar value is read back from the registry, not from CommentStatusFilter,
 				// so it follows the stored setting. With no key saved, or an empty one (All
 				// Comments), Value is left as it was.
-				string statusText = this.Registry.GetString("CommentStatusFilter", null);
-				if (!string.IsNullOrEmpty(statusText))
+				if (!string.IsNullOrEmpty(this.Registry.GetString("CommentStatusFilter", null)))
 					cc.Value = this.Registry.GetEnumValue("CommentStatusFilter", CommentStatus.Pending);
 
 				return true;

@@ -280,9 +280,6 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 		protected override void OnDialogInit(EventArgs e)
 		{
 			base.OnDialogInit (e);
-
-			// The result is not used.
-			bool designer = PreviewMode;
 		}
 
 		protected override void OnDialogVisible(EventArgs e)
@@ -402,8 +399,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			// Clearing first keeps a single selected row, so SelectedRows[0] is the row just
 			// chosen.
 			GridView.ClearSelection();
-			DataGridViewRow row = GridView.Rows[index];
-			row.Selected = true;
+			GridView.Rows[index].Selected = true;
 			ReloadSelection();
 		}
 

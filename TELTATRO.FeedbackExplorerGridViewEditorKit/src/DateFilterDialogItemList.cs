@@ -83,14 +83,10 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 				from = today.AddDays(-1);
 				to = today;
 			} else if (preset == DateFilterPreset.LastSevenDays) {
-				DateTime now;
-				now = DateTime.Now;
-				from = now.AddDays(-7);
+				from = DateTime.Now.AddDays(-7);
 				to = null;
 			} else if (preset == DateFilterPreset.LastThirtyDays) {
-				DateTime now;
-				now = DateTime.Now;
-				from = now.AddDays(-30);
+				from = DateTime.Now.AddDays(-30);
 				to = null;
 			}
 		}

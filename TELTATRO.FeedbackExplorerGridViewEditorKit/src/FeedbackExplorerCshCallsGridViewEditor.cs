@@ -204,10 +204,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 
             IUrl url = mProject.CreateServiceUrlSecure();
 
-			GetCshCallsCustomBackgroundWorker worker;			
-			worker = new GetCshCallsCustomBackgroundWorker(ExecContext, url, mProject.LiveHelpKey, mFromDateTimeFilter, mToDateTimeFilter);
-
-			BeginDownloadDocument(worker);
+			BeginDownloadDocument(new GetCshCallsCustomBackgroundWorker(ExecContext, url, mProject.LiveHelpKey, mFromDateTimeFilter, mToDateTimeFilter));
 		}
 
 		protected override bool OnEditPropertiesCommand(CommandContext cc)

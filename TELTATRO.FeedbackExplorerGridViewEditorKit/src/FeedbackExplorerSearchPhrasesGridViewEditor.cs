@@ -116,13 +116,11 @@ protected override void LoadNode(XmlNode node, DataGridViewRow row)
   {
     if (col.Name == "SearchCount")
     {
-      int val = XmlNodeWrapper.GetAttributeInt(node, "SearchCount", -1);
-      row.Cells[col.Name].Value = val;
+      row.Cells[col.Name].Value = XmlNodeWrapper.GetAttributeInt(node, "SearchCount", -1);
     }
     else if (col.Name == "ResultCount")
     {
-      int val = XmlNodeWrapper.GetAttributeInt(node, "ResultCount", -1);
-      row.Cells[col.Name].Value = val;
+      row.Cells[col.Name].Value = XmlNodeWrapper.GetAttributeInt(node, "ResultCount", -1);
     }
   }
 
@@ -231,7 +229,7 @@ public override void BeginLoadProject()
     new GetSearchQueriesCustomBackgroundWorker(ExecContext,
                                       url,
                                       mProject.LiveHelpKey,
-                                      -1, // all languages
+                                      -1, // any result count
                                       mFromDateTimeFilter,
                                       mToDateTimeFilter);
 
@@ -321,14 +319,14 @@ private bool OnEditResetSearchCountsCommand(CommandContext cc)
   var queries = new List<string>();
   // These two lists are filled side by side, so each query lines up by index with the value taken
   // from the same row.
-  var languages = new List<int>();
+  var resultCounts = new List<int>();
 
   foreach (DataGridViewRow row in GridView.SelectedRows)
   {
     queries.Add((string) row.Cells["Query"].Value);
     // The cast assumes the cell holds an int; LoadNode always writes one, using -1 when the
     // attribute is missing.
-    languages.Add((int) row.Cells["ResultCount"].Value);
+    resultCounts.Add((int) row.Cells["ResultCount"].Value);
   }
   
   //
@@ -340,7 +338,7 @@ private bool OnEditResetSearchCountsCommand(CommandContext cc)
                                              url,
                                              mProject.LiveHelpKey,
                                              queries,
-                                             languages
+                                             resultCounts
                                              ))
   {
 

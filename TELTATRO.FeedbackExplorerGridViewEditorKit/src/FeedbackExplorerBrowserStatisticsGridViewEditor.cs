@@ -202,10 +202,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 
             IUrl url = mProject.CreateServiceUrlSecure();
 
-			GetBrowserStatisticsCustomBackgroundWorker worker;
-			worker = new GetBrowserStatisticsCustomBackgroundWorker(ExecContext, url, mProject.LiveHelpKey, mFromDateTimeFilter, mToDateTimeFilter);
-
-			BeginDownloadDocument(worker);
+			BeginDownloadDocument(new GetBrowserStatisticsCustomBackgroundWorker(ExecContext, url, mProject.LiveHelpKey, mFromDateTimeFilter, mToDateTimeFilter));
 		}
 
 		/// <summary>
@@ -271,9 +268,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 			{
 				// Only unfiltered data is consolidated; a document already marked FilteredData
 				// goes to the base loader untouched.
-				bool isFiltered = XmlNodeWrapper.GetAttributeBool(RootDataElement, "FilteredData", false);
-
-				if (!isFiltered)
+				if (!XmlNodeWrapper.GetAttributeBool(RootDataElement, "FilteredData", false))
 				{
 					int totalBrowserViewCount = 0;
 					Dictionary<string, int> consolidatedBrowserList = new Dictionary<string, int>();
@@ -312,19 +307,19 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 						RootDataElement.RemoveChild(node);
 					}
 
-					foreach (var consolidateBrowser in consolidatedBrowserList)
+					foreach (var consolidatedBrowser in consolidatedBrowserList)
 					{
 						// Add a consolidated browser node
 						var consolidatedNode = XmlDocumentWrapper.CreateElement(Document, "BrowserStat");
-						XmlNodeWrapper.SetAttribute(consolidatedNode, "BrowserID", consolidateBrowser.Key);
-						XmlNodeWrapper.SetAttribute(consolidatedNode, "ViewCount", consolidateBrowser.Value);
+						XmlNodeWrapper.SetAttribute(consolidatedNode, "BrowserID", consolidatedBrowser.Key);
+						XmlNodeWrapper.SetAttribute(consolidatedNode, "ViewCount", consolidatedBrowser.Value);
 						// Percentage of all views, rounded to two places: 30 of 120 views gives
 						// 25. A zero total gives NaN here instead of an exception, since this is
 						// floating-point division.
-						XmlNodeWrapper.SetAttribute(consolidatedNode, "ViewPercentage", Math.Round((double)consolidateBrowser.Value / (double)totalBrowserViewCount * 100.0, 2));
+						XmlNodeWrapper.SetAttribute(consolidatedNode, "ViewPercentage", Math.Round((double)consolidatedBrowser.Value / totalBrowserViewCount * 100.0, 2));
 						// Each node is inserted at index 0, so the final order is the reverse of
 						// dictionary enumeration; SortOnOpened reorders by ViewCount anyway.
-						XmlNodeWrapper.InsertChildAt((XmlNode)Document.DocumentElement, 0, consolidatedNode);
+						XmlNodeWrapper.InsertChildAt(Document.DocumentElement, 0, consolidatedNode);
 					}
 				}
 			}

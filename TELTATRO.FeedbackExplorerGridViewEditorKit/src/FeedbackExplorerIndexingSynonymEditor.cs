@@ -38,9 +38,9 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit
 
       // Non-local url content usually requires an information bar
       EnableInfoBar = true;
-      // The language tab is turned off for server content.
       SyncronizePaneImage = false;
 
+      // The language tab is turned off for server content.
       EnableLanguageTab = false;
 
     }

@@ -54,7 +54,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 
 		public override string TypeLabel {
 			get {
-				return S.Get(0x24, "Topic Ratings");
+				return S.Get(36, "Topic Ratings");
 			}
 		}
 
@@ -105,11 +105,11 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 		/// </summary>
 		/// <param name="view">The view to initialize</param>
 		protected override void LoadColumns(GridViewPaneView view) {
-			string col1;
-			string col2;
+			string chartColumnName;
+			string legendColumnName;
 
-			col1 = string.Empty;
-			col2 = string.Empty;
+			chartColumnName = string.Empty;
+			legendColumnName = string.Empty;
 
 			//
 			// Common
@@ -120,7 +120,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			ratingCellStyle = new DataGridViewCellStyle();
 			ratingCol = new DataGridViewTextBoxColumn();
 			ratingCol.DefaultCellStyle = ratingCellStyle;
-			ratingCol.HeaderText = S.Get(0x0B, "Rating");
+			ratingCol.HeaderText = S.Get(11, "Rating");
 			ratingCol.Name = "Rating";
 			ratingCol.Resizable = DataGridViewTriState.True;
 			ratingCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
@@ -130,22 +130,22 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			// The rating is the legend and X value, so it is kept out of the graphable columns;
 			// RatingCount is the default graph column.
 			view.UnGraphableColumns.Add(ratingCol.Name);
-			col2 = ratingCol.Name;
+			legendColumnName = ratingCol.Name;
 
-			DataGridViewCellStyle negativeCountCellStyle;
-			DataGridViewTextBoxColumn negativeCountCol;
-			negativeCountCellStyle = new DataGridViewCellStyle();
-			negativeCountCol = new DataGridViewTextBoxColumn();
-			negativeCountCol.DefaultCellStyle = negativeCountCellStyle;
-			negativeCountCol.HeaderText = S.Get(0x5E, "Rating Count");
-			negativeCountCol.Name = "RatingCount";
-			negativeCountCol.Resizable = DataGridViewTriState.True;
-			negativeCountCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-			negativeCountCol.ValueType = typeof(int);
-			negativeCountCol.ReadOnly = true;
-			view.Columns.Add(negativeCountCol);
-			view.NonLegendColumns.Add(negativeCountCol.Name);
-			col1 = negativeCountCol.Name;
+			DataGridViewCellStyle ratingCountCellStyle;
+			DataGridViewTextBoxColumn ratingCountCol;
+			ratingCountCellStyle = new DataGridViewCellStyle();
+			ratingCountCol = new DataGridViewTextBoxColumn();
+			ratingCountCol.DefaultCellStyle = ratingCountCellStyle;
+			ratingCountCol.HeaderText = S.Get(94, "Rating Count");
+			ratingCountCol.Name = "RatingCount";
+			ratingCountCol.Resizable = DataGridViewTriState.True;
+			ratingCountCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+			ratingCountCol.ValueType = typeof(int);
+			ratingCountCol.ReadOnly = true;
+			view.Columns.Add(ratingCountCol);
+			view.NonLegendColumns.Add(ratingCountCol.Name);
+			chartColumnName = ratingCountCol.Name;
 
 			//
 			// Fill
@@ -154,12 +154,12 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			LoadFillerColumn(view);
 
 			//
-			// col1 is for the graph column, if any is saved in the registry
-			// col2 is for the legend column, if any is saved in the registry
+			// chartColumnName is for the graph column, if any is saved in the registry
+			// legendColumnName is for the legend column, if any is saved in the registry
 			//
 
-			ChartColumn = Registry.GetString("ChartColumn", col1);
-			ChartLegend = Registry.GetString("ChartLegend", col2);
+			ChartColumn = Registry.GetString("ChartColumn", chartColumnName);
+			ChartLegend = Registry.GetString("ChartLegend", legendColumnName);
 			view.GraphColumns = new StringList(ChartColumn);
 			view.LegendColumns = new StringList(ChartLegend);
 		}
@@ -188,12 +188,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			string topic;
 			topic = this.mTopic ?? this.mAutoTopic;
 
-			IUrl url;
-			url = mProject.CreateServiceUrl();
-
-			GetTopicRatingsCustomBackgroundWorker w;
-			w = new GetTopicRatingsCustomBackgroundWorker(ExecContext, url, topic, this.mFromDateTimeFilter, this.mToDateTimeFilter);
-			BeginDownloadDocument(w);
+			BeginDownloadDocument(new GetTopicRatingsCustomBackgroundWorker(ExecContext, mProject.CreateServiceUrl(), topic, this.mFromDateTimeFilter, this.mToDateTimeFilter));
 		}
 
 		/// <summary>
@@ -217,8 +212,7 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 			// default one.
 			old = this.Document;
 
-			var doc = (OpenXmlDocumentCustomBackgroundWorker)w;
-			this.Document = doc.Document;
+			this.Document = ((OpenXmlDocumentCustomBackgroundWorker)w).Document;
 
 			Dictionary<int, int> rateDic;
 			rateDic = new Dictionary<int, int>();
@@ -277,18 +271,14 @@ namespace TELTATRO.FeedbackExplorerGridViewEditorKit {
 				cc.Enabled = this.CanClose;
 				return true;
 			} else {
-				Editor edt;
-				edt = this.ParentEditor;
-				bool ret;
-				ret = edt.PerformClose();
 				// A refused close aborts the command, and the command still counts as handled.
-				cc.Aborted = ret == false;
+				cc.Aborted = this.ParentEditor.PerformClose() == false;
 				return true;
 			}
 		}
 
 		protected override string ChartAxisXTitle {
-			get { return S.Get(0x0B, "Rating"); }
+			get { return S.Get(11, "Rating"); }
 		}
 		protected override string ChartAxisXValueColumn {
 			get { return "Rating"; }

@@ -40,7 +40,7 @@ namespace FeedbackExplorer.Tests
 		}
 
 		/// <summary>
-		/// A main window whose View menu holds 003's pane and comment commands; it opens any url
+		/// A main window whose View menu holds the MDI editor API's pane and comment commands; it opens any url
 		/// in a DocEditor and takes the pane command and Refresh itself.
 		/// </summary>
 		class RootEditor : MdiEditor

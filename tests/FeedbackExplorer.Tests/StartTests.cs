@@ -16,7 +16,7 @@ namespace FeedbackExplorer.Tests
 {
 	/// <summary>
 	/// The program's start, its Window menu and opening a .fbconf, through 009's application and
-	/// 004's main window.
+	/// the main window (TELTATRO.FeedbackExplorerMdiEditorKit).
 	/// </summary>
 	public class StartTests : IDisposable
 	{

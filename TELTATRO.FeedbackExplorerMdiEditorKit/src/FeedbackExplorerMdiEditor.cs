@@ -133,8 +133,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			new PaneToggleAutoHideCommand().AddTo(this, menu);
 			new PaneToggleFloatingCommand().AddTo(this, menu);
 			Command.AddSeparatorTo(menu);
-			ToolStripMenuItem item1 = new MenuPaneLayoutCommand().AddTo(this, menu) as ToolStripMenuItem;
-			BuildWindowLayoutMenuItems(item1);
+			BuildWindowLayoutMenuItems(new MenuPaneLayoutCommand().AddTo(this, menu) as ToolStripMenuItem);
 
 			// Window activation and management only make sense when there are multiple document
 			// windows.
@@ -194,8 +193,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpCommentsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerCommentsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerCommentsGridViewEditor();
 
 		}
 
@@ -204,8 +202,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpUsersPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerUsersGridViewEditor();
-			return editor;
+			return new FeedbackExplorerUsersGridViewEditor();
 
 		}
 
@@ -214,8 +211,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpSearchPhrasesPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerSearchPhrasesGridViewEditor();
-			return editor;
+			return new FeedbackExplorerSearchPhrasesGridViewEditor();
 
 		}
 
@@ -224,8 +220,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpNoSearchResultsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerNoSearchResultsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerNoSearchResultsGridViewEditor();
 
 		}
 
@@ -234,8 +229,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpTopicsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerTopicsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerTopicsGridViewEditor();
 
 		}
 
@@ -244,8 +238,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpCshCallsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerCshCallsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerCshCallsGridViewEditor();
 
 		}
 
@@ -254,8 +247,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpBrowserStatisticsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerBrowserStatisticsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerBrowserStatisticsGridViewEditor();
 
 		}
 
@@ -264,8 +256,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpOSStatisticsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerOSStatisticsGridViewEditor();
-			return editor;
+			return new FeedbackExplorerOSStatisticsGridViewEditor();
 
 		}
 
@@ -274,8 +265,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			pane.InitFromCommand(
 				new ViewOpenLiveHelpSynonymsPaneCommand()
 				);
-			Editor editor = new FeedbackExplorerIndexingSynonymEditor();
-			return editor;
+			return new FeedbackExplorerIndexingSynonymEditor();
 
 		}
 		/// <summary>
@@ -415,9 +405,9 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
         /// </summary>
         public override bool OpenContainedEditor(IUrl url)
         {
-            // The cast goes through the base file type because SourceUrl is read there. Reopening
-            // the current file stops here, so panes stay open and nothing goes back to the server.
-            if (FeedbackExplorerFile.CurrentFile != null && url.Equals(((FeedbackExplorerBaseFile)FeedbackExplorerFile.CurrentFile).SourceUrl))
+            // Reopening the current file stops here, so panes stay open and nothing goes back to
+            // the server.
+            if (FeedbackExplorerFile.CurrentFile != null && url.Equals(FeedbackExplorerFile.CurrentFile.SourceUrl))
                 return true;
 
             FeedbackExplorerFile file = new FeedbackExplorerFile();
@@ -460,10 +450,9 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
                             threadProgressDialog.ReportBackgroundThreadExceptions = false;
                             threadProgressDialog.RethrowExceptions = true;
 
-                            DialogResult result = threadProgressDialog.Run(this);
                             // Any result other than OK, such as a cancel, abandons the open
                             // without a message.
-                            if (result != DialogResult.OK)
+                            if (threadProgressDialog.Run(this) != DialogResult.OK)
                                 return false;
 
                             version = backgroundWorker.Version;
@@ -498,10 +487,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
                                 {
                                     // Only the hash of the typed password is sent to the server,
                                     // never the plain text.
-                                    string password = TELTATRO.CoreKit.HashAlgorithmWrapper.ComputeHash(dlg.Password);
-                                    bool isValidPassword = client.ValidateServerPassword(password);
-
-                                    if (isValidPassword)
+                                    if (client.ValidateServerPassword(TELTATRO.CoreKit.HashAlgorithmWrapper.ComputeHash(dlg.Password)))
                                         break;
                                     else
                                     {
@@ -547,8 +533,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 			// executable path and no start-up URL is set.
 			if (System.Environment.GetCommandLineArgs().Length < 2 && StartUpUrl == null)
 			{
-				ViewOpenStartPageCommand cmd = new ViewOpenStartPageCommand();
-				CommandRouter.TryInvoke(this, this, cmd);
+				CommandRouter.TryInvoke(this, this, new ViewOpenStartPageCommand());
 			}
 		}
 		/// <summary>
@@ -566,8 +551,7 @@ namespace TELTATRO.FeedbackExplorerMdiEditorKit
 
 			using (NewFileDialog dlg = new NewFileDialog())
 			{
-				DialogResult result = dlg.Run(this);
-				if (result == DialogResult.Cancel)
+				if (dlg.Run(this) == DialogResult.Cancel)
 				{
 					// The command counts as handled but aborted, so the router treats a cancel as
 					// done, not as unhandled.

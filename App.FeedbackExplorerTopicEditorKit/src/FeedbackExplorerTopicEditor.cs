@@ -179,9 +179,9 @@ namespace App.FeedbackExplorerTopicEditorKit
             // Gives focus to the grid of whichever page is visible, falling back to the base
             // editor.
             if (((Control)PropertiesDialog.FindPage("Comments")).Visible)
-                return ((CommentsDialogPage)(object)PropertiesDialog.FindPage("Comments")).CommentsDialog;
+                return ((CommentsDialogPage)PropertiesDialog.FindPage("Comments")).CommentsDialog;
             if (((Control)PropertiesDialog.FindPage("Feedback")).Visible)
-                return ((FeedbackDialogPage)(object)PropertiesDialog.FindPage("Feedback")).RatingGridView;
+                return ((FeedbackDialogPage)PropertiesDialog.FindPage("Feedback")).RatingGridView;
 
             return base.GetFirstResponder();
         }
@@ -227,9 +227,7 @@ namespace App.FeedbackExplorerTopicEditorKit
 			if (url.Tag is FeedbackExplorerFile)
 			{
 				mProject = url.Tag as FeedbackExplorerFile;
-				LiveHelpTopicEncryptedId topicId;
-				topicId = new LiveHelpTopicEncryptedId(mProject.LiveHelpKey, null, url.ToString(), null);
-				mTopic = topicId.Encoded;
+				mTopic = new LiveHelpTopicEncryptedId(mProject.LiveHelpKey, null, url.ToString(), null).Encoded;
 			}
 			else
 			{

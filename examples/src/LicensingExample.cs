@@ -7,7 +7,7 @@ using TELTATRO.LicensingKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J22: the licence check at a program's start, with the registration wizard.
+	/// The licence check at a program's start, with the registration wizard.
 	/// </summary>
 	static class LicensingExample
 	{

@@ -5,7 +5,7 @@ using TELTATRO.TaskSchedulerKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J23: a new trigger, then the edit of a stored one, each printed as it is stored.
+	/// A new trigger, then the edit of a stored one, each printed as it is stored.
 	/// </summary>
 	static class TriggerDialogExample
 	{

@@ -13,9 +13,9 @@ namespace TELTATRO.TaskSchedulerKit
 	{
 		#region Private Members
 
-		DaysOfTheWeek				mDays = 0;
-		DaysOfTheWeek				mMonthDays = 0;
-		MonthsOfTheYear				mMonthsOfYear = 0;
+		DaysOfTheWeek				mDays = DaysOfTheWeek.None;
+		DaysOfTheWeek				mMonthDays = DaysOfTheWeek.None;
+		MonthsOfTheYear				mMonthsOfYear = MonthsOfTheYear.None;
 		List<int>					mDates = null;
 		WhichWeek					mWeek = 0;
 		MonthsOfTheYear				mThirtyDayMonths;
@@ -66,7 +66,7 @@ namespace TELTATRO.TaskSchedulerKit
 			{
 				// Each read rebuilds the field from the checkboxes, so OnDialogInit re-checks the
 				// last selection that was read.
-				mDays = 0;
+				mDays = DaysOfTheWeek.None;
 
 				if (mSunday.Checked)
 					mDays |= DaysOfTheWeek.Sunday;
@@ -89,7 +89,7 @@ namespace TELTATRO.TaskSchedulerKit
 		{
 			get
 			{
-				mMonthDays = 0;
+				mMonthDays = DaysOfTheWeek.None;
 
 				foreach (DaysOfTheWeek dow in mDaysOfWeek.SelectedItems.Keys)
 					mMonthDays |= dow;
@@ -101,7 +101,7 @@ namespace TELTATRO.TaskSchedulerKit
 		{
 			get
 			{
-				mMonthsOfYear = 0;
+				mMonthsOfYear = MonthsOfTheYear.None;
 
 				// This is empty unless Monthly is chosen, so the OK rule and the date check both
 				// see no months in the daily and weekly modes.
@@ -464,9 +464,9 @@ namespace TELTATRO.TaskSchedulerKit
 		private int GetFrequency(FrequencyUnits units, int minutes)
 		{
 			return
-				(units == FrequencyUnits.Minutes) ? (int)minutes :
-				(units == FrequencyUnits.Hours) ? (int)(minutes / 60) :
-				(units == FrequencyUnits.Days) ? (int)(minutes / 1440) :
+				(units == FrequencyUnits.Minutes) ? minutes :
+				(units == FrequencyUnits.Hours) ? minutes / 60 :
+				(units == FrequencyUnits.Days) ? minutes / 1440 :
 				-1;
 		}
 		/// <summary>
@@ -475,9 +475,9 @@ namespace TELTATRO.TaskSchedulerKit
 		private int GetMinutes(FrequencyUnits units, int frequency)
 		{
 			return
-				(units == FrequencyUnits.Minutes) ? (int)frequency :
-				(units == FrequencyUnits.Hours) ? (int)(frequency * 60) :
-				(units == FrequencyUnits.Days) ? (int)(frequency * 1440) :
+				(units == FrequencyUnits.Minutes) ? frequency :
+				(units == FrequencyUnits.Hours) ? frequency * 60 :
+				(units == FrequencyUnits.Days) ? frequency * 1440 :
 				-1;
 		}
 		/// <summary>
@@ -493,12 +493,12 @@ namespace TELTATRO.TaskSchedulerKit
 			int		icurr;
 			bool	bcurr;
 
-			foreach (object eurr in Enum.GetValues(type))
+			foreach (object ecurr in Enum.GetValues(type))
 			{
 				// Convert.ToInt32 accepts a boxed enum of any integral underlying type.
-				icurr = Convert.ToInt32(eurr);
+				icurr = Convert.ToInt32(ecurr);
 				bcurr = ((icurr & value) != 0);
-				control.SetItemChecked(eurr, bcurr);
+				control.SetItemChecked(ecurr, bcurr);
 			}
 		}
 

@@ -57,8 +57,7 @@ namespace TELTATRO.TaskSchedulerKit
         {
             get
             {
-                DateTime date = mStartDate.Value;
-                return date.Date.Add(mStartTime.Value.TimeOfDay);
+                return mStartDate.Value.Date.Add(mStartTime.Value.TimeOfDay);
             }
         }
 
@@ -70,7 +69,7 @@ namespace TELTATRO.TaskSchedulerKit
         {
             get
             {
-                mDays = 0;
+                mDays = DaysOfTheWeek.None;
                 if (mSunday.Checked) mDays |= DaysOfTheWeek.Sunday;
                 if (mMonday.Checked) mDays |= DaysOfTheWeek.Monday;
                 if (mTuesday.Checked) mDays |= DaysOfTheWeek.Tuesday;
@@ -87,7 +86,7 @@ namespace TELTATRO.TaskSchedulerKit
         {
             get
             {
-                mMonthDays = 0;
+                mMonthDays = DaysOfTheWeek.None;
                 foreach (DaysOfTheWeek d in mDaysOfWeek.SelectedItems.Keys)
                 {
                     mMonthDays |= d;
@@ -104,7 +103,7 @@ namespace TELTATRO.TaskSchedulerKit
         {
             get
             {
-                mMonthsOfYear = 0;
+                mMonthsOfYear = MonthsOfTheYear.None;
                 if (RunFrequency == FrequencyUnits.Months)
                 {
                     foreach (MonthsOfTheYear m in mMonths.SelectedItems.Keys)

@@ -15,8 +15,8 @@ using Xunit;
 namespace FeedbackExplorer.Tests
 {
 	/// <summary>
-	/// The program's start, its Window menu and opening a .fbconf, through 009's application and
-	/// the main window (TELTATRO.FeedbackExplorerMdiEditorKit).
+	/// The program's start, its Window menu and opening a .fbconf, through the program's application
+	/// (App.FeedbackExplorer) and the main window (TELTATRO.FeedbackExplorerMdiEditorKit).
 	/// </summary>
 	public class StartTests : IDisposable
 	{

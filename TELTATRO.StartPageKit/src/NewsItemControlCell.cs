@@ -125,12 +125,12 @@ namespace TELTATRO.StartPageKit
 
             CellBasedControl ctrl = e.Control;
             StringFormat format = ctrl.StringFormat;
-            Font render = ((System.Windows.Forms.Control)e.Control).Font;
+            Font render = e.Control.Font;
             Font renderBold = null;
             Font captionFont = this.mCaptionFont;
             Color color = this.ForeColor;
             if (color == Color.Empty)
-                color = ((System.Windows.Forms.Control)e.Control).ForeColor;
+                color = e.Control.ForeColor;
 
             // Any non-normal state switches both caption and body to the hyperlink color.
             if (this.State != CellState.Normal)
@@ -165,7 +165,7 @@ namespace TELTATRO.StartPageKit
 
                 // The caption is centred vertically using the control's font height, not the
                 // caption font height.
-                captionBounds.Y = this.Bounds.Y + ((this.mCaptionBounds.Height / 2) - (((System.Windows.Forms.Control)ctrl).Font.Height / 2));
+                captionBounds.Y = this.Bounds.Y + ((this.mCaptionBounds.Height / 2) - (ctrl.Font.Height / 2));
                 Color captionColor = this.mCaptionForeColor;
                 if (this.State != CellState.Normal)
                     captionColor = color;

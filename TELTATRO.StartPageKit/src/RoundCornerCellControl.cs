@@ -266,8 +266,7 @@ namespace TELTATRO.StartPageKit
             Rectangle r = this.mInnerBounds;
             int w = this.mCornerWidth;
             r.Height = this.mFooterHeight;
-            int y = this.mInnerBounds.Bottom - this.mFooterHeight;
-            r.Y = y;
+            r.Y = this.mInnerBounds.Bottom - this.mFooterHeight;
 
             Point from = new Point(r.X, r.Y);
             Point to = new Point(r.X, r.Y);
@@ -441,12 +440,12 @@ namespace TELTATRO.StartPageKit
             this.DrawRoundedCaption(gfx);
 
             // Two one-pixel lines mark the caption bottom, dark above and white below.
-            int x = this.mInnerBounds.Y + this.mCaptionHeight;
+            int y = this.mInnerBounds.Y + this.mCaptionHeight;
             using (Pen pen = new Pen(this.mCaptionBorderTop))
-                gfx.DrawLine(pen, this.mInnerBounds.X, x, this.mInnerBounds.Right, x);
-            x++;
+                gfx.DrawLine(pen, this.mInnerBounds.X, y, this.mInnerBounds.Right, y);
+            y++;
             using (Pen pen = new Pen(this.mCaptionBorderBottom))
-                gfx.DrawLine(pen, this.mInnerBounds.X, x, this.mInnerBounds.Right, x);
+                gfx.DrawLine(pen, this.mInnerBounds.X, y, this.mInnerBounds.Right, y);
 
             Rectangle r = this.mInnerBounds;
             r.Y = this.mInnerBounds.Bottom - (this.mFooterHeight + this.mFooterDividerHeight);

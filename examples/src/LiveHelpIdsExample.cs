@@ -5,7 +5,7 @@ using TELTATRO.LiveHelpKeyKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J24: a topic id and an output id encrypted with the shipped keys and decrypted again, and a
+	/// A topic id and an output id encrypted with the shipped keys and decrypted again, and a
 	/// new pair of key files.
 	/// </summary>
 	static class LiveHelpIdsExample

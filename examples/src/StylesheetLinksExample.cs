@@ -8,7 +8,7 @@ using TELTATRO.CssKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J26: the stylesheet links of a folder of two stylesheets.
+	/// The stylesheet links of a folder of two stylesheets.
 	/// </summary>
 	static class StylesheetLinksExample
 	{

@@ -205,7 +205,7 @@ namespace FeedbackExplorer.Tests
 			DataGridView available = Find<DataGridView>(dlg, "mStylesheetsTable");
 			available.ClearSelection();
 			available.Rows[0].Selected = true;
-			Find<Button>(dlg, "mRemove").PerformClick();
+			Find<Button>(dlg, "mAddLink").PerformClick();
 			Assert.True(dlg.AcceptAll());
 			Assert.Equal("/p/b.css;/p/a.css", holder.Links);
 			dlg.Dispose();

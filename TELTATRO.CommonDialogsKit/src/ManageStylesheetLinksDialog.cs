@@ -29,8 +29,8 @@ namespace TELTATRO.CommonDialogsKit
 		private System.ComponentModel.Container components = null;
 		private System.Windows.Forms.Button mCancel;
 		private System.Windows.Forms.Button mOK;
-		private System.Windows.Forms.Button mAdd;
-		private System.Windows.Forms.Button mRemove;
+		private System.Windows.Forms.Button mRemoveLink;
+		private System.Windows.Forms.Button mAddLink;
 		private System.Windows.Forms.Button mAddNew;
 		private System.Windows.Forms.Button mOpen;
 		private System.Windows.Forms.Button mUp;
@@ -48,11 +48,8 @@ namespace TELTATRO.CommonDialogsKit
 			InitializeComponent();
 			this._relativeRoot = projectRoot;
             HelpSystemCSHID = "Stylesheet_Links_Dialog";
-            // mAdd takes selected rows out of the current links, and mRemove puts selected
-            // stylesheets into them. The tooltips, the MoveLeft/MoveRight images and
-            // OnControlClicked all follow this.
-            SetToolTip(mAdd, S.Get(42, "Remove selected stylesheet from current links"));
-            SetToolTip(mRemove, S.Get(43, "Add selected stylesheet to current links"));
+            SetToolTip(mRemoveLink, S.Get(42, "Remove selected stylesheet from current links"));
+            SetToolTip(mAddLink, S.Get(43, "Add selected stylesheet to current links"));
             SetToolTip(mUp, S.Get(44, "Move selected stylesheet up in current stylesheet link order"));
             SetToolTip(mDown, S.Get(45, "Move selected stylesheet down in current stylesheet link order"));
             SetToolTip(mAddNew, S.Get(46, "Add new stylesheet to project"));
@@ -144,10 +141,10 @@ namespace TELTATRO.CommonDialogsKit
             mUp.ImageIndex = 0;
             mDown.ImageList = ExternalImageManager.Shared.GetImageList("resources:Images/MoveDown.bmp".ToUrl());
             mDown.ImageIndex = 0;
-            mRemove.ImageList = ExternalImageManager.Shared.GetImageList("resources:Images/MoveRight.bmp".ToUrl());
-            mRemove.ImageIndex = 0;
-            mAdd.ImageList = ExternalImageManager.Shared.GetImageList("resources:Images/MoveLeft.bmp".ToUrl());
-            mAdd.ImageIndex = 0;
+            mAddLink.ImageList = ExternalImageManager.Shared.GetImageList("resources:Images/MoveRight.bmp".ToUrl());
+            mAddLink.ImageIndex = 0;
+            mRemoveLink.ImageList = ExternalImageManager.Shared.GetImageList("resources:Images/MoveLeft.bmp".ToUrl());
+            mRemoveLink.ImageIndex = 0;
 
 			mSplitter = WrapInVerticalSplitter(mLeftPanel, mCurrent);
 			
@@ -160,8 +157,8 @@ namespace TELTATRO.CommonDialogsKit
 			mCurrent.MultiSelect = true;
 			mCurrent.RowHeadersVisible = false;
 			mCurrent.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			// Double-clicking a current link removes it, the same as pressing mAdd.
-			mCurrent.DoubleClick += delegate (object c, EventArgs o) {OnControlClicked(mAdd);};
+			// Double-clicking a current link removes it, the same as pressing mRemoveLink.
+			mCurrent.DoubleClick += delegate (object c, EventArgs o) {OnControlClicked(mRemoveLink);};
 
 			// Create the DataGridView columns
 			DataGridViewTextBoxColumn dataGridViewTextBoxColumn1 = new DataGridViewTextBoxColumn();
@@ -197,8 +194,8 @@ namespace TELTATRO.CommonDialogsKit
 			mStylesheetsTable.MultiSelect = true;
 			mStylesheetsTable.RowHeadersVisible = false;
 			mStylesheetsTable.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			// Double-clicking an available stylesheet links it, the same as pressing mRemove.
-			mStylesheetsTable.DoubleClick += delegate (object c, EventArgs p) {OnControlClicked(mRemove);};
+			// Double-clicking an available stylesheet links it, the same as pressing mAddLink.
+			mStylesheetsTable.DoubleClick += delegate (object c, EventArgs p) {OnControlClicked(mAddLink);};
 
 			// Create the DataGridView columns
 			DataGridViewTextBoxColumn dataGridViewTextBoxColumn4 = new DataGridViewTextBoxColumn();
@@ -237,8 +234,8 @@ namespace TELTATRO.CommonDialogsKit
 			base.OnUpdateUI (c);
 			// The Tag check keeps these buttons disabled on the "(there are no stylesheets)" row,
 			// because that row carries no Url.
-			mAdd.Enabled = mCurrent.SelectedRows.Count > 0 && mCurrent.SelectedRows[0].Cells[0].Tag != null;
-			mRemove.Enabled = mStylesheetsTable.SelectedRows.Count > 0 && mStylesheetsTable.SelectedRows[0].Cells[0].Tag != null;
+			mRemoveLink.Enabled = mCurrent.SelectedRows.Count > 0 && mCurrent.SelectedRows[0].Cells[0].Tag != null;
+			mAddLink.Enabled = mStylesheetsTable.SelectedRows.Count > 0 && mStylesheetsTable.SelectedRows[0].Cells[0].Tag != null;
 			mOpen.Enabled = mStylesheetsTable.SelectedRows.Count > 0 && mStylesheetsTable.SelectedRows[0].Cells[0].Tag != null;
 			mUp.Enabled = mCurrent.SelectedRows.Count > 0 && mCurrent.SelectedRows[0].Cells[0].RowIndex > 0;
 			mDown.Enabled = mCurrent.SelectedRows.Count > 0 && mCurrent.SelectedRows[mCurrent.SelectedRows.Count - 1].Cells[0].RowIndex < mCurrent.Rows.Count - 1;
@@ -275,12 +272,12 @@ namespace TELTATRO.CommonDialogsKit
 			// Handle gui events
 			if (!PreviewMode)
 			{
-				if (c == mAdd)
+				if (c == mRemoveLink)
 				{
 					this.RemoveLinks ();
 					return true;
 				} 
-				else if (c == mRemove)
+				else if (c == mAddLink)
 				{
 					this.AddLinks ();
 					return true;
@@ -380,12 +377,12 @@ namespace TELTATRO.CommonDialogsKit
 			ClearList (mCurrent);
 
 			// Now insert the links
-			foreach (Url l1 in mLinkList)
+			foreach (Url url in mLinkList)
 			{
 				// The Path column shows the stylesheet's folder relative to the project root.
-				mCurrent.Rows.Add (new object[]{l1.Name, l1.ToFolder().ToRelative(_relativeRoot).ToFileSystemPath()});
+				mCurrent.Rows.Add (new object[]{url.Name, url.ToFolder().ToRelative(_relativeRoot).ToFileSystemPath()});
 				// Column 0's Tag carries the Url, and the selection handlers rely on it.
-				mCurrent.Rows[mCurrent.Rows.Count - 1].Cells[0].Tag = l1;
+				mCurrent.Rows[mCurrent.Rows.Count - 1].Cells[0].Tag = url;
 			}
 		}
 
@@ -408,14 +405,14 @@ namespace TELTATRO.CommonDialogsKit
 
 			mStylesheetsTable.Rows.Clear();
 			
-            foreach (Url l1 in mAll)
+            foreach (Url url in mAll)
             {
                 // The file being edited is never offered as a link to itself. It stays in mAll and
                 // is only left out of the table.
-                if (!l1.Equals(SourceUrl))
+                if (!url.Equals(SourceUrl))
                 {
-				    mStylesheetsTable.Rows.Add (new object[]{l1.Name, l1.ToFolder().ToRelative(_relativeRoot).ToFileSystemPath()});
-				    mStylesheetsTable.Rows[mStylesheetsTable.Rows.Count - 1].Cells[0].Tag = l1;
+				    mStylesheetsTable.Rows.Add (new object[]{url.Name, url.ToFolder().ToRelative(_relativeRoot).ToFileSystemPath()});
+				    mStylesheetsTable.Rows[mStylesheetsTable.Rows.Count - 1].Cells[0].Tag = url;
                 }
 			}
 
@@ -539,8 +536,8 @@ namespace TELTATRO.CommonDialogsKit
 			this.mCancel = new System.Windows.Forms.Button();
 			this.mOK = new System.Windows.Forms.Button();
 			this.mCurrent = new TELTATRO.AppKit.CustomDataGridView();
-			this.mAdd = new System.Windows.Forms.Button();
-			this.mRemove = new System.Windows.Forms.Button();
+			this.mRemoveLink = new System.Windows.Forms.Button();
+			this.mAddLink = new System.Windows.Forms.Button();
 			this.mLeftPanel = new System.Windows.Forms.Panel();
 			this.mStylesheetsTable = new TELTATRO.AppKit.CustomDataGridView();
 			this.mAddNew = new System.Windows.Forms.Button();
@@ -639,31 +636,31 @@ namespace TELTATRO.CommonDialogsKit
 			this.mCurrent.UpdateSelectedCheckBoxesInBulk = false;
 			this.mCurrent.WithinInit = false;
 			// 
-			// mAdd
+			// mRemoveLink
 			// 
-			this.mAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.mAdd.Location = new System.Drawing.Point(257, 118);
-			this.mAdd.Margin = new System.Windows.Forms.Padding(3, 3, 3, 1);
-			this.mAdd.Name = "mAdd";
-			this.mAdd.Size = new System.Drawing.Size(31, 23);
-			this.mAdd.TabIndex = 1;
+			this.mRemoveLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.mRemoveLink.Location = new System.Drawing.Point(257, 118);
+			this.mRemoveLink.Margin = new System.Windows.Forms.Padding(3, 3, 3, 1);
+			this.mRemoveLink.Name = "mRemoveLink";
+			this.mRemoveLink.Size = new System.Drawing.Size(31, 23);
+			this.mRemoveLink.TabIndex = 1;
 			// 
-			// mRemove
+			// mAddLink
 			// 
-			this.mRemove.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.mRemove.Location = new System.Drawing.Point(257, 91);
-			this.mRemove.Margin = new System.Windows.Forms.Padding(3, 3, 3, 1);
-			this.mRemove.Name = "mRemove";
-			this.mRemove.Size = new System.Drawing.Size(31, 23);
-			this.mRemove.TabIndex = 2;
+			this.mAddLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.mAddLink.Location = new System.Drawing.Point(257, 91);
+			this.mAddLink.Margin = new System.Windows.Forms.Padding(3, 3, 3, 1);
+			this.mAddLink.Name = "mAddLink";
+			this.mAddLink.Size = new System.Drawing.Size(31, 23);
+			this.mAddLink.TabIndex = 2;
 			// 
 			// mLeftPanel
 			// 
 			this.mLeftPanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left)));
 			this.mLeftPanel.Controls.Add(this.mStylesheetsTable);
-			this.mLeftPanel.Controls.Add(this.mAdd);
-			this.mLeftPanel.Controls.Add(this.mRemove);
+			this.mLeftPanel.Controls.Add(this.mRemoveLink);
+			this.mLeftPanel.Controls.Add(this.mAddLink);
 			this.mLeftPanel.Location = new System.Drawing.Point(14, 13);
 			this.mLeftPanel.Name = "mLeftPanel";
 			this.mLeftPanel.Size = new System.Drawing.Size(290, 243);

@@ -8,7 +8,7 @@ using TELTATRO.IndexingSynonymEditorKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J28: the synonym editor on a local .mcsyns file; closing it asks to save.
+	/// The synonym editor on a local .mcsyns file; closing it asks to save.
 	/// </summary>
 	static class SynonymEditorExample
 	{

@@ -49,8 +49,8 @@ namespace TELTATRO.IndexingSynonymEditorKit
 		}
 
 		/// <summary>
-		/// Skips the new-row placeholder and rows with empty text. A row's text is split on 'N',
-		/// then each part on '=', and each non-empty word becomes a Word element.
+		/// Skips the new-row placeholder and rows with empty text. A row's text is split into lines,
+		/// then each line on '=', and each non-empty word becomes a Word element.
 		/// </summary>
 		public override XmlNode GetXml()
 		{
@@ -71,7 +71,7 @@ namespace TELTATRO.IndexingSynonymEditorKit
 						XmlNode n2 = XmlNodeWrapper.AddChild(node.Node, "SynonymGroup", false, null);
 
 						XmlNodeWrapper.SetAttribute(n2, "Stem", r.Cells["Stem"].Value);
-						StringList groupList = new StringList(Value.GetStringValue(val, ""), 'N', false);
+						StringList groupList = new StringList(Value.GetStringValue(val, ""), StringList.LineBreak, false);
 						foreach(string sgroup in groupList)
 						{	
 							// Leading and trailing '=' are trimmed so they yield no extra pieces.

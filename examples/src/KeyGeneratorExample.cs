@@ -4,7 +4,7 @@ using TELTATRO.LiveHelpKeyGeneratorKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J25: a new Live Help key, and the licence check that it meets.
+	/// A new Live Help key, and the licence check that it meets.
 	/// </summary>
 	static class KeyGeneratorExample
 	{

@@ -16,7 +16,7 @@ namespace TELTATRO.LiveHelpKeyGeneratorKit
 			for (int i = 0; i < 4; i++)
 				builder.Append(Convert.ToChar(Convert.ToInt32(Math.Floor(26 * r.NextDouble() + 65))));
 
-			builder.Append("1".ToString());
+			builder.Append("1");
 
 			for (int i = 0; i < 3; i++)
 				builder.Append(Convert.ToChar(Convert.ToInt32(Math.Floor(26 * r.NextDouble() + 65))));

@@ -12,7 +12,7 @@ using TELTATRO.SqlKit;
 namespace FeedbackExplorer.Examples
 {
 	/// <summary>
-	/// J27: a grid view editor over a database of the caller's: the search filter, Empty Database,
+	/// A grid view editor over a database of the caller's: the search filter, Empty Database,
 	/// Save and the colour column. Closing it asks to save; the table is printed at the end.
 	/// </summary>
 	static class GridViewDatabaseExample

@@ -43,8 +43,7 @@ namespace TELTATRO.GridViewEditorKit
 
 		public Color GetColor(int row)
 		{
-			string val = GetValue(row) as string;
-			return Dialog.ParseColor(val, Color.Transparent);
+			return Dialog.ParseColor(GetValue(row) as string, Color.Transparent);
 		}
 
 		/// <summary>
@@ -130,9 +129,9 @@ namespace TELTATRO.GridViewEditorKit
 			DrawArrow(graphics, cellBounds);
 		}
 
-		public void SetColor(int row, Color x)
+		public void SetColor(int row, Color color)
 		{
-			SetValue(row, Dialog.FormatColor(x));
+			SetValue(row, Dialog.FormatColor(color));
 		}
 	}
 }

@@ -524,8 +524,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 			// Column 0 is SourceNode. Skipping it means a display value never overwrites the
 			// stored node.
 			if (col.Index == 0) continue;
-			object val = GetDisplayColumn(node, col.Name);
-			row.Cells[col.Name].Value = val;
+			row.Cells[col.Name].Value = GetDisplayColumn(node, col.Name);
  		}
 	}
 	
@@ -534,8 +533,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 			GridView.BeginLoad();
 			foreach (DataGridViewRow row in GridView.Rows) {
 				XmlNode node = (row.Tag as XmlNode);
-				object val = GetDisplayColumn(node, name);
-				row.Cells[name].Value = val;
+				row.Cells[name].Value = GetDisplayColumn(node, name);
  			}
 	 	} finally { 
 			GridView.EndLoad();
@@ -784,8 +782,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 			Command.AddLabelTo(strip, TypeLabel);
 		}
 		if (EnableInfoBar) {
-			var cmd = new ViewToggleShowInfoBarCommand();
-			cmd.AddTo(this, strip);
+			new ViewToggleShowInfoBarCommand().AddTo(this, strip);
 		}
 		if (!CanUseMenuStrip) {
 			if (EnableInfoBar) Command.AddSeparatorTo(strip);
@@ -808,8 +805,7 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 
 	protected virtual void BuildContextMenu(ToolStrip strip) {
 		if (EnableInfoBar) {
-			var cmd = new ViewToggleShowInfoBarCommand();
-			cmd.AddTo(this, strip);
+			new ViewToggleShowInfoBarCommand().AddTo(this, strip);
 			Command.AddSeparatorTo(strip);
 		}
 		if (CanAdd) {
@@ -883,9 +879,9 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 	}
 	
 	public virtual string MapColumnToProperty(string col) {
-		DataGridViewColumn col1 = GridView.Columns[col]; 
-		if (col1.Tag is string) {
-			return (string)col1.Tag;
+		DataGridViewColumn column = GridView.Columns[col]; 
+		if (column.Tag is string) {
+			return (string)column.Tag;
 		}
 		return col;
 	}
@@ -990,8 +986,8 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 				LoadFilters(items);
 				cc.Items = items;
 				using (Registry regManyFilters = new Registry(Registry, "SearchFilters")) {
-					foreach (string filter1 in regManyFilters.GetStringList()) {
-						items.Add(new DialogItem(filter1)); 
+					foreach (string recentFilter in regManyFilters.GetStringList()) {
+						items.Add(new DialogItem(recentFilter)); 
 					}
 				}
 			}
@@ -1026,11 +1022,11 @@ public class GridViewEditor : TELTATRO.AppKit.Editor, IPropertyHolder {
 		Registry.Set("Filter", filter);
 		Filter = StringHelpers.GetRegexFromWildcard(filter,false);
 		// Add this filter to our list if it's not there already 
-		DialogItemList items2 = new DialogItemList();
-		LoadFilters(items2);
+		DialogItemList builtInFilters = new DialogItemList();
+		LoadFilters(builtInFilters);
 		// Only custom filters are remembered. The most recent filter moves to the front of the
 		// list, duplicates are removed, and the list is capped at 10 entries.
-		if (items2.FindItemWithValue(filter) == null) {
+		if (builtInFilters.FindItemWithValue(filter) == null) {
 			using (Registry regManyFilters = new Registry(Registry, "SearchFilters")) {
 				var filters = regManyFilters.GetStringList();
 				filters.Remove(filter);

@@ -1,4 +1,4 @@
-// Part of the key-check stand-in (028): IsOldKeyType, IsEvaluationKey and VerifyLiveHelpKey give fixed answers.
+// Part of the key-check stand-in (TELTATRO.LicensingKeyKit): IsOldKeyType, IsEvaluationKey and VerifyLiveHelpKey give fixed answers.
 namespace TELTATRO.AppKit
 {
 	/// <summary>

@@ -38,18 +38,18 @@ namespace TELTATRO.AppKit
 		void Stretch()
 		{
 			ToolStripComboBox last = null;
-			int others = Padding.Horizontal + 8;
+			int used = Padding.Horizontal + 8;
 			foreach (ToolStripItem item in Items)
 			{
 				if (!item.Available)
 					continue;
 				if (item is ToolStripComboBox)
 					last = (ToolStripComboBox)item;
-				others += item.Width + item.Margin.Horizontal;
+				used += item.Width + item.Margin.Horizontal;
 			}
 			if (last == null)
 				return;
-			int width = last.Width + DisplayRectangle.Width - others;
+			int width = last.Width + DisplayRectangle.Width - used;
 			if (width > 50 && width != last.Width)
 				last.Width = width;
 		}

@@ -585,8 +585,7 @@ namespace TELTATRO.AppKit
 			{
 				foreach (KeyValuePair<Control, PropertyPath> pair in GetSyncControls())
 				{
-					object val = bag[pair.Value.ToString()];
-					SetControl1(pair.Key, NormalizeBagValue(pair.Value, val));
+					SetControl1(pair.Key, NormalizeBagValue(pair.Value, bag[pair.Value.ToString()]));
 				}
 			}
 			finally
@@ -918,7 +917,7 @@ namespace TELTATRO.AppKit
 					list.Remove(text);
 					list.Insert(0, text);
 					list.TrimToCount(20);
-					reg.SetStringList(list);
+					reg.SetList(list);
 				}
 			}
 		}

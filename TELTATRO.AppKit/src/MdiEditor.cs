@@ -341,8 +341,7 @@ namespace TELTATRO.AppKit
 			}
 			foreach (string file in Directory.GetFiles(folder, TestFilePattern ?? "*"))
 			{
-				string path = file;
-				parent.DropDownItems.Add(new ToolStripMenuItem(Path.GetFileName(file), null, delegate { OpenContainedEditor(new Url(path)); }));
+				parent.DropDownItems.Add(new ToolStripMenuItem(Path.GetFileName(file), null, delegate { OpenContainedEditor(new Url(file)); }));
 			}
 		}
 
@@ -589,7 +588,7 @@ namespace TELTATRO.AppKit
 			set
 			{
 				using (Registry r = RecentFilesRegistry)
-					r.SetStringList(value);
+					r.SetList(value);
 			}
 		}
 
@@ -1016,7 +1015,7 @@ namespace TELTATRO.AppKit
 			buttons.Dock = DockStyle.Right;
 			buttons.FlowDirection = FlowDirection.TopDown;
 			buttons.Width = 110;
-			AddButton(buttons, S.Get(124, "Activate"), Activate_);
+			AddButton(buttons, S.Get(124, "Activate"), ActivateSelected);
 			AddButton(buttons, S.Get(125, "Close Window(s)"), CloseSelected);
 			AddButton(buttons, S.Get(126, "OK"), Close);
 			Controls.Add(mList);
@@ -1040,7 +1039,7 @@ namespace TELTATRO.AppKit
 				mList.Items.Add(new Entry(view));
 		}
 
-		void Activate_()
+		void ActivateSelected()
 		{
 			Entry e = mList.SelectedItem as Entry;
 			if (e == null)

@@ -28,7 +28,7 @@ namespace TELTATRO.AppKit
 		readonly Stack<string> mHistory = new Stack<string>();
 		string mCurrent;
 		string mNextPage;
-		bool mCloseButton;
+		bool mCancelIsClose;
 
 		public WizardDialog()
 		{
@@ -101,7 +101,7 @@ namespace TELTATRO.AppKit
 			mBack.Text = S.Get(521, "< &Back");
 			mNext.Text = S.Get(522, "&Next >");
 			mFinish.Text = S.Get(523, "&Finish");
-			mCancel.Text = mCloseButton ? S.Get(524, "Close") : SharedStrings.DialogCancel;
+			mCancel.Text = mCancelIsClose ? S.Get(524, "Close") : SharedStrings.DialogCancel;
 		}
 
 		public void AddPage(Dialog page, string name)
@@ -226,13 +226,13 @@ namespace TELTATRO.AppKit
 
 		public void MakeCancelButtonCancelButton()
 		{
-			mCloseButton = false;
+			mCancelIsClose = false;
 			mCancel.Text = SharedStrings.DialogCancel;
 		}
 
 		public void MakeCancelButtonCloseButton()
 		{
-			mCloseButton = true;
+			mCancelIsClose = true;
 			mCancel.Text = S.Get(524, "Close");
 		}
 

@@ -100,17 +100,12 @@ namespace TELTATRO.CoreKit
 		/// <summary>
 		/// Replaces the key's values with the list, one value a line numbered from 0.
 		/// </summary>
-		public void SetStringList(StringList list)
+		public void SetList(StringList list)
 		{
 			foreach (string name in mKey.GetValueNames())
 				mKey.DeleteValue(name);
 			for (int i = 0; i < list.Count; i++)
 				Set(i.ToString(), list[i]);
-		}
-
-		public void SetList(StringList list)
-		{
-			SetStringList(list);
 		}
 
 		public void Set(string name, object value)

@@ -252,15 +252,6 @@ namespace TELTATRO.AppKit
 			if (Reloaded != null)
 				Reloaded(this, EventArgs.Empty);
 		}
-
-		/// <summary>
-		/// Validates every page and writes their values into the property bag and on to its
-		/// holder. False when a page refused its input.
-		/// </summary>
-		public bool ApplyPages()
-		{
-			return AcceptAll();
-		}
 	}
 
 	/// <summary>
@@ -335,7 +326,7 @@ namespace TELTATRO.AppKit
 		{
 			if (!base.ValidateInput())
 				return false;
-			return mPropertiesDialog.PropertyBag == null || mPropertiesDialog.ApplyPages();
+			return mPropertiesDialog.PropertyBag == null || mPropertiesDialog.AcceptAll();
 		}
 
 		public override object TryGetProperty(PropertyPath path, object defValue)

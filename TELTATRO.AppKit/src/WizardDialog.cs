@@ -125,7 +125,7 @@ namespace TELTATRO.AppKit
 					foreach (KeyValuePair<string, Dialog> pair in mPages)
 						if (pair.Value == c)
 						{
-							ShowPage(pair.Key);
+							SelectPage(pair.Key);
 							return;
 						}
 				}
@@ -136,11 +136,6 @@ namespace TELTATRO.AppKit
 		/// Shows the named page without recording the way back.
 		/// </summary>
 		public void SelectPage(string name)
-		{
-			ShowPage(name);
-		}
-
-		void ShowPage(string name)
 		{
 			Dialog page = mPages[name];
 			if (mCurrent != null)
@@ -178,7 +173,7 @@ namespace TELTATRO.AppKit
 			if (mNextPage == null || !ValidateCurrent())
 				return;
 			mHistory.Push(mCurrent);
-			ShowPage(mNextPage);
+			SelectPage(mNextPage);
 			OnAfterGoNext(EventArgs.Empty);
 		}
 
@@ -191,7 +186,7 @@ namespace TELTATRO.AppKit
 			{
 				if (!ValidateCurrent())
 					return;
-				ShowPage(mHistory.Pop());
+				SelectPage(mHistory.Pop());
 			}
 			finally
 			{

@@ -105,10 +105,10 @@ namespace FeedbackExplorer.Tests
 			SettingsEditor holder = new SettingsEditor { Document = doc };
 			dialog.ReloadFromPropertyBag(new LazyPropertyBag(holder));
 			page.Title.Text = "";
-			Assert.False(dialog.ApplyPages());
+			Assert.False(dialog.AcceptAll());
 			Assert.Equal("Old", doc.DocumentElement.GetAttribute("Title"));
 			page.Title.Text = "Fine";
-			Assert.True(dialog.ApplyPages());
+			Assert.True(dialog.AcceptAll());
 			Assert.Equal("Fine", doc.DocumentElement.GetAttribute("Title"));
 		}
 
